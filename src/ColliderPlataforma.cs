@@ -1,0 +1,29 @@
+using UnityEngine;
+
+public class ColliderPlataforma : MonoBehaviour
+{
+   StateManager _manager;
+
+	// Start is called before the first frame update
+	void Start()
+    {
+        GameObject objeto;
+        objeto =GameObject.Find("GameManager");
+        _manager = objeto.GetComponent<StateManager>();
+        // Once the saved flag is set, the collider removes itself one second after load.
+        if (_manager.gameDataRef._datorGuardadosRef.PosicionamientoPlataforma)
+        {
+            Destroy(this.gameObject, 1f);
+        }
+    }
+
+    private void OnTriggerEnter(Collider other)
+    {
+		// Only the Player sets the saved flag; the object is destroyed after one second.
+		if(other.gameObject.tag == "Player")
+		{
+            _manager.gameDataRef.PosicionamientoPlataformaATrue();
+            Destroy(this.gameObject,1f);
+		}
+    }
+}

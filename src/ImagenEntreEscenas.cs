@@ -1,0 +1,28 @@
+using UnityEngine;
+
+/// <summary>
+/// Full-screen background and a logo centred in pixels, sized from the screen at construction time.
+/// </summary>
+public class ImagenEntreEscenas{
+	public Texture2D _fondoEntreEscenas;
+	public Texture2D _fondoLogoEntreEscenas;
+	public Vector2 _dimensionesPantalla;
+	public Vector2 _centroPantalla;
+	public Rect _rectanguloPantalla;
+	public Rect _rectanguloLogo;
+
+	public ImagenEntreEscenas(){
+		// A missing logo texture makes the centring math below throw.
+		_fondoEntreEscenas = Resources.Load ("Images/fondo") as Texture2D;
+		_fondoLogoEntreEscenas = Resources.Load ("Images/logo") as Texture2D;
+		_dimensionesPantalla.x = Screen.width;
+		_dimensionesPantalla.y = Screen.height;
+		_centroPantalla.x = Screen.width * 0.5f;
+		_centroPantalla.y = Screen.height * 0.5f;
+		_rectanguloPantalla = new Rect (0, 0, _dimensionesPantalla.x, _dimensionesPantalla.y);
+		// Centres the logo: on a 1080 wide screen with a 400 wide logo, x is 340.
+		float posX = (Screen.width - _fondoLogoEntreEscenas.width) / 2f;
+		float posy = (Screen.height - _fondoLogoEntreEscenas.height) / 2f;
+		_rectanguloLogo = new Rect (posX, posy, _fondoLogoEntreEscenas.width, _fondoLogoEntreEscenas.height);
+	}
+}

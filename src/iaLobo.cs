@@ -1,0 +1,97 @@
+using UnityEngine;
+
+public class iaLobo : MonoBehaviour {
+
+	Animation _anim;
+	NavMeshAgent _navAgen;
+	
+	float _distanciaDeVision;
+	
+	StateManager _stateManager;
+	
+	AudioSource _sonidoGameOver;
+	
+	void Start () {
+		
+		_stateManager = GameObject.Find ("GameManager").GetComponent<StateManager>();
+		
+		_anim = GetComponent <Animation>();
+		_navAgen = GetComponent <NavMeshAgent>();
+		
+		_distanciaDeVision = 2f;
+
+		_sonidoGameOver = GetComponent <AudioSource>();
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+		// Fixed world height of 2, not an offset from the wolf's own y.
+		Vector3 _vectorRaycast = new Vector3 (transform.position.x, 2f ,transform.position.z);
+		Ray _rayDeteccionAdelante = new Ray ( _vectorRaycast, transform.forward);
+		
+		RaycastHit hitRayDeteccionAdelante;
+		
+		// Only the first hit within 2 units counts, so any collider in front blocks sight.
+		if (Physics.Raycast (_rayDeteccionAdelante.origin, _rayDeteccionAdelante.direction, out hitRayDeteccionAdelante, _distanciaDeVision))
+		{
+			if (hitRayDeteccionAdelante.collider.tag == "ColliderRaycast")
+			{
+				
+				if (!_stateManager._gameOver)
+				{
+					GameOver ();
+				}
+			}
+		}
+	}
+	
+	void LateUpdate()
+	{
+		if(_stateManager._estado == StateManager.EstadoDeJuego.Jugar)
+		{
+			// A zero desiredVelocity gives LookRotation no heading, so it is skipped.
+			if (_navAgen.hasPath && _navAgen.desiredVelocity != Vector3.zero)
+			{
+				Quaternion _rotacion = Quaternion.LookRotation(_navAgen.desiredVelocity);
+				// Turns at most angularSpeed degrees per second toward the path direction.
+				transform.rotation = Quaternion.RotateTowards(transform.rotation, _rotacion, _navAgen.angularSpeed * Time.deltaTime);           
+			}
+		}
+		else if (_stateManager._estado == StateManager.EstadoDeJuego.Morir)
+		{
+		}
+	}
+	
+	void OnTriggerEnter(Collider other)
+	{   
+		if ( other.gameObject.tag == "Player" || other.gameObject.tag == "ColliderRaycast")
+		{
+			if (!_stateManager._gameOver)
+			{
+				GameOver ();
+			}
+		}
+	}
+	
+	void GameOver ()
+	{
+		// Leaving Jugar also stops the turning in LateUpdate.
+		_stateManager._estado = StateManager.EstadoDeJuego.MorirPorMirada;
+		
+		_navAgen.angularSpeed = 0f;
+		_navAgen.speed = 0f;
+		_navAgen.Stop ();
+		_anim.CrossFade ("wolf_panic");
+		ReproducirsonidoGameOver();
+	}
+
+	public void ReproducirsonidoGameOver()
+	{
+		// Checked so repeated triggers do not restart the sound.
+		if (!_sonidoGameOver.isPlaying)
+		{
+			_sonidoGameOver.Play();
+		}
+	}
+}
