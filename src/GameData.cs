@@ -177,11 +177,10 @@ public class GameData : MonoBehaviour {
 
 	public void DesbloquearNivelPorCompra(string nombreNivel, int precioNivel){
 		Nivel nivel = NombreNivelToNivel (nombreNivel);
-		// The level is unlocked even when coins are below the price; in that case no coins are
-		// taken.
-		nivel.Desbloqueado = true;
+		// The level is unlocked only when coins cover the price; otherwise nothing changes.
 		int c = _datorGuardadosRef.Coins;
 		if (c >= precioNivel) {
+			nivel.Desbloqueado = true;
 			c = c - precioNivel;
 			_datorGuardadosRef.Coins = c;
 		}

@@ -65,7 +65,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 			//Animaciones de Reloj
 			_animRelog.SetTrigger("Premio");
 			//Guardar Premio en datos de analytics
-			_dict["tiempo"] = true;
+			_dict["Premio_Tiempo"] = true;
 
 			//SUBIR LOGRO TIEMPO
 			if (_stateManager.NombreDeNivel () == "mundo0nivel0") {
@@ -86,7 +86,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 			//Animaciones de Cofre
 			_animCofre.SetTrigger("Premio");
 			//Guardar Premio en datos de analytics
-			_dict["cofres"] = true;
+			_dict["Premio_Cofres"] = true;
 
 			//SUBIR LOGROS COFRES
 

@@ -98,7 +98,7 @@ private void Awake()
         // animation.
         _animController.speed = _navAgent.speed / 1;
 
-        if (_stateManager._estado == StateManager.EstadoDeJuego.Movimiento)
+        if (_stateManager._estado == StateManager.EstadoDeJuego.Jugar)
         {
             if (_navAgent.hasPath)
             {

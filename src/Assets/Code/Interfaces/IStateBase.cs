@@ -1,0 +1,9 @@
+namespace Assets.Code.Interfaces
+{
+	public interface IStateBase
+	{
+		void StateUpdate();
+
+		void ShowIt();
+	}
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+using UnityEngine.UI;
+
+public class ScrollRectSnap_CS : MonoBehaviour {
+
+	public Button[] bttn;
+}
