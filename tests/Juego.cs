@@ -1,0 +1,47 @@
+using System;
+using System.IO;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// What every test starts from: a fresh stand-in world with its own save folder and the example's
+/// scenes registered.
+/// </summary>
+public static class Juego
+{
+    public static string Reiniciar(string carpeta = null)
+    {
+        EngineLoop.Reset();
+        carpeta = carpeta ?? Path.Combine(Path.GetTempPath(), "laberinto-tests", Guid.NewGuid().ToString("N"));
+        Application.persistentDataPath = carpeta;
+        Escenas.Registrar();
+        return carpeta;
+    }
+
+    public static StateManager Manager
+    {
+        get { return GameObject.Find("GameManager").GetComponent<StateManager>(); }
+    }
+
+    /// <summary>
+    /// Starts the game at the splash scene, as the logo scene leaves it, and plays on until the
+    /// given scene is active.
+    /// </summary>
+    public static StateManager Entrar(string escena)
+    {
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Step();
+        Manager.EscenaDestino = escena;
+        Assert.True(Program.Jugar(escena, 10f));
+        EngineLoop.Step();
+        return Manager;
+    }
+
+    public static T Componente<T>(string ruta)
+    {
+        return GameObject.Find(ruta).GetComponent<T>();
+    }
+}
