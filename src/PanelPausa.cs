@@ -55,7 +55,7 @@ public class PanelPausa : MonoBehaviour
 
     private void OcultarMenuPausa()
     {
-        Button bP = GameObject.Find("Canvas/HUD/UIPausa").GetComponent<Button>();
+        Button bP = GameObject.Find("Canvas/HUD").transform.Find("UIPausa").GetComponent<Button>();
         bP.gameObject.SetActive(true);
 
         this._animPanel.SetTrigger("Ocultar");

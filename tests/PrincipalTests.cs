@@ -1,0 +1,447 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using Colorful;
+using UnityEngine;
+using UnityEngine.Analytics;
+using UnityEngine.EventSystems;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
+using Xunit;
+using static Constantes;
+
+public class PrincipalTests
+{
+    static DatosGuardados Datos { get { return Juego.Manager.gameDataRef._datorGuardadosRef; } }
+
+    static bool Muestra(string texto)
+    {
+        return GameObject.Find(texto).GetComponent<Animator>().GetBool("animacion");
+    }
+
+    static AudioSource Sonido(string clip)
+    {
+        return Juego.Manager.GetComponentInChildren<AudioEngine>().GetComponents<AudioSource>().First(s => s.clip != null && s.clip.name == clip);
+    }
+
+    static float Volumen(string grupo)
+    {
+        float valor;
+        var mezclador = Juego.Manager.GetComponentInChildren<AudioEngine>().GetComponent<AudioSource>().outputAudioMixerGroup.audioMixer;
+        return mezclador.GetFloat(grupo, out valor) ? valor : float.NaN;
+    }
+
+    static void Ventana(GameObject boton, bool dentro)
+    {
+        boton.transform.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f - (dentro ? 0f : 600f), 0f);
+        EngineLoop.Step();
+    }
+
+    static bool Tocable(string boton)
+    {
+        return GameObject.Find(boton).GetComponent<Button>().interactable;
+    }
+
+    static void Principal(Action extras)
+    {
+        SceneManager.AddScene("EscenaPrincipal", () => { Escenas.Principal(); extras(); });
+    }
+
+    static GameObject Mano(Vector3 lugar)
+    {
+        GameObject mano = Escenas.Disparador("ManoTutorial", null, lugar, new Vector3(1f, 1f, 1f));
+        mano.AddComponent<SpriteRenderer>();
+        mano.AddComponent<AudioSource>();
+        GameObject particula = Escenas.Objeto("Particula", mano, typeof(ParticleSystem), typeof(AudioSource));
+        particula.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Audio/Foto");
+        mano.AddComponent<ManoTutorial>()._particulaDesaparecer = particula.GetComponent<ParticleSystem>();
+        return mano;
+    }
+
+    [Fact]
+    public void ElProgresoSobreviveAlReinicioSalvoLaLlave()
+    {
+        string carpeta = Juego.Reiniciar();
+        GameData datos = Juego.Entrar("EscenaPrincipal").gameDataRef;
+        datos.LlaveConseguidaATrue();
+        datos.SumarCoins(30);
+        datos.DesbloquearNivelPorCompra("mundo0nivel1", 25);
+        datos.ManoDesaparecidaATrue();
+        datos.PosicionamientoPlataformaATrue();
+        datos.SetGuardarPartidaEnNuve(true);
+        datos.NoADSCOmpradosATRUE();
+
+        Juego.Reiniciar(carpeta);
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Step();
+        Assert.Equal(5, Datos.Coins);
+        Assert.True(Datos.Mundos[0].Niveles[0].Desbloqueado && Datos.Mundos[0].Niveles[1].Desbloqueado);
+        Assert.True(Datos.ManoDesaparecida && Datos.PosicionamientoPlataforma && Datos.GuardarPArtidaEnNuve && Datos.NoAADSComprado);
+        Assert.False(Datos.LlaveConseguida);
+    }
+
+    [Fact]
+    public void ElegirUnLaberintoPideSuPrecioYLoDesbloquea()
+    {
+        Juego.Reiniciar();
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        GameObject segundo = GameObject.Find("mundo0nivel1"), precio = GameObject.Find("BotonPrecio");
+        Assert.True(Tocable("mundo0nivel0") && Muestra("TextoDesbloqueado"));
+        Ventana(GameObject.Find("mundo0nivel0"), false);
+        Assert.False(Tocable("mundo0nivel0"));
+        GameObject sinVideo = new GameObject("SinVideo");
+        sinVideo.SetActive(false);
+        manager._publicidad = sinVideo.AddComponent<Publicidad>();
+        EngineLoop.Run(0.6f);
+        Assert.False(Sonido("JapaneseButton1").isPlaying);
+
+        Ventana(segundo, true);
+        Assert.True(Sonido("JapaneseButton1").isPlaying);
+        Assert.Equal(new Color(1f, 0f, 0f), precio.GetComponent<Image>().color);
+        Assert.Equal("25", precio.GetComponentInChildren<Text>().text);
+        Assert.Equal(segundo.transform.position.y, precio.transform.position.y);
+        Assert.True(Muestra("PanelBotonesComprarOCoins"));
+        Assert.Null(GameObject.Find("BotonGanarCoins"));
+        Ventana(segundo, false);
+        Assert.Equal(-Screen.height, precio.transform.position.y);
+
+        Ventana(segundo, true);
+        manager.gameDataRef.SumarCoins(30);
+        EngineLoop.Step();
+        Assert.Equal(new Color(1f, 0.97f, 0f), precio.GetComponent<Image>().color);
+        Assert.True(Muestra("TextoPulsaParaDesbloquear") && !Muestra("PanelBotonesComprarOCoins"));
+        EventSystem.current.Tap(precio);
+        Assert.Equal(5, Datos.Coins);
+        SaveLoad.Load();
+        Assert.True(SaveLoad.savedGame.Mundos[0].Niveles[1].Desbloqueado);
+        Assert.Equal(-Screen.height, precio.transform.position.y);
+        Assert.True(Muestra("TextoDesbloqueado"));
+        EngineLoop.Step();
+        Assert.True(Tocable("mundo0nivel1"));
+    }
+
+    [Fact]
+    public void LosIconosDePremioSeAclaranAlGanarlos()
+    {
+        Juego.Reiniciar();
+        DatosGuardados guardados = new DatosGuardados();
+        guardados.Mundos[0].Niveles[0] = new Nivel("nivel0", true, 14f, 2, true);
+        SaveLoad.Save(guardados);
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        Func<string, string> iconos = boton => string.Join(" ", new[] { "Llave", "Reloj", "Cofre" }.Select(premio =>
+            GameObject.Find(boton + "/" + premio + "/Icono").GetComponent<Image>().color.r));
+        Assert.Equal("1 1 1", iconos("mundo0nivel0"));
+        Assert.Equal("0 0 0", iconos("mundo0nivel1"));
+
+        manager.gameDataRef._datorGuardadosRef.Mundos[0].Niveles[1] = new Nivel("nivel1", true, 23.5f, 1, true);
+        Juego.Componente<UIManager>("Canvas").ActualizarPremiosDeBotonesDeLaberinto();
+        Assert.Equal("1 0 1", iconos("mundo0nivel1"));
+    }
+
+    [Fact]
+    public void TocarUnLaberintoAbiertoLlevaAEl()
+    {
+        Juego.Reiniciar();
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        manager.gameDataRef.SumarCoins(25);
+        manager.gameDataRef.DesbloquearNivelPorCompra("mundo0nivel1", 25);
+        EventSystem.current.Tap(GameObject.Find("mundo0nivel1"));
+        Assert.False(Sonido("GameNotification81").isPlaying);
+        Assert.True(Program.Jugar(null, 1.5f) && EventSystem.current.enabled);
+        Assert.Equal("EscenaPrincipal", SceneManager.GetActiveScene().name);
+
+        EventSystem.current.Tap(GameObject.Find("mundo0nivel0"));
+        Assert.True(Sonido("GameNotification81").isPlaying);
+        Assert.False(EventSystem.current.enabled);
+        Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
+        Assert.True(Program.Jugar("mundo0nivel0", 3f));
+    }
+
+    [Fact]
+    public void LosBotonesDeMusicaYEfectosSilencianYSeRecuerdan()
+    {
+        string carpeta = Juego.Reiniciar();
+        Juego.Entrar("EscenaPrincipal");
+        GameObject panel = Escenas.UI("PanelOpciones", GameObject.Find("Canvas"), typeof(PanelOpcionesManager));
+        PanelOpcionesManager opciones = panel.GetComponent<PanelOpcionesManager>();
+        opciones._imagenBotonMusica = Escenas.UI("OpcionesMusica", panel, typeof(Image)).GetComponent<Image>();
+        opciones._imagenBotonEFX = Escenas.UI("OpcionesSonido", panel, typeof(Image)).GetComponent<Image>();
+        opciones._botonCompraNoADS = Escenas.UI("OpcionesNOADS", panel, typeof(Button)).GetComponent<Button>();
+        opciones._textoPrecioDeCompraNoADS = Escenas.UI("Precio", panel, typeof(Text)).GetComponent<Text>();
+        EngineLoop.Step();
+        Color rojo = new Color(255f, 0f, 0f, 255f), azul = new Color(0f, 255f, 192f, 255f);
+        foreach (float volumen in new[] { -80f, -18f, -80f })
+        {
+            opciones.MusicOffOn();
+            Assert.Equal(volumen, Volumen("VolBackground"));
+            Assert.Equal(volumen < -20f ? rojo : azul, opciones._imagenBotonMusica.color);
+        }
+        foreach (float volumen in new[] { -80f, 0f })
+        {
+            opciones.EFXOffOn();
+            Assert.Equal(volumen, Volumen("VolEFX"));
+            Assert.Equal(volumen < 0f ? rojo : azul, opciones._imagenBotonEFX.color);
+        }
+
+        Juego.Reiniciar(carpeta);
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Run(0.1f);
+        Assert.Equal(-80f, Volumen("VolBackground"));
+        Assert.Equal(float.NaN, Volumen("VolEFX"));
+    }
+
+    [Fact]
+    public void LaMusicaAlternaSusTresPistasConUnSegundoEntreEllas()
+    {
+        Juego.Reiniciar();
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Run(0.1f);
+        AudioSource musica = Juego.Manager.GetComponentInChildren<AudioEngine>().GetComponent<AudioSource>();
+        foreach (string pista in new[] { "EnterTheVoid", "DanceOfGhosts", "MagicBox", "EnterTheVoid" })
+        {
+            Assert.Equal(pista, musica.clip.name);
+            Assert.True(musica.isPlaying);
+            EngineLoop.Run(1.5f);
+            Assert.False(musica.isPlaying);
+            EngineLoop.Run(0.5f);
+        }
+    }
+
+    [Fact]
+    public void PisarElInterruptorDeOpcionesMuestraLosPaneles()
+    {
+        Juego.Reiniciar();
+        Juego.Entrar("EscenaPrincipal");
+        Vector3 inicio = GameObject.Find("Player").transform.position;
+        GameObject interruptor = Escenas.Disparador("InterruptorOpciones", null, inicio + new Vector3(0f, 0f, 3f), new Vector3(1f, 0.2f, 1f));
+        Animator animator = interruptor.AddComponent<Animator>();
+        AudioSource sonido = interruptor.AddComponent<AudioSource>();
+        sonido.clip = Resources.Load<AudioClip>("Audio/Foto");
+        InterruptorOpciones script = interruptor.AddComponent<InterruptorOpciones>();
+        RectTransform opciones = script._rectPanelOpciones = Escenas.UI("PanelOpciones", GameObject.Find("Canvas")).GetComponent<RectTransform>();
+        script._hudInformadorScrip = Juego.Componente<HUDInformadorManager>("HUDInformador");
+        RectTransform informador = script._hudInformadorScrip.GetComponent<RectTransform>();
+        opciones.anchoredPosition = new Vector2(0f, -2120f);
+        informador.anchoredPosition = new Vector2(0f, 2120f);
+
+        Escenas.Tocar(inicio + new Vector3(0f, 0f, 2.3f));
+        EngineLoop.Run(1f);
+        Assert.True(animator.GetBool("Abajo") && sonido.isPlaying && Sonido("Negativelowtonex2").isPlaying);
+        Assert.Equal(Vector2.zero, opciones.anchoredPosition);
+        Assert.Equal(Vector2.zero, informador.anchoredPosition);
+        Assert.True(Muestra("TextoDesbloqueado"));
+
+        EngineLoop.Run(1f);
+        Escenas.Tocar(inicio);
+        EngineLoop.Run(0.5f);
+        Assert.True(animator.GetBool("Arriba") && sonido.isPlaying && Sonido("RunCounterOneShot3").isPlaying);
+        Assert.Equal(new Vector2(0f, -2120f), opciones.anchoredPosition);
+        Assert.Equal(new Vector2(0f, 2120f), informador.anchoredPosition);
+        Assert.False(Muestra("TextoDesbloqueado"));
+    }
+
+    [Fact]
+    public void CadaBotonDeOpcionesEnLaVentanaMuestraSuTexto()
+    {
+        Juego.Reiniciar();
+        Juego.Entrar("EscenaPrincipal");
+        GameObject contenido = Escenas.UI("ContenidoOpciones", GameObject.Find("Canvas"));
+        string[] textos = { "TextoRestaurarCompras", "TextoGuardar", "TextoDesliza", "TextoCreditos", "TextoDesliza" };
+        string[] botones = { "OpcionesNOADS", "OpcionesGuardarPartida", "OpcionesMusica", "OpcionesCreditos", "OpcionesSonido" };
+        for (int i = 0; i < botones.Length; i++)
+        {
+            GameObject boton = Escenas.UI(botones[i], contenido, typeof(BoxCollider2D));
+            boton.GetComponent<BoxCollider2D>().size = new Vector2(300f, 150f);
+            Ventana(boton, true);
+            foreach (string texto in textos)
+                Assert.Equal(texto == textos[i], Muestra(texto));
+            Ventana(boton, false);
+        }
+    }
+
+    [Fact]
+    public void LaPausaTurnaSusBotonesYLaInterrupcionParaElTiempoYLaRuta()
+    {
+        Juego.Reiniciar();
+        Juego.Entrar("mundo0nivel0");
+        GameObject pausa = GameObject.Find("Canvas/HUD/UIPausa");
+        Animator panel = Juego.Componente<Animator>("PanelPausa");
+        EventSystem.current.Tap(pausa);
+        Assert.False(pausa.activeSelf || panel.GetBool("Ocultar"));
+        Assert.True(panel.GetBool("Mostrar"));
+        EventSystem.current.Tap(GameObject.Find("Canvas/PanelPausa/BotonContinuar/Boton"));
+        Assert.True(pausa.activeSelf && panel.GetBool("Ocultar"));
+
+        PlayerController player = Juego.Componente<PlayerController>("Player");
+        Escenas.Tocar(new Vector3(0f, 0f, 1.5f));
+        Assert.True(player._navAgent.hasPath);
+        EngineLoop.ApplicationPause(true);
+        Assert.False(player._navAgent.hasPath);
+        Assert.Equal(0f, Time.timeScale);
+        Vector3 quieto = player.transform.position;
+        EngineLoop.Run(0.5f);
+        Assert.Equal(quieto, player.transform.position);
+        EngineLoop.ApplicationPause(false);
+        Assert.Equal(1f, Time.timeScale);
+    }
+
+    [Fact]
+    public void LaManoDelTutorialAvanzaConCadaToqueYElPestilloLaRetiraParaSiempre()
+    {
+        string carpeta = Juego.Reiniciar();
+        Vector3 pestillo = new Vector3(19f, 0f, -3f);
+        Action extras = () =>
+        {
+            GameObject mano = Mano(new Vector3(19f, 0f, -6f));
+            Escenas.Disparador("Pestillo", null, pestillo, new Vector3(1f, 1f, 1f)).AddComponent<ManoTutorialPestillo>()._mano = mano;
+        };
+        Principal(extras);
+        Juego.Entrar("EscenaPrincipal");
+        Assert.True(Vector3.Distance(new Vector3(18.8516f, 16.33707f, -15.99484f), Camera.main.transform.position) < 2f);
+        GameObject mano = GameObject.Find("ManoTutorial");
+        Vector3[] lugares = { new Vector3(1.153f, 0f, 1.793f), new Vector3(1.575f, 0f, 3.899f), new Vector3(-1.176f, 0.322f, 9.168f) };
+        foreach (Vector3 lugar in lugares)
+        {
+            Assert.False(mano.GetComponent<SpriteRenderer>().enabled || mano.GetComponent<BoxCollider>().enabled);
+            Assert.True(mano.GetComponentInChildren<ParticleSystem>().isPlaying);
+            Assert.True(mano.transform.Find("Particula").GetComponent<AudioSource>().isPlaying);
+            EngineLoop.Run(0.9f);
+            Assert.False(mano.GetComponent<SpriteRenderer>().enabled);
+            EngineLoop.Run(0.2f);
+            Assert.Equal(lugar, mano.transform.position);
+            Assert.True(mano.GetComponent<SpriteRenderer>().enabled && mano.GetComponent<BoxCollider>().enabled);
+            GameObject.Find("Player").transform.position = lugar;
+            EngineLoop.Step();
+        }
+        Assert.True(mano == null);
+        Assert.Equal(new object[] { 1, 2, 3, 4 }, Analytics.SentEvents.Where(e => e.name == "Tutorial").Select(e => e.data["Paso"]));
+        GameObject.Find("Player").transform.position = pestillo;
+        EngineLoop.Step();
+        SaveLoad.Load();
+        Assert.True(SaveLoad.savedGame.ManoDesaparecida);
+
+        Juego.Reiniciar(carpeta);
+        Principal(extras);
+        Juego.Entrar("EscenaPrincipal");
+        Assert.Null(GameObject.Find("ManoTutorial"));
+        Assert.True(Vector3.Distance(new Vector3(29.66364f, 26.49f, 7.6f), Camera.main.transform.position) < 2f);
+    }
+
+    [Fact]
+    public void LaPlataformaGuardaDondeEmpiezaElJugador()
+    {
+        string carpeta = Juego.Reiniciar();
+        Vector3 inicio = new Vector3(19f, 0f, -6f), destino = new Vector3(-10f, 0f, 10f);
+        Action extras = () =>
+        {
+            Escenas.Disparador("ColliderPlataforma", null, inicio + new Vector3(0f, 0f, 3f), new Vector3(1f, 0.2f, 1f)).AddComponent<ColliderPlataforma>();
+            GameObject posicion = Escenas.Objeto("PosicionPlataforma", null);
+            posicion.tag = "PosicionPlataforma";
+            posicion.transform.position = destino;
+            Escenas.Objeto("Cofre", Escenas.Objeto("Obs_Cofres", null));
+            GameObject hud = Escenas.UI("HUDGuardarPartida", GameObject.Find("Canvas"), typeof(HUDGuardarPartida));
+            hud.GetComponent<HUDGuardarPartida>()._textoDescripcion = Escenas.UI("Texto", hud, typeof(Text)).GetComponent<Text>();
+        };
+        Principal(extras);
+        Juego.Entrar("EscenaPrincipal");
+        Escenas.Tocar(inicio + new Vector3(0f, 0f, 2.3f));
+        EngineLoop.Run(0.7f);
+        SaveLoad.Load();
+        Assert.True(SaveLoad.savedGame.PosicionamientoPlataforma);
+        Assert.NotNull(GameObject.Find("HUDGuardarPartida"));
+
+        Juego.Reiniciar(carpeta);
+        Principal(extras);
+        Juego.Entrar("EscenaPrincipal");
+        Assert.Equal(destino, GameObject.Find("Player").transform.position);
+        Assert.Equal(0, GameObject.Find("Obs_Cofres").transform.childCount);
+        Assert.Null(GameObject.Find("HUDGuardarPartida"));
+        Assert.NotNull(GameObject.Find("ColliderPlataforma"));
+        EngineLoop.Run(1f);
+        Assert.Null(GameObject.Find("ColliderPlataforma"));
+    }
+
+    [Fact]
+    public void LasConstantesSiguenSusReglas()
+    {
+        Assert.Equal(312f, GetTiempoDeNivel("mundo1nivel6"));
+        Assert.Equal(7, GetCofresDeNivel("mundo0nivel9"));
+        Assert.Equal(25, GetPrecioNivel("mundo0nivel1"));
+        Assert.Equal("Mundo1_Nivel3_Completado", GetLogroNivelCompletado("mundo1nivel3"));
+        Assert.Equal(0f, GetTiempoDeNivel("mundo2nivel0") + GetCofresDeNivel("Mundo0Nivel0") + GetPrecioNivel("mundo2nivel0"));
+        Assert.Equal("", GetLogroNivelCompletado("Mundo0Nivel0") + GetLogroNivelTiempo("mundo2nivel0") + GetLogroLaberintoComprado("mundo0nivel0"));
+        Assert.Equal("nada", GetIdLogroGooglePlay((IdsLogrosGooglePlay)99));
+        Assert.Equal("com.velviro.labyrinth.comprarnoads", GetIDsDeCompras(IdsDeCompras.CompraNoADS));
+        Assert.Equal(new Vector2(0f, 2120f), GetPuntoMostrarPanel(PuntosPaneles.PanelSuperiorEsconder, 1920f));
+        Assert.Equal(new Vector2(0f, -2120f), GetPuntoMostrarPanel(PuntosPaneles.PanelInferiorEsconder, 1920f));
+
+        string idioma = Environment.GetEnvironmentVariable("LANG");
+        Func<string> textos = () => GetTexto(LugaresLocalizacion.DescripcionGuardarPartida) + " " + GetTexto(LugaresLocalizacion.DescripcionGuardarPartidaOpciones);
+        try
+        {
+            Environment.SetEnvironmentVariable("LANG", "es_ES.UTF-8");
+            Assert.Equal("¿Quieres sincronizar tus laberintos en Google Play? ¿Sincronizar tus laberintos con Google Play?", textos());
+            Environment.SetEnvironmentVariable("LANG", "fr_FR.UTF-8");
+            Assert.Equal("Do you want to sync your labyrinths in Google Play? Your labyrinths are synchronized with Google Play", textos());
+        }
+        finally
+        {
+            Environment.SetEnvironmentVariable("LANG", idioma);
+        }
+    }
+
+    [Fact]
+    public void LosBytesDeLaPartidaVanYVuelvenYRechazanTiposAjenos()
+    {
+        DatosGuardados datos = new DatosGuardados();
+        datos.Coins = 12;
+        datos.Mundos[1].Niveles[3] = new Nivel("nivel3", true, 8.5f, 2, true);
+        DatosGuardados vuelta = FromBytes<DatosGuardados>(ToBytes(datos));
+        Assert.Equal(12, vuelta.Coins);
+        Assert.True(vuelta.Mundos[1].Niveles[3].Terminado);
+        Assert.Equal(8.5f, vuelta.Mundos[1].Niveles[3].TiempoEnTerminarlo);
+
+#pragma warning disable SYSLIB0011
+        foreach (object ajeno in new object[] { new ArrayList(), new List<Version> { new Version(1, 0) } })
+        {
+            MemoryStream bytes = new MemoryStream();
+            new BinaryFormatter().Serialize(bytes, ajeno);
+            Assert.Throws<SerializationException>(() => FromBytes<DatosGuardados>(bytes.ToArray()));
+        }
+#pragma warning restore SYSLIB0011
+    }
+
+    [Fact]
+    public void ElNombreDaSuLaberintoYLaCompraPideLasMonedas()
+    {
+        Juego.Reiniciar();
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Step();
+        GameData datos = Juego.Manager.gameDataRef;
+        Assert.Same(Datos.Mundos[1].Niveles[6], datos.NombreNivelToNivel("mundo1nivel6"));
+        Assert.Same(Datos.Mundos[3].Niveles[0], datos.NombreNivelToNivel("Mundo3Nivel0"));
+
+        datos.SumarCoins(24);
+        datos.DesbloquearNivelPorCompra("mundo0nivel1", 25);
+        Assert.False(datos.NombreNivelToNivel("mundo0nivel1").Desbloqueado);
+        Assert.Equal(24, Datos.Coins);
+        datos.SumarCoins(1);
+        datos.DesbloquearNivelPorCompra("mundo0nivel1", 25);
+        Assert.True(datos.NombreNivelToNivel("mundo0nivel1").Desbloqueado);
+        Assert.Equal(0, Datos.Coins);
+    }
+
+    [Fact]
+    public void ColorfulYLaImagenEntreEscenasCalculanBien()
+    {
+        Juego.Reiniciar();
+        Assert.Equal(0.75f, CLib.Frac(-1.25f));
+        Assert.True(CLib.Approximately(1f, 1.00005f));
+        Assert.False(CLib.Approximately(1f, 1.5f, 0.5f) || CLib.IsLinearColorSpace());
+        Assert.Equal(new Rect(340f, 760f, 400f, 400f), new ImagenEntreEscenas()._rectanguloLogo);
+    }
+}

@@ -1,0 +1,470 @@
+using System;
+using System.IO;
+using GoogleMobileAds.Api;
+using GooglePlayGames;
+using GooglePlayGames.BasicApi;
+using GooglePlayGames.BasicApi.SavedGame;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.Purchasing;
+using UnityEngine.SceneManagement;
+using UnityEngine.SocialPlatforms;
+using UnityEngine.UI;
+using Xunit;
+
+public class ServiciosTests
+{
+    static readonly Color Blanco = new Color(1f, 1f, 1f, 1f), Negro = new Color(0f, 0f, 0f, 1f), Rojo = new Color(1f, 0f, 0f);
+
+    sealed class Consola : StringWriter
+    {
+        public Action<string> AlEscribir;
+        public override void WriteLine(string linea) { AlEscribir(linea); base.WriteLine(linea); }
+    }
+
+    static string Registro(Action accion, Action<string> alEscribir = null)
+    {
+        TextWriter antes = Console.Out;
+        Consola consola = new Consola { AlEscribir = alEscribir ?? (linea => { }) };
+        Console.SetOut(consola);
+        try { accion(); }
+        finally { Console.SetOut(antes); }
+        return consola.ToString();
+    }
+
+    sealed class CompraDeAnuncio : IInAppPurchaseResult
+    {
+        public int Terminada;
+        public string ProductId { get { return "android.test.purchased"; } }
+        public void FinishPurchase() { Terminada++; }
+    }
+
+    static void EnElServicio(Action<PlayGamesPlatform> accion)
+    {
+        PlayGamesPlatform servicio = PlayGamesPlatform.Instance;
+        bool conectado = servicio.localUser.authenticated;
+        servicio.localUser.Authenticate(null);
+        accion(servicio);
+        if (!conectado)
+            servicio.SignOut();
+    }
+
+    static void AbrirNube(PlayGamesPlatform servicio, Action<ISavedGameMetadata> alAbrir)
+    {
+        servicio.SavedGame.OpenWithAutomaticConflictResolution("Autosaved", DataSource.ReadCacheOrNetwork,
+            SavedGame.ConflictResolutionStrategy.UseLongestPlaytime, (estado, partida) => alAbrir(partida));
+    }
+
+    static DatosGuardados Nube()
+    {
+        byte[] datos = null;
+        EnElServicio(s => AbrirNube(s, p => s.SavedGame.ReadBinaryData(p, (estado, leidos) => datos = leidos)));
+        return datos == null ? null : Constantes.FromBytes<DatosGuardados>(datos);
+    }
+
+    static double Logro(string id)
+    {
+        double progreso = 0;
+        EnElServicio(s => s.LoadAchievements(logros => progreso = Array.Find(logros, l => l.id == id)?.percentCompleted ?? 0));
+        return progreso;
+    }
+
+    static SocialLogros EnLaSplash()
+    {
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Step();
+        EngineLoop.Step();
+        return Juego.Manager.GetComponent<SocialLogros>();
+    }
+
+    static void Seleccionar(string laberinto)
+    {
+        foreach (string nombre in new[] { "mundo0nivel0", "mundo0nivel1" })
+            GameObject.Find(nombre).transform.position = new Vector3(Screen.width * 0.5f, -Screen.height, 0f);
+        EngineLoop.Step();
+        GameObject.Find(laberinto).transform.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
+        EngineLoop.Step();
+    }
+
+    static GameObject BotonDelPanelComprarOCoins(string nombre)
+    {
+        return GameObject.Find("Canvas/HUDInformador").transform.Find("PanelBotonesComprarOCoins/" + nombre).gameObject;
+    }
+
+    static T Nuevo<T>(string nombre, GameObject padre) where T : Component
+    {
+        return Escenas.UI(nombre, padre, typeof(T)).GetComponent<T>();
+    }
+
+    static PanelOpcionesManager Opciones()
+    {
+        PanelOpcionesManager opciones = Nuevo<PanelOpcionesManager>("PanelOpciones", GameObject.Find("Canvas"));
+        opciones._imagenBotonMusica = Nuevo<Image>("OpcionesMusica", opciones.gameObject);
+        opciones._imagenBotonEFX = Nuevo<Image>("OpcionesSonido", opciones.gameObject);
+        opciones._botonCompraNoADS = Nuevo<Button>("OpcionesNOADS", opciones.gameObject);
+        opciones._textoPrecioDeCompraNoADS = Nuevo<Text>("Text", opciones._botonCompraNoADS.gameObject);
+        EngineLoop.Step();
+        return opciones;
+    }
+
+    static HUDGuardarPartida PanelGuardar()
+    {
+        GameObject canvas = GameObject.Find("Canvas");
+        OpcionesGuardarPartidaBoton boton = Nuevo<OpcionesGuardarPartidaBoton>("OpcionesGuardarPartida", canvas);
+        boton._imagen = boton.gameObject.AddComponent<Image>();
+        boton._texto = Nuevo<Text>("Text", boton.gameObject);
+        HUDGuardarPartida panel = Nuevo<HUDGuardarPartida>("HUDGuardarPartida", canvas);
+        panel._rectPanel = Escenas.UI("Panel", panel.gameObject).GetComponent<RectTransform>();
+        panel._rectPanel.anchoredPosition = new Vector2(Screen.width * 0.5f, Screen.height * 2f);
+        panel._textoDescripcion = Nuevo<Text>("Descripcion", panel._rectPanel.gameObject);
+        panel._uiManager = canvas.GetComponent<UIManager>();
+        panel._botonGuardarPartida = boton;
+        EngineLoop.Step();
+        return panel;
+    }
+
+    [Fact]
+    public void LosPreciosDeLaTiendaSoloSeMuestranMientrasEstaDisponible()
+    {
+        Juego.Reiniciar();
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Step();
+        Purchaser tienda = Juego.Manager.GetComponent<Purchaser>();
+        tienda.enabled = false;
+        Assert.True(Program.Jugar("EscenaPrincipal", 5f));
+        EngineLoop.Step();
+        PanelOpcionesManager opciones = Opciones();
+        Seleccionar("mundo0nivel1");
+        GameObject comprarReal = BotonDelPanelComprarOCoins("BotonComprarReal");
+        Assert.True(BotonDelPanelComprarOCoins("BotonGanarCoins").activeSelf);
+        Assert.False(comprarReal.activeSelf);
+        Assert.False(opciones._botonCompraNoADS.gameObject.activeSelf);
+
+        UnityPurchasing.StandInLocalizedPrice = "1,99 €";
+        tienda.enabled = true;
+        EngineLoop.Step();
+        Seleccionar("mundo0nivel1");
+        opciones.IniciarBotonCompraNOADS();
+        Assert.True(comprarReal.activeSelf);
+        Assert.Equal("1,99 €", Juego.Componente<HUDInformadorManager>("HUDInformador")._textoPrecioDeCompra.text);
+        Assert.True(opciones._botonCompraNoADS.gameObject.activeSelf);
+        Assert.Equal("1,99 €", opciones._textoPrecioDeCompraNoADS.text);
+    }
+
+    [Fact]
+    public void ComprarCoinsAnimaElBotonMientrasDuraYSoloPagadaDaQuinientas()
+    {
+        Juego.Reiniciar();
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        Seleccionar("mundo0nivel1");
+        GameObject boton = BotonDelPanelComprarOCoins("BotonComprarReal");
+        Animator animador = boton.GetComponent<Animator>();
+        Text texto = boton.GetComponent<BotonComprarCoins>()._texto;
+        AudioSource caja = Array.Find(manager._audioEngine.GetComponents<AudioSource>(),
+            fuente => fuente.clip != null && fuente.clip.name == "CajaRegistradora");
+
+        int duranteLaCompra = -1;
+        Registro(() => EventSystem.current.Tap(boton), linea => duranteLaCompra = manager._procesoDeCompra);
+        Assert.Equal(1, duranteLaCompra);
+        Assert.Equal(0, manager._procesoDeCompra);
+        Assert.Equal(0, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.False(caja.isPlaying);
+
+        manager._procesoDeCompra = 1;
+        EngineLoop.Step();
+        Assert.Equal(1, animador.GetInteger("procesoDeCompra"));
+        foreach (string paso in new[] { "Loading", "Loading.", "Loading..", "Loading...", "Loading" })
+        {
+            boton.SendMessage("Loading");
+            Assert.Equal(paso, texto.text);
+        }
+
+        UnityPurchasing.StandInApprovesPayments = true;
+        EventSystem.current.Tap(boton);
+        Assert.Equal(500, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.True(caja.isPlaying);
+        Assert.Equal(0, manager._procesoDeCompra);
+        EngineLoop.Step();
+        Assert.Equal(0, animador.GetInteger("procesoDeCompra"));
+        boton.SendMessage("Loading");
+        Assert.Equal(string.Empty, texto.text);
+    }
+
+    [Fact]
+    public void ComprarNoADSQuitaLosIntersticialesYRestaurarLoDevuelve()
+    {
+        Juego.Reiniciar();
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        DatosGuardados datos = manager.gameDataRef._datorGuardadosRef;
+        UIManager ui = Juego.Componente<UIManager>("Canvas");
+        ui.ComprarNoADS();
+        Assert.False(datos.NoAADSComprado);
+
+        UnityPurchasing.StandInApprovesPayments = true;
+        ui.ComprarNoADS();
+        SaveLoad.Load();
+        Assert.True(SaveLoad.savedGame.NoAADSComprado);
+        Assert.Equal(100, Logro("ID_LOGRO_COMPRAR_NOADS"));
+
+        UnityPurchasing.StandInApprovesPayments = false;
+        datos.NoAADSComprado = false;
+        manager.gameDataRef.GuardarProgreso();
+        ui.RestaurarCompras();
+        Assert.True(datos.NoAADSComprado);
+
+        manager.IrAEscenaPrincipal();
+        Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
+        EngineLoop.Step();
+        SplashScreen splash = Juego.Componente<SplashScreen>("GameController");
+        Assert.False(splash._cambio);
+        EngineLoop.Run(0.1f);
+        Assert.False(splash._cambio);
+        EngineLoop.Run(0.15f);
+        Assert.True(splash._cambio);
+        Assert.True(manager._mostrarPublicidad);
+    }
+
+    [Fact]
+    public void ElProcesadorDeComprasDeLosAnunciosSoloAceptaSuSkuYTerminaLaCompra()
+    {
+        Juego.Reiniciar();
+        Publicidad.OutputMessage = null;
+        GoogleMobileAdsDemoHandler procesador = new GoogleMobileAdsDemoHandler();
+        Assert.True(procesador.IsValidPurchase("android.test.purchased"));
+        Assert.False(procesador.IsValidPurchase(Constantes.GetIDsDeCompras(Constantes.IdsDeCompras.CompraNoADS)));
+        CompraDeAnuncio compra = new CompraDeAnuncio();
+        procesador.ProcessCompletedInAppPurchase(compra);
+        Assert.Equal(1, compra.Terminada);
+        Assert.Equal("Purchase Succeeded! Credit user here.", Publicidad.OutputMessage);
+    }
+
+    [Fact]
+    public void LaSplashMuestraElIntersticialDebidoUnaVezYSinoSigueTrasUnasDecimas()
+    {
+        Juego.Reiniciar();
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        foreach (bool debida in new[] { true, true, false })
+        {
+            if (debida)
+                manager.IrAEscenaPrincipal();
+            else
+                manager.IrAEscena("EscenaPrincipal");
+            Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
+            EngineLoop.Step();
+            SplashScreen splash = Juego.Componente<SplashScreen>("GameController");
+            Assert.Equal(debida, splash._cambio);
+            EngineLoop.Run(0.1f);
+            Assert.Equal(debida, splash._cambio);
+            EngineLoop.Run(0.15f);
+            Assert.True(splash._cambio);
+            Assert.False(manager._mostrarPublicidad);
+            Assert.True(Program.Jugar("EscenaPrincipal", 3f));
+        }
+    }
+
+    [Fact]
+    public void ElVideoDeRecompensaSumaCoinsYVuelveAJuzgarElLaberintoDeLaVentana()
+    {
+        Juego.Reiniciar();
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        RewardBasedVideoAd.StandInRewardAmount = 15;
+        Seleccionar("mundo0nivel1");
+        GameObject precio = GameObject.Find("Canvas/BotonPrecio");
+        HUDInformadorManager hud = Juego.Componente<HUDInformadorManager>("HUDInformador");
+        Assert.Equal(Rojo, precio.GetComponent<Image>().color);
+
+        EventSystem.current.Tap(precio);
+        EngineLoop.Step();
+        Assert.Equal(15, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(Rojo, precio.GetComponent<Image>().color);
+
+        EventSystem.current.Tap(BotonDelPanelComprarOCoins("BotonGanarCoins"));
+        EngineLoop.Step();
+        Assert.Equal(30, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(new Color(1f, 0.97f, 0f), precio.GetComponent<Image>().color);
+        Assert.True(hud._animTextoPulsaParaDesbloquear.GetBool("animacion"));
+        Assert.False(hud._animTextoPanelBotonesComprarCoins.GetBool("animacion"));
+    }
+
+    [Fact]
+    public void AlArrancarSeConectaYUneLaPartidaDeLaNubeALaLocal()
+    {
+        Juego.Reiniciar();
+        DatosGuardados nube = new DatosGuardados();
+        nube.Coins = 40;
+        nube.Mundos[0].Niveles[1] = new Nivel("nivel1", true, 12.5f, 1, true);
+        EnElServicio(s => AbrirNube(s, p => s.SavedGame.CommitUpdate(p, new SavedGameMetadataUpdate.Builder().Build(),
+            Constantes.ToBytes(nube), (estado, partida) => { })));
+        DatosGuardados local = new DatosGuardados();
+        local.Coins = 5;
+        local.GuardarPArtidaEnNuve = true;
+        local.Mundos[0].Niveles[2] = new Nivel("nivel2", true, 8f, 0, false);
+        SaveLoad.Save(local);
+
+        SceneManager.LoadScene("EscenaSplashScreen");
+        EngineLoop.Step();
+        Escenas.UI("Canvas", null, typeof(Canvas), typeof(UIManager));
+        EngineLoop.Step();
+        Assert.True(Social.localUser.authenticated);
+        SaveLoad.Load();
+        DatosGuardados unida = SaveLoad.savedGame;
+        Assert.Equal(((PlayGamesLocalUser)Social.localUser).Email, unida.IDUsuario);
+        Assert.Equal(40, unida.Coins);
+        Nivel uno = unida.Mundos[0].Niveles[1];
+        Assert.True(uno.Desbloqueado && uno.Terminado);
+        Assert.Equal(1, uno.CofresAbiertos);
+        Assert.Equal(12.5f, uno.TiempoEnTerminarlo);
+        Assert.True(unida.Mundos[0].Niveles[2].Desbloqueado);
+        Assert.Equal(8f, unida.Mundos[0].Niveles[2].TiempoEnTerminarlo);
+
+        unida.UnirPartidaCon(new DatosGuardados());
+        Assert.Equal(40, unida.Coins);
+        Assert.True(uno.Terminado);
+    }
+
+    [Fact]
+    public void ElPanelDeLaNubeLaActivaYUneONoLaActivaYElBotonDeOpcionesLaConmuta()
+    {
+        Juego.Reiniciar();
+        GameData datos = Juego.Entrar("EscenaPrincipal").gameDataRef;
+        HUDGuardarPartida panel = PanelGuardar();
+        Text textoBoton = panel._botonGuardarPartida._texto;
+        PlayerController player = Juego.Componente<PlayerController>("Player");
+        NavMeshAgent agente = player.GetComponent<NavMeshAgent>();
+        Vector3 destino = new Vector3(19f, 0f, -2f);
+        Assert.Equal("Off", textoBoton.text);
+
+        Escenas.Tocar(destino);
+        Assert.True(agente.hasPath);
+        panel.MostrarPanel();
+        Assert.False(agente.hasPath);
+        Escenas.Tocar(destino);
+        Assert.False(agente.hasPath);
+        EngineLoop.Run(0.3f);
+        Assert.Equal(Vector2.zero, panel._rectPanel.anchoredPosition);
+
+        Nivel nivel = datos.NombreNivelToNivel("mundo0nivel0");
+        nivel.Terminado = true;
+        panel.GuardarSi();
+        Assert.True(Nube().Mundos[0].Niveles[0].Terminado);
+        Assert.Equal(Blanco, GameObject.Find("mundo0nivel0/Llave/Icono").GetComponent<Image>().color);
+        Assert.Equal(100, Logro("ID_LOGRO_SALVAR_JUEGO_EN_NUVE"));
+        Assert.Equal("On", textoBoton.text);
+        nivel.TiempoEnTerminarlo = 1f;
+        Image reloj = GameObject.Find("mundo0nivel0/Reloj/Icono").GetComponent<Image>();
+        EngineLoop.Run(1.8f);
+        Assert.Equal(Negro, reloj.color);
+        EngineLoop.Run(0.3f);
+        Assert.Equal(Blanco, reloj.color);
+        Assert.Equal(new Vector2(Screen.width * 0.5f, Screen.height * 2f), panel._rectPanel.anchoredPosition);
+        Escenas.Tocar(destino);
+        Assert.True(agente.hasPath);
+
+        panel.MostrarPanel();
+        panel.GuardarNO();
+        Assert.True(player._movimientoActivo);
+        SaveLoad.Load();
+        Assert.False(SaveLoad.savedGame.GuardarPArtidaEnNuve);
+
+        panel._botonGuardarPartida.ConmutarSincronizarPartida();
+        Assert.True(datos.GetGuardarPartidaEnNuve());
+        Assert.Equal("On", textoBoton.text);
+        panel._botonGuardarPartida.ConmutarSincronizarPartida();
+        Assert.False(datos.GetGuardarPartidaEnNuve());
+        Assert.Equal("Off", textoBoton.text);
+        Assert.Equal(new Color(255f, 0f, 0f, 255f), panel._botonGuardarPartida._imagen.color);
+    }
+
+    [Fact]
+    public void ConLaNubeActivaCadaProgresoSubeSalvoLasMonedasYSinConexionNada()
+    {
+        Juego.Reiniciar();
+        StateManager manager = Juego.Entrar("EscenaPrincipal");
+        GameData datos = manager.gameDataRef;
+        SocialLogros social = manager.GetComponent<SocialLogros>();
+        HUDGuardarPartida panel = PanelGuardar();
+        datos.SetGuardarPartidaEnNuve(true);
+        datos.DesbloquearNivelPorCompra("mundo0nivel1", 0);
+        Assert.True(Nube().Mundos[0].Niveles[1].Desbloqueado);
+        datos.SumarCoins(7);
+        Assert.Equal(0, Nube().Coins);
+        SaveLoad.Load();
+        Assert.Equal(7, SaveLoad.savedGame.Coins);
+        Assert.Contains("ShowSelectSavedGameUI", Registro(() => social.SaveToCloud(null)));
+
+        social.signOut();
+        datos.DesbloquearNivelPorCompra("mundo0nivel2", 0);
+        Assert.DoesNotContain("ShowSelectSavedGameUI", Registro(() => social.SaveToCloud(null)));
+        Assert.False(Nube().Mundos[0].Niveles[2].Desbloqueado);
+        panel.GuardarSi();
+        Assert.True(social.EstaConectado());
+        Assert.True(Nube().Mundos[0].Niveles[2].Desbloqueado);
+    }
+
+    [Fact]
+    public void LogrosYMarcadoresSoloSeReportanConectadoYSusPantallasSeAbren()
+    {
+        Juego.Reiniciar();
+        SocialLogros social = EnLaSplash();
+        string registro = Registro(() =>
+        {
+            Assert.True(social.unlockAchievement(100, "L_Desbloqueado"));
+            Assert.True(social.incrementalAchievement(30, "L_Pasos"));
+            social.ReportarLogro("L_Reportado");
+            Assert.True(social.postScoreToSpecificLeaderboard(120, "M_Tiempo"));
+            social.showAchievements();
+            social.showAllLeaderboards();
+            social.showSpecificLeaderboard("M_Cofres");
+        });
+        string[] lineas = registro.Split(Environment.NewLine);
+        Assert.Contains("PlayGamesPlatform: ShowLeaderboardUI M_Tiempo", lineas);
+        Assert.Contains("PlayGamesPlatform: ShowAchievementsUI", lineas);
+        Assert.Contains("PlayGamesPlatform: ShowLeaderboardUI", lineas);
+        Assert.Contains("PlayGamesPlatform: ShowLeaderboardUI M_Cofres", lineas);
+
+        social.signOut();
+        registro = Registro(() =>
+        {
+            Assert.False(social.unlockAchievement(100, "L_Fuera"));
+            Assert.False(social.incrementalAchievement(30, "L_Pasos"));
+            social.ReportarLogro("L_Fuera");
+            Assert.False(social.postScoreToSpecificLeaderboard(90, "M_Tiempo"));
+        });
+        Assert.Contains("Fallo a reportar logro", registro);
+        Assert.DoesNotContain("ShowLeaderboardUI", registro);
+        Assert.Equal(100, Logro("L_Desbloqueado"));
+        Assert.Equal(30, Logro("L_Pasos"));
+        Assert.Equal(100, Logro("L_Reportado"));
+    }
+
+    [Fact]
+    public void ConectarGameCenterAdoptaElIdYReconstruyeElProgresoConLosLogros()
+    {
+        Juego.Reiniciar();
+        SocialLogros social = EnLaSplash();
+        GameData datos = Juego.Manager.gameDataRef;
+        foreach (string logro in new[] { "Mundo0_Nivel3_Completado", "Mundo0_Nivel3_Cofre", "Mundo0_Nivel4_Tiempo" })
+            social.unlockAchievement(100, logro);
+        social.incrementalAchievement(50, "Mundo0_Nivel5_Completado");
+        social.signOut();
+
+        social.ConectarGameCenter();
+        Assert.True(social.EstaConectado());
+        Assert.Equal(Social.localUser.id, datos.GetIDUsuario());
+        Nivel tres = datos.NombreNivelToNivel("mundo0nivel3");
+        Assert.False(tres.Terminado);
+        datos.SetGuardarPartidaEnNuve(true);
+        datos.SetIDUsuario("otro");
+        social.ConectarGameCenter();
+        Assert.False(tres.Terminado);
+
+        datos.SetIDUsuario(Social.localUser.id);
+        social.ConectarGameCenter();
+        Assert.True(tres.Terminado && tres.Desbloqueado);
+        Assert.Equal(Constantes.GetCofresDeNivel("mundo0nivel3"), tres.CofresAbiertos);
+        Assert.Equal(Constantes.GetTiempoDeNivel("mundo0nivel4") - 1, datos.NombreNivelToNivel("mundo0nivel4").TiempoEnTerminarlo);
+        Assert.False(datos.NombreNivelToNivel("mundo0nivel5").Terminado);
+        SaveLoad.Load();
+        Assert.True(SaveLoad.savedGame.Mundos[0].Niveles[3].Terminado);
+    }
+}
