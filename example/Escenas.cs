@@ -68,6 +68,8 @@ public static class Escenas
 
         Objeto("GameController", null, typeof(SplashScreen));
         Objeto("Main Camera", null, typeof(Camera)).tag = "MainCamera";
+        // A cloud record merged at sign-in refreshes the maze buttons through the Canvas's UIManager.
+        Canvas().AddComponent<UIManager>();
     }
 
     static GameObject Suelo()
@@ -198,8 +200,8 @@ public static class Escenas
         GameObject raycast = Objeto("ColliderRaycast", player, typeof(BoxCollider));
         raycast.tag = "ColliderRaycast";
         BoxCollider cuerpo = raycast.GetComponent<BoxCollider>();
-        cuerpo.center = new Vector3(0f, 1f, 0f);
-        cuerpo.size = new Vector3(0.6f, 1.8f, 0.6f);
+        cuerpo.center = new Vector3(0f, 1.2f, 0f);
+        cuerpo.size = new Vector3(1.2f, 2.4f, 1.2f);
         cuerpo.isTrigger = true;
 
         Objeto("EventSystem", null, typeof(EventSystem));

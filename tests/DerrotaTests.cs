@@ -37,13 +37,6 @@ public class DerrotaTests
         return enemigo;
     }
 
-    static void CuerpoVisibleAlrededorDeLaCapsula()
-    {
-        BoxCollider cuerpo = Juego.Componente<BoxCollider>("Player/ColliderRaycast");
-        cuerpo.center = new Vector3(0f, 1.2f, 0f);
-        cuerpo.size = new Vector3(1.2f, 2.4f, 1.2f);
-    }
-
     static int[] TamanoPng(string ruta)
     {
         byte[] b = File.ReadAllBytes(ruta);
@@ -159,7 +152,6 @@ public class DerrotaTests
     {
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("mundo0nivel0");
-        CuerpoVisibleAlrededorDeLaCapsula();
         GameObject fantasma = Enemigo(typeof(iaFantasma), new Vector3(0f, 0f, 2f), 180f);
         EngineLoop.Step();
 
@@ -171,7 +163,6 @@ public class DerrotaTests
     {
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("mundo0nivel0");
-        CuerpoVisibleAlrededorDeLaCapsula();
         Enemigo(typeof(iaEsqueleto), new Vector3(0f, 0f, -3f), 0f);
         Enemigo(typeof(iaLobo), new Vector3(1.5f, 0f, 0f), 90f);
         GameObject muro = Escenas.Objeto("Muro", null, typeof(BoxCollider));
@@ -281,7 +272,6 @@ public class DerrotaTests
 
         Trampa("Pincho", Escenas.InicioLaberinto);
         Enemigo(typeof(iaFantasma), new Vector3(0f, 0f, 0.9f), 0f).GetComponent<BoxCollider>().isTrigger = true;
-        manager._estado = StateManager.EstadoDeJuego.MorirPorMirada;
         EngineLoop.Run(0.5f);
         Assert.False(Sonido(manager, "Gameover2").isPlaying);
         Assert.False(Sonido(manager, "Foto").isPlaying);

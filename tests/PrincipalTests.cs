@@ -277,7 +277,7 @@ public class PrincipalTests
         Assert.True(pausa.activeSelf && panel.GetBool("Ocultar"));
 
         PlayerController player = Juego.Componente<PlayerController>("Player");
-        Escenas.Tocar(new Vector3(0f, 0f, 1.5f));
+        Escenas.Tocar(new Vector3(0f, 0f, 3f));
         Assert.True(player._navAgent.hasPath);
         EngineLoop.ApplicationPause(true);
         Assert.False(player._navAgent.hasPath);

@@ -303,7 +303,6 @@ public class ServiciosTests
 
         SceneManager.LoadScene("EscenaSplashScreen");
         EngineLoop.Step();
-        Escenas.UI("Canvas", null, typeof(Canvas), typeof(UIManager));
         EngineLoop.Step();
         Assert.True(Social.localUser.authenticated);
         SaveLoad.Load();
