@@ -150,8 +150,9 @@ public class LaberintoTests
         AudioSource[] sonidos = ConSonido(cofre);
         datos.Coins = 500 - Pago(cofre);
 
-        Escenas.Tocar(Escenas.PosicionCofre * 2f);
+        Escenas.Tocar(Escenas.PosicionCofre + new Vector3(0f, 1f, 0f));
         JugarHasta(() => Controlador._cofresAbiertos == 1);
+        Assert.Equal(0f, Player.transform.position.y);
         Assert.Equal(500, datos.Coins);
         Assert.True(Disparado("CofreAzul/Modelo", "Abrir") && Disparado("CofreAzul/SpriteCoin", "Ejecutar"));
         Assert.True(sonidos[0].isPlaying && sonidos[1].isPlaying);

@@ -15,13 +15,14 @@ namespace UnityEngine
         public bool hasPath { get; private set; }
         public Vector3 velocity { get; set; }
 
-        // Setting it makes a straight path from the agent's position.
+        // Setting it makes a straight path from the agent's position to the point, put on the
+        // ground at the agent's own height as Unity puts it on the navigation mesh.
         public Vector3 destination
         {
             get => destinationPoint;
             set
             {
-                destinationPoint = value;
+                destinationPoint = new Vector3(value.x, transform.position.y, value.z);
                 hasPath = true;
                 stopped = false;
             }
