@@ -1,5 +1,5 @@
 // The start: loads the first scene as Unity would and plays frames, touching the screen the way a
-// player does: into the first maze from the hub, to the chest, the key and the exit, and home again.
+// player does: into the first maze from the hub, to both chests, the key and the exit, and home again.
 // Usage: dotnet run --project example [save folder]
 using System;
 using System.IO;
@@ -29,7 +29,8 @@ public static class Program
             return Fallo("the first maze did not load");
         Jugar(null, 0.5f);
 
-        Caminar(new Vector3(Escenas.PosicionCofre.x, 0f, Escenas.PosicionCofre.z - 0.8f));
+        Caminar(Escenas.PosicionCofre + new Vector3(0f, 0.5f, 0f));
+        Caminar(Escenas.PosicionSegundoCofre + new Vector3(0f, 0.5f, 0f));
         Caminar(new Vector3(Escenas.PosicionLlave.x, 0f, Escenas.PosicionLlave.z - 0.6f));
         Caminar(new Vector3(Escenas.PosicionFinal.x, 0f, Escenas.PosicionFinal.z - 1f));
         Jugar(null, 3f);

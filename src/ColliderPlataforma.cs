@@ -22,6 +22,9 @@ public class ColliderPlataforma : MonoBehaviour
 		// Only the Player sets the saved flag; the object is destroyed after one second.
 		if(other.gameObject.tag == "Player")
 		{
+            // The first time on the platform, the cloud-save question is asked.
+            if (!_manager.gameDataRef._datorGuardadosRef.PosicionamientoPlataforma)
+                FindObjectOfType<HUDGuardarPartida>().MostrarPanel();
             _manager.gameDataRef.PosicionamientoPlataformaATrue();
             Destroy(this.gameObject,1f);
 		}

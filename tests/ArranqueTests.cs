@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Linq;
 using Assets.Code.States;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -116,33 +118,29 @@ public class ArranqueTests
     }
 
     [Fact]
-    public void LaEscenaDelLogoAfinaElPixeladoYSuenaPorEventos()
+    public void LaEscenaDelLogoAfinaElPixeladoYSuenaTrasLaAnimacion()
     {
         Juego.Reiniciar();
         SceneManager.LoadScene("EscenaSplashScreenLogo");
         EngineLoop.Step();
-        EngineLoop.Step();
         GameObject camara = GameObject.Find("Main Camera");
         RetroPixel pixel = camara.GetComponent<RetroPixel>();
-        AudioSource sonido = camara.GetComponent<AudioSource>();
-        sonido.clip = Resources.Load<AudioClip>("Audio/Foto");
-        int[] pasos = { 3, 7, 15, 60, 200, 2000, 2000 };
-        foreach (int paso in pasos)
+        AudioSource[] logo = GameObject.Find("Logo").GetComponents<AudioSource>();
+        List<int> pasos = new List<int>();
+        float[] sonaron = new float[3];
+        bool revelado = false;
+        for (float t = 0f; t < 5.5f; t += EngineLoop.FrameTime, EngineLoop.Step())
         {
-            camara.SendMessage("CambioDePixelado");
-            Assert.Equal(paso, pixel.horizontalResolution);
-            Assert.Equal(paso, pixel.verticalResolution);
-            Assert.True(sonido.isPlaying);
+            if (pixel.horizontalResolution == pixel.verticalResolution && (pasos.Count == 0 || pasos[pasos.Count - 1] != pixel.horizontalResolution))
+                pasos.Add(pixel.horizontalResolution);
+            revelado |= pixel.horizontalResolution == 3 && camara.GetComponent<AudioSource>().isPlaying;
+            for (int i = 0; i < 3; i++)
+                if (logo[i].isPlaying && sonaron[i] == 0f)
+                    sonaron[i] = t;
         }
-
-        GameObject logo = GameObject.Find("Logo");
-        AudioSource[] fuentes = logo.GetComponents<AudioSource>();
-        string[] eventos = { "Play1", "Play2", "Play3" };
-        for (int i = 0; i < 3; i++)
-        {
-            fuentes[i].clip = Resources.Load<AudioClip>("Audio/Foto");
-            logo.SendMessage(eventos[i]);
-            Assert.True(fuentes[i].isPlaying);
-        }
+        Assert.Equal(new[] { 3, 7, 15, 60, 200, 2000 }, pasos);
+        Assert.True(revelado);
+        Assert.True(sonaron[0] > 2f && sonaron[0] < sonaron[1] && sonaron[1] < sonaron[2]);
+        Assert.Equal("EscenaSplashScreenLogo", SceneManager.GetActiveScene().name);
     }
 }

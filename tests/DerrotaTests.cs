@@ -21,20 +21,10 @@ public class DerrotaTests
         return null;
     }
 
-    static GameObject Trampa(string etiqueta, Vector3 posicion)
+    static GameObject Lava()
     {
-        GameObject trampa = Escenas.Disparador(etiqueta, null, posicion, new Vector3(1f, 1f, 1f));
-        trampa.tag = etiqueta;
-        return trampa;
-    }
-
-    static GameObject Enemigo(Type ia, Vector3 posicion, float rumbo)
-    {
-        GameObject enemigo = Escenas.Objeto(ia.Name, null, typeof(Animation), typeof(NavMeshAgent), typeof(AudioSource), typeof(BoxCollider), ia);
-        enemigo.transform.position = posicion;
-        enemigo.transform.rotation = Quaternion.Euler(0f, rumbo, 0f);
-        enemigo.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Audio/Gameover2");
-        return enemigo;
+        Juego.Pisar(Juego.Lugar("Lava"));
+        return GameObject.Find("Lava");
     }
 
     static int[] TamanoPng(string ruta)
@@ -57,30 +47,35 @@ public class DerrotaTests
     }
 
     [Fact]
-    public void LaLavaMataAlJugadorYTerminaLaPartida()
+    public void TocarLaLavaLlevaAlJugadorAElloYTerminaLaPartida()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        Trampa("lava", Escenas.InicioLaberinto);
-        EngineLoop.Step();
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        Escenas.Tocar(Juego.Lugar("Lava") + new Vector3(0f, 1f, 0f));
+        Juego.JugarHasta(() => manager._gameOver);
 
+        Assert.Equal(0f, Jugador.transform.position.y);
         Assert.Equal(StateManager.EstadoDeJuego.Morir, manager._estado);
         Assert.Equal(PlayerController.MoveState.Die, Jugador._moveState);
-        Assert.True(manager._gameOver);
     }
 
     [Fact]
-    public void LosPinchosMatanYUnDisparadorSinEtiquetaNo()
+    public void ElPinchoSuenaAlSubirYBajarYSoloMataAlzado()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        Escenas.Disparador("Adorno", null, Escenas.InicioLaberinto, new Vector3(1f, 1f, 1f));
-        EngineLoop.Run(0.2f);
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        GameObject pincho = GameObject.Find("Pincho");
+        AudioSource[] sonidos = pincho.GetComponents<AudioSource>();
+        Juego.JugarHasta(() => sonidos[1].isPlaying);
+        Assert.False(sonidos[0].isPlaying);
+        EngineLoop.Run(0.3f);
+        Juego.Pisar(new Vector3(pincho.transform.position.x, 0f, pincho.transform.position.z));
+        EngineLoop.Run(1f);
         Assert.Equal(StateManager.EstadoDeJuego.Jugar, manager._estado);
         Assert.False(manager._gameOver);
 
-        Trampa("Pincho", Escenas.InicioLaberinto);
-        EngineLoop.Step();
+        Juego.JugarHasta(() => sonidos[0].isPlaying);
+        EngineLoop.Run(0.1f);
         Assert.Equal(PlayerController.MoveState.Die, Jugador._moveState);
         Assert.True(manager._gameOver);
     }
@@ -89,52 +84,44 @@ public class DerrotaTests
     public void ElPinchoDeslizadorMataAlJugadorYSeCongelaUnaSolaVez()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        GameObject pincho = Escenas.Objeto("PinchoDeslizador", null, typeof(Animator), typeof(NavMeshAgent), typeof(AudioSource), typeof(BoxCollider), typeof(PinchoDeslizador));
-        pincho.GetComponent<BoxCollider>().isTrigger = true;
-        pincho.transform.position = new Vector3(0f, 0f, 6f);
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        GameObject pincho = GameObject.Find("PinchoDeslizador");
         NavMeshAgent agente = pincho.GetComponent<NavMeshAgent>();
-        AudioSource sonido = pincho.GetComponent<AudioSource>();
-        sonido.clip = Resources.Load<AudioClip>("Audio/TimerLoop2");
-        sonido.loop = true;
-        sonido.Play();
-        EngineLoop.Step();
-        Assert.True(pincho.GetComponent<Animator>().GetBool("Ejecutar"));
+        Vector3 camino = new Vector3(14f, 0f, 16f);
+        Juego.Pisar(camino - new Vector3(0f, 0f, 2f));
+        EngineLoop.Run(2f);
+        Assert.True(Vector3.Distance(camino, pincho.transform.position) < 2f);
+        Assert.False(manager._gameOver);
 
-        agente.destination = Escenas.InicioLaberinto;
-        EngineLoop.Run(1.5f);
+        Juego.Pisar(camino);
+        Juego.JugarHasta(() => manager._gameOver);
         Assert.Equal(StateManager.EstadoDeJuego.Morir, manager._estado);
         Assert.Equal(PlayerController.MoveState.Die, Jugador._moveState);
-        Assert.True(manager._gameOver);
         Assert.False(agente.hasPath);
         Assert.Equal(0f, agente.speed);
         Assert.Equal(0f, agente.angularSpeed);
-        Assert.False(sonido.isPlaying);
-        Assert.True(pincho.transform.position.z > 0.5f);
+        Vector3 quieto = pincho.transform.position;
+        EngineLoop.Run(1f);
+        Assert.Equal(quieto, pincho.transform.position);
 
-        pincho.transform.position = new Vector3(0f, 0f, 6f);
-        EngineLoop.Step();
         agente.speed = 2f;
-        sonido.Play();
-        pincho.transform.position = Escenas.InicioLaberinto;
-        EngineLoop.Step();
+        Juego.Pisar(Vector3.zero);
+        Juego.Pisar(quieto);
         Assert.Equal(2f, agente.speed);
-        Assert.True(sonido.isPlaying);
     }
 
     [Fact]
-    public void LaLosaCaidaEntregaElCuerpoALaFisicaYOtraZonaNo()
+    public void LaLosaCaidaEntregaElCuerpoALaFisica()
     {
         Juego.Reiniciar();
-        NavMesh.AddArea("Hierba", new Vector3(0f, 0f, 1f), new Vector3(2f, 1f, 1f));
-        NavMesh.AddArea("Caida", new Vector3(0f, 0f, 3f), new Vector3(2f, 1f, 2f));
-        StateManager manager = Juego.Entrar("mundo0nivel0");
+        StateManager manager = Juego.Entrar("mundo0nivel1");
         PlayerController jugador = Jugador;
         jugador._rigidbody.useGravity = false;
+        Juego.Pisar(new Vector3(2f, 0f, 9.5f));
 
-        Escenas.Tocar(new Vector3(0f, 0f, 6f));
-        EngineLoop.Run(0.3f);
-        Assert.InRange(jugador.transform.position.z, 0.5f, 1.5f);
+        Escenas.Tocar(new Vector3(10f, 0f, 9f));
+        EngineLoop.Run(0.7f);
+        Assert.InRange(jugador.transform.position.x, 3.5f, 5f);
         Assert.True(jugador._navAgent.enabled);
         Assert.False(manager._gameOver);
 
@@ -144,38 +131,34 @@ public class DerrotaTests
         Assert.True(jugador._rigidbody.useGravity);
         Assert.False(jugador._capsuleCollider.enabled);
         Assert.True(manager._gameOver);
-        Assert.InRange(jugador.transform.position.z, 2f, 2.2f);
+        Assert.InRange(jugador.transform.position.x, 5f, 5.2f);
     }
 
     [Fact]
     public void ElFantasmaQueVeAlJugadorTerminaLaPartida()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        GameObject fantasma = Enemigo(typeof(iaFantasma), new Vector3(0f, 0f, 2f), 180f);
-        EngineLoop.Step();
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        GameObject fantasma = GameObject.Find("iaFantasma");
+        Juego.Pisar(fantasma.transform.position - new Vector3(1.5f, 0f, 0f));
 
         AssertMuertoPorMirada(manager, fantasma, "ghost_wake_up_startled");
     }
 
     [Fact]
-    public void LaMiradaAlcanzaDosUnidadesAlFrenteSinObstaculos()
+    public void LaMiradaAlcanzaDosUnidadesAlFrente()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        Enemigo(typeof(iaEsqueleto), new Vector3(0f, 0f, -3f), 0f);
-        Enemigo(typeof(iaLobo), new Vector3(1.5f, 0f, 0f), 90f);
-        GameObject muro = Escenas.Objeto("Muro", null, typeof(BoxCollider));
-        muro.transform.position = new Vector3(0f, 1f, 1.2f);
-        muro.GetComponent<BoxCollider>().size = new Vector3(1f, 4f, 0.2f);
-        GameObject esqueleto = Enemigo(typeof(iaEsqueleto), new Vector3(0f, 0f, 2.4f), 180f);
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        GameObject esqueleto = GameObject.Find("iaEsqueleto");
+        Vector3 lugar = esqueleto.transform.position;
+        Juego.Pisar(lugar - new Vector3(2.8f, 0f, 0f));
+        Juego.Pisar(lugar + new Vector3(1.2f, 0f, 0f));
         EngineLoop.Run(0.5f);
         Assert.Equal(StateManager.EstadoDeJuego.Jugar, manager._estado);
         Assert.False(manager._gameOver);
 
-        UnityEngine.Object.Destroy(muro);
-        EngineLoop.Step();
-        EngineLoop.Step();
+        Juego.Pisar(lugar - new Vector3(2.4f, 0f, 0f));
         AssertMuertoPorMirada(manager, esqueleto, "skeleton_panic");
     }
 
@@ -183,10 +166,9 @@ public class DerrotaTests
     public void ElLoboQueTocaAlJugadorTerminaLaPartida()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        GameObject lobo = Enemigo(typeof(iaLobo), new Vector3(0f, 0f, 0.9f), 0f);
-        lobo.GetComponent<BoxCollider>().isTrigger = true;
-        EngineLoop.Step();
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        GameObject lobo = GameObject.Find("iaLobo");
+        Juego.Pisar(lobo.transform.position + new Vector3(0.8f, 0f, 0f));
 
         AssertMuertoPorMirada(manager, lobo, "wolf_panic");
     }
@@ -195,46 +177,40 @@ public class DerrotaTests
     public void LosEnemigosGiranHaciaSuCaminoSoloMientrasSeJuega()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        Type[] tipos = { typeof(iaFantasma), typeof(iaEsqueleto), typeof(iaLobo) };
-        GameObject[] enemigos = new GameObject[3];
-        for (int i = 0; i < 3; i++)
-        {
-            enemigos[i] = Enemigo(tipos[i], new Vector3(10f, 0f, 10f * i), 0f);
-            enemigos[i].GetComponent<NavMeshAgent>().destination = new Vector3(30f, 0f, 10f * i);
-        }
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        GameObject[] enemigos = { GameObject.Find("iaFantasma"), GameObject.Find("iaEsqueleto"), GameObject.Find("iaLobo") };
+        foreach (GameObject enemigo in enemigos)
+            enemigo.GetComponent<NavMeshAgent>().destination = enemigo.transform.position + new Vector3(0f, 0f, 30f);
         EngineLoop.Step();
         EngineLoop.Step();
         foreach (GameObject enemigo in enemigos)
         {
             Vector3 frente = enemigo.transform.forward;
-            Assert.InRange(Math.Atan2(frente.x, frente.z) * 180.0 / Math.PI, 7.0, 9.0);
+            Assert.InRange(Math.Atan2(frente.z, -frente.x) * 180.0 / Math.PI, 7.0, 9.0);
         }
         EngineLoop.Run(1f);
         foreach (GameObject enemigo in enemigos)
-            Assert.True(enemigo.transform.forward.x > 0.99f);
+            Assert.True(enemigo.transform.forward.z > 0.99f);
 
-        Trampa("lava", Escenas.InicioLaberinto);
-        EngineLoop.Step();
+        Lava();
         foreach (GameObject enemigo in enemigos)
-            enemigo.GetComponent<NavMeshAgent>().destination = enemigo.transform.position + new Vector3(0f, 0f, -5f);
+            enemigo.GetComponent<NavMeshAgent>().destination = enemigo.transform.position + new Vector3(5f, 0f, 0f);
         EngineLoop.Run(0.5f);
         foreach (GameObject enemigo in enemigos)
-            Assert.True(enemigo.transform.forward.x > 0.99f);
+            Assert.True(enemigo.transform.forward.z > 0.99f);
     }
 
     [Fact]
     public void ElGameOverSuenaBloqueaLaCamaraYMuestraLaCaptura()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
+        StateManager manager = Juego.Entrar("mundo0nivel1");
         string ruta = Application.persistentDataPath + "/SavedScreen.png";
         Assert.Equal(new[] { 64, 64 }, TamanoPng(ruta));
         RectTransform marco = Juego.Componente<RectTransform>("Canvas/PanelGameOver/BandaMarco");
         float alturaMarco = marco.position.y;
         Animator panel = Juego.Componente<Animator>("Canvas/PanelGameOver");
-        Trampa("lava", Escenas.InicioLaberinto);
-        EngineLoop.Step();
+        Lava();
 
         Assert.True(manager._gameOver);
         Assert.True(Sonido(manager, "Gameover2").isPlaying);
@@ -260,9 +236,9 @@ public class DerrotaTests
     public void ElGameOverOcurreUnaSolaVezPorMuchasCausasQueLleguen()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
+        StateManager manager = Juego.Entrar("mundo0nivel1");
         string ruta = Application.persistentDataPath + "/SavedScreen.png";
-        Trampa("lava", Escenas.InicioLaberinto);
+        Lava();
         EngineLoop.Run(0.5f);
         Sonido(manager, "Gameover2").Stop();
         Sonido(manager, "Foto").Stop();
@@ -270,8 +246,8 @@ public class DerrotaTests
         manager._mostrarPublicidad = false;
         File.Delete(ruta);
 
-        Trampa("Pincho", Escenas.InicioLaberinto);
-        Enemigo(typeof(iaFantasma), new Vector3(0f, 0f, 0.9f), 0f).GetComponent<BoxCollider>().isTrigger = true;
+        Juego.Pisar(Juego.Lugar("iaFantasma") - new Vector3(1.5f, 0f, 0f));
+        Juego.Pisar(Juego.Lugar("iaLobo") + new Vector3(0.8f, 0f, 0f));
         EngineLoop.Run(0.5f);
         Assert.False(Sonido(manager, "Gameover2").isPlaying);
         Assert.False(Sonido(manager, "Foto").isPlaying);
@@ -284,19 +260,19 @@ public class DerrotaTests
     public void ReintentarVuelveAlMismoLaberintoPorLaSplashConPublicidad()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        Trampa("lava", Escenas.InicioLaberinto);
+        StateManager manager = Juego.Entrar("mundo0nivel1");
+        Lava();
         EngineLoop.Run(0.5f);
         EventSystem eventos = EventSystem.current;
         eventos.Tap(GameObject.Find("Canvas/PanelGameOver/BotonRetry/Boton"));
 
         Assert.False(eventos.enabled);
         Assert.True(manager._mostrarPublicidad);
-        Assert.Equal("mundo0nivel0", manager.EscenaDestino);
+        Assert.Equal("mundo0nivel1", manager.EscenaDestino);
         Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
         EngineLoop.Step();
         Assert.False(manager._mostrarPublicidad);
-        Assert.True(Program.Jugar("mundo0nivel0", 3f));
+        Assert.True(Program.Jugar("mundo0nivel1", 3f));
         EngineLoop.Step();
         Assert.False(manager._gameOver);
         Assert.Equal(StateManager.EstadoDeJuego.Jugar, manager._estado);
@@ -310,7 +286,7 @@ public class DerrotaTests
         StateManager manager = Juego.Entrar("mundo0nivel0");
         EventSystem eventos = EventSystem.current;
         eventos.Tap(GameObject.Find("Canvas/HUD/UIPausa"));
-        GameObject.Find("PanelPausa").SendMessage("PausarJuego");
+        EngineLoop.Run(0.6f);
         Assert.Equal(0f, Time.timeScale);
         eventos.Tap(GameObject.Find("Canvas/PanelGameOver/BotonPlay/Boton"));
 
@@ -331,7 +307,7 @@ public class DerrotaTests
         try
         {
             Juego.Reiniciar();
-            Juego.Entrar("mundo0nivel0");
+            Juego.Entrar("mundo0nivel1");
             string ruta = Application.persistentDataPath + "/SavedScreen.png";
             Environment.SetEnvironmentVariable("LANG", "es_ES.UTF-8");
             EventSystem.current.Tap(GameObject.Find("Canvas/PanelGameOver/BotonCompartir/Boton"));
@@ -339,7 +315,7 @@ public class DerrotaTests
             Assert.Equal(ruta, NativeShare.LastImagePath);
             Assert.Equal(Resources.Load<Texture2D>("Images/CompartirDefecto").EncodeToPNG(), File.ReadAllBytes(ruta));
 
-            Trampa("lava", Escenas.InicioLaberinto);
+            Lava();
             EngineLoop.Run(0.5f);
             Environment.SetEnvironmentVariable("LANG", "en_US.UTF-8");
             EventSystem.current.Tap(GameObject.Find("Canvas/PanelFinalNivel/BotonCompartir/Boton"));

@@ -44,4 +44,38 @@ public static class Juego
     {
         return GameObject.Find(ruta).GetComponent<T>();
     }
+
+    public static Vector3 Lugar(string ruta)
+    {
+        return GameObject.Find(ruta).transform.position;
+    }
+
+    /// <summary>
+    /// Puts the player on the given point and plays a frame.
+    /// </summary>
+    public static void Pisar(Vector3 punto)
+    {
+        GameObject.Find("Player").transform.position = punto;
+        EngineLoop.Step();
+    }
+
+    /// <summary>
+    /// Plays frames until the condition holds, for at most ten seconds.
+    /// </summary>
+    public static void JugarHasta(Func<bool> condicion)
+    {
+        for (int i = 0; i < 300 && !condicion(); i++)
+            EngineLoop.Step();
+        Assert.True(condicion());
+    }
+
+    /// <summary>
+    /// Walks the player from the hub's tutorial latch onto the platform, until something stops it.
+    /// </summary>
+    public static void SubirALaPlataforma()
+    {
+        Pisar(Escenas.PosicionPestillo);
+        Escenas.Tocar(Escenas.PosicionPlataforma);
+        JugarHasta(() => !GameObject.Find("Player").GetComponent<NavMeshAgent>().hasPath);
+    }
 }

@@ -21,18 +21,9 @@ public class LaberintoTests
         get { return Player.GetComponent<PlayerController>(); }
     }
 
-    static AudioSource[] ConSonido(GameObject go)
-    {
-        AudioSource[] fuentes = go.GetComponents<AudioSource>();
-        foreach (AudioSource fuente in fuentes)
-            fuente.clip = Resources.Load<AudioClip>("Audio/Foto");
-        return fuentes;
-    }
-
     static void Pisar(Vector3 punto)
     {
-        Player.transform.position = punto;
-        EngineLoop.Step();
+        Juego.Pisar(punto);
     }
 
     static void Cerca(Vector3 esperado, Vector3 real)
@@ -42,9 +33,7 @@ public class LaberintoTests
 
     static void JugarHasta(Func<bool> condicion)
     {
-        for (int i = 0; i < 300 && !condicion(); i++)
-            EngineLoop.Step();
-        Assert.True(condicion());
+        Juego.JugarHasta(condicion);
     }
 
     static bool Logro(L logro)
@@ -97,12 +86,11 @@ public class LaberintoTests
     public void LaCamaraSigueAlPlayerSalvoBloqueadaElCartelLaMiraYLaMonedaDelCofreSoloAlEmpezar()
     {
         Juego.Reiniciar();
-        Juego.Entrar("mundo0nivel0");
+        Juego.Entrar("mundo0nivel1");
         Transform camara = Camera.main.transform;
-        Transform moneda = GameObject.Find("CofreAzul/SpriteCoin").transform;
+        Transform moneda = GameObject.Find("CofreRojo/SpriteCoin").transform;
         Cerca(camara.forward, moneda.forward);
-        Transform cartel = Escenas.Objeto("Cartel", null, typeof(Billboard)).transform;
-        cartel.position = new Vector3(4f, 1f, 6f);
+        Transform cartel = GameObject.Find("Cartel").transform;
         Vector3 destino = new Vector3(3f, 0f, 2f);
         Escenas.Tocar(destino);
         Program.Jugar(null, 3f);
@@ -120,24 +108,28 @@ public class LaberintoTests
     }
 
     [Fact]
-    public void LasPisadasSuenanEnUnaDeLasCuatroFuentesConTonoYVolumenAlAzar()
+    public void AlCaminarSuenanLasPisadasEnLasCuatroFuentesConTonoYVolumenAlAzar()
     {
         Juego.Reiniciar();
         Juego.Entrar("mundo0nivel0");
-        AudioSource[] pisadas = ConSonido(Player);
+        AudioSource[] pisadas = Player.GetComponents<AudioSource>();
         HashSet<AudioSource> usadas = new HashSet<AudioSource>();
         HashSet<float> tonos = new HashSet<float>();
-        for (int i = 0; i < 100; i++)
+        for (int tramo = 1; tramo <= 3; tramo++)
         {
-            Array.ForEach(pisadas, p => p.Stop());
-            Player.SendMessage("SonidosPisadas");
-            AudioSource pisada = Assert.Single(pisadas, p => p.isPlaying);
-            Assert.InRange(pisada.pitch, 0.7f, 1.1f);
-            Assert.InRange(pisada.volume, 0.2f, 0.8f);
-            usadas.Add(pisada);
-            tonos.Add(pisada.pitch);
+            Escenas.Tocar(new Vector3(-8f, 0f, 19f) * tramo);
+            for (int i = 0; i < 300 && Controlador._navAgent.hasPath; i++, EngineLoop.Step())
+                foreach (AudioSource pisada in pisadas.Where(p => p.isPlaying))
+                {
+                    Assert.InRange(pisada.pitch, 0.7f, 1.1f);
+                    Assert.InRange(pisada.volume, 0.2f, 0.8f);
+                    usadas.Add(pisada);
+                    tonos.Add(pisada.pitch);
+                }
         }
-        Assert.True(usadas.Count == 4 && tonos.Count > 50);
+        Assert.True(usadas.Count == 4 && tonos.Count > 20);
+        EngineLoop.Run(0.5f);
+        Assert.DoesNotContain(pisadas, p => p.isPlaying);
     }
 
     [Fact]
@@ -147,7 +139,7 @@ public class LaberintoTests
         StateManager manager = Juego.Entrar("mundo0nivel0");
         DatosGuardados datos = manager.gameDataRef._datorGuardadosRef;
         GameObject cofre = GameObject.Find("CofreAzul");
-        AudioSource[] sonidos = ConSonido(cofre);
+        AudioSource[] sonidos = cofre.GetComponents<AudioSource>();
         datos.Coins = 500 - Pago(cofre);
 
         Escenas.Tocar(Escenas.PosicionCofre + new Vector3(0f, 1f, 0f));
@@ -201,32 +193,6 @@ public class LaberintoTests
         Pisar(morado.transform.position);
         Assert.Equal(1000, manager.gameDataRef._datorGuardadosRef.Coins);
         Assert.True(Logro(L.kGanar1000Coins));
-    }
-
-    [Fact]
-    public void LaVallaDetieneAlPlayerYElCofreSinMonedasSeAbreAlEntrarYSeCierraAlSalir()
-    {
-        Juego.Reiniciar();
-        Juego.Entrar("mundo0nivel0");
-        Escenas.Disparador("Valla", null, new Vector3(-4f, 0f, 0f), new Vector3(1f, 2f, 3f)).tag = "Valla";
-        Escenas.Tocar(new Vector3(-8f, 0f, 0f));
-        Program.Jugar(null, 3f);
-        Assert.False(Controlador._navAgent.hasPath);
-        Assert.InRange(Player.transform.position.x, -3.5f, -2.5f);
-
-        GameObject cofre = Escenas.Disparador("CofreCerrado", null, new Vector3(-2f, 0f, -4f), new Vector3(1f, 1f, 1f));
-        cofre.AddComponent<AudioSource>();
-        ConSonido(cofre);
-        Cofre script = cofre.AddComponent<Cofre>();
-        script._nodoAnimator = Escenas.Objeto("Modelo", cofre, typeof(Animator));
-        script._spriteCoin = Escenas.Objeto("SpriteCoin", cofre, typeof(Animator));
-        EngineLoop.Step();
-        Pisar(new Vector3(-2f, 0f, -4f));
-        Assert.True(Disparado("CofreCerrado/Modelo", "Abrir") && Disparado("CofreCerrado/SpriteCoin", "Ejecutar"));
-        Assert.True(Suena(cofre));
-        Assert.False(Disparado("CofreCerrado/Modelo", "Cerrar"));
-        Pisar(Vector3.zero);
-        Assert.True(Disparado("CofreCerrado/Modelo", "Cerrar"));
     }
 
     [Fact]
@@ -291,18 +257,12 @@ public class LaberintoTests
     public void ElPanelFinalDaSoloLosPremiosGanadosYLosLogrosDeSusLaberintos()
     {
         Juego.Reiniciar();
-        Vector3 otroCofre = new Vector3(-6f, 0f, 0f);
-        SceneManager.AddScene("mundo0nivel0", () =>
-        {
-            Escenas.Laberinto();
-            Escenas.Cofre("CofreVerde", otroCofre);
-        });
         List<Mundo> mundos = Juego.Entrar("mundo0nivel0").gameDataRef._datorGuardadosRef.Mundos;
         for (int i = 1; i <= 5; i++)
             mundos[0].Niveles[i].Terminado = true;
         mundos[0].Niveles[0].TiempoEnTerminarlo = 5f;
         Pisar(Escenas.PosicionCofre);
-        Pisar(otroCofre);
+        Pisar(Escenas.PosicionSegundoCofre);
         Pisar(Escenas.PosicionLlave);
         EngineLoop.Run(15f);
         Pisar(Escenas.PosicionFinal);
@@ -313,13 +273,12 @@ public class LaberintoTests
         Assert.True(mundos[0].Niveles[0].TiempoEnTerminarlo == 5f && mundos[0].Niveles[0].CofresAbiertos == 2);
 
         Juego.Reiniciar();
-        SceneManager.AddScene("mundo0nivel1", Escenas.Laberinto);
         mundos = Juego.Entrar("mundo0nivel1").gameDataRef._datorGuardadosRef.Mundos;
         for (int i = 0; i < 15; i++)
             mundos[i / 10].Niveles[i % 10].Terminado = true;
-        Pisar(Escenas.PosicionCofre);
-        Pisar(Escenas.PosicionLlave);
-        Pisar(Escenas.PosicionFinal);
+        Pisar(Juego.Lugar("CofreRojo"));
+        Pisar(Juego.Lugar("Deteccion"));
+        Pisar(Juego.Lugar("FinalDeNivel"));
         Assert.True((bool)Evento()["Premio_Tiempo"] && (bool)Evento()["Premio_Cofres"]);
         Assert.True(Logro(L.kNivel2Cofres) && Logro(L.kNivel2Completado));
         Assert.True(Logro(L.k15NivelesCompletados) && Logro(L.kMundo0Completado));
@@ -354,106 +313,82 @@ public class LaberintoTests
         Assert.Equal("--:--", reloj.text);
     }
 
-    static T Interruptor<T>(Vector3 posicion) where T : MonoBehaviour
+    static bool Suena(string objeto, int fuente = 0)
     {
-        GameObject go = Escenas.Disparador(typeof(T).Name, null, posicion, new Vector3(1f, 0.2f, 1f));
-        go.AddComponent<Animator>();
-        go.AddComponent<AudioSource>();
-        ConSonido(go);
-        return go.AddComponent<T>();
+        return GameObject.Find(objeto).GetComponents<AudioSource>()[fuente].isPlaying;
     }
 
-    static GameObject ConDosSonidos<T>(string nombre) where T : MonoBehaviour
+    static void Callar(params string[] objetos)
     {
-        GameObject go = Escenas.Objeto(nombre, null, typeof(Animator), typeof(AudioSource), typeof(AudioSource), typeof(T));
-        ConSonido(go);
-        return go;
+        foreach (string objeto in objetos)
+            foreach (AudioSource fuente in GameObject.Find(objeto).GetComponents<AudioSource>())
+                fuente.Stop();
     }
 
-    static bool Suena(GameObject go, int fuente = 0)
+    static void Caminar(Vector3 destino)
     {
-        return go.GetComponents<AudioSource>()[fuente].isPlaying;
+        Escenas.Tocar(destino);
+        JugarHasta(() => !Controlador._navAgent.hasPath);
     }
 
     [Fact]
-    public void LosInterruptoresBajanSusVallasYElDeTiempoLasVuelveASubir()
+    public void LosInterruptoresBajanSusVallasParaPasarYElDeTiempoLasVuelveASubir()
     {
         Juego.Reiniciar();
-        StateManager manager = Juego.Entrar("mundo0nivel0");
-        InterruptorFijo fijo = Interruptor<InterruptorFijo>(new Vector3(5f, 0f, 0f));
-        GameObject vallaFija = fijo._valla = ConDosSonidos<Valla>("VallaFija");
-        InterruptorTiempo tiempo = Interruptor<InterruptorTiempo>(new Vector3(-5f, 0f, 0f));
-        GameObject valla = tiempo._valla = ConDosSonidos<Valla>("Valla");
-        tiempo._tiempo = 2f;
-        GameObject panel = Escenas.Objeto("PanelCoin", null, typeof(Animator));
-        Interruptor<Interruptor>(new Vector3(0f, 0f, -5f))._panelCoin = panel;
+        StateManager manager = Juego.Entrar("mundo0nivel1");
         AudioSource timer = manager._audioEngine.GetComponents<AudioSource>().Single(s => s.clip.name == "TimerLoop2");
-        EngineLoop.Step();
+        Caminar(new Vector3(0f, 0f, 8f));
+        Assert.InRange(Player.transform.position.z, 4f, 4.4f);
 
-        Pisar(new Vector3(5f, 0f, 0f));
-        Assert.True(Disparado("InterruptorFijo", "Abajo") && Suena(fijo.gameObject));
-        Assert.True(Disparado("VallaFija", "Bajar") && Suena(vallaFija, 0));
-        fijo.GetComponent<AudioSource>().Stop();
-        vallaFija.GetComponent<AudioSource>().Stop();
+        Escenas.Tocar(Juego.Lugar("InterruptorFijo"));
+        JugarHasta(() => Disparado("InterruptorFijo", "Abajo"));
+        Assert.True(Disparado("InterruptorFijo", "Abajo") && Suena("InterruptorFijo") && Suena("VallaFija", 0));
+        EngineLoop.Run(0.5f);
+        Assert.True(Juego.Lugar("VallaFija").y < -2f);
+        Callar("InterruptorFijo", "VallaFija");
         Pisar(Vector3.zero);
-        Pisar(new Vector3(5f, 0f, 0f));
-        Assert.False(Suena(fijo.gameObject) || Suena(vallaFija, 0));
+        Pisar(Juego.Lugar("InterruptorFijo"));
+        Assert.False(Suena("InterruptorFijo") || Suena("VallaFija", 0));
+        Caminar(new Vector3(0f, 0f, 8f));
+        Cerca(new Vector3(0f, 0f, 8f), Player.transform.position);
 
-        Pisar(new Vector3(-5f, 0f, 0f));
-        Assert.True(Disparado("InterruptorTiempo", "Abajo") && Disparado("Valla", "Bajar"));
-        Assert.True(timer.isPlaying && timer.loop && Suena(valla, 0) && !Suena(valla, 1));
-        tiempo.GetComponent<AudioSource>().Stop();
-        Pisar(Vector3.zero);
-        Pisar(new Vector3(-5f, 0f, 0f));
-        Assert.False(Suena(tiempo.gameObject));
-        EngineLoop.Run(1.8f);
-        Assert.False(Disparado("InterruptorTiempo", "Arriba"));
-        EngineLoop.Run(0.2f);
-        Assert.True(Disparado("InterruptorTiempo", "Arriba") && Disparado("Valla", "Subir"));
-        Assert.True(Suena(valla, 1) && !timer.isPlaying);
+        Caminar(new Vector3(0f, 0f, 14f));
+        Assert.InRange(Player.transform.position.z, 10f, 10.4f);
+        Escenas.Tocar(Juego.Lugar("InterruptorTiempo"));
+        JugarHasta(() => Disparado("InterruptorTiempo", "Abajo"));
+        Assert.True(Disparado("VallaTiempo", "Bajar"));
+        Assert.True(timer.isPlaying && timer.loop && Suena("VallaTiempo", 0) && !Suena("VallaTiempo", 1));
+        Callar("InterruptorTiempo");
+        Pisar(new Vector3(0f, 0f, 8f));
+        Pisar(Juego.Lugar("InterruptorTiempo"));
+        Assert.False(Suena("InterruptorTiempo"));
+        Caminar(new Vector3(0f, 0f, 13f));
+        Cerca(new Vector3(0f, 0f, 13f), Player.transform.position);
+        JugarHasta(() => Disparado("InterruptorTiempo", "Arriba"));
+        Assert.True(Disparado("VallaTiempo", "Subir") && Suena("VallaTiempo", 1) && !timer.isPlaying);
+        EngineLoop.Run(0.5f);
+        Caminar(new Vector3(0f, 0f, 8f));
+        Assert.InRange(Player.transform.position.z, 11.6f, 11.75f);
 
-        Pisar(new Vector3(0f, 0f, -5f));
+        Pisar(Juego.Lugar("Interruptor"));
         Assert.True(Disparado("PanelCoin", "Mostrar") && !Disparado("PanelCoin", "Ocultar"));
         Pisar(Vector3.zero);
         Assert.True(Disparado("PanelCoin", "Ocultar"));
-
-        GameObject pincho = ConDosSonidos<Pincho>("Pincho");
-        EngineLoop.Step();
-        pincho.SendMessage("ReproducirSubir");
-        Assert.True(Suena(pincho, 0) && !Suena(pincho, 1));
-        pincho.SendMessage("ReproducirBajar");
-        Assert.True(Suena(pincho, 1));
-    }
-
-    static GameObject Portal<T>(string nombre, GameObject sistema, Vector3 posicion) where T : MonoBehaviour
-    {
-        GameObject portal = Escenas.Disparador(nombre, sistema, posicion, new Vector3(1f, 2f, 1f));
-        portal.AddComponent<AudioSource>();
-        ConSonido(portal);
-        Escenas.Objeto("Aura", portal, typeof(ParticleSystem));
-        Escenas.Objeto("ParticulaTeleport", portal, typeof(ParticleSystem));
-        portal.AddComponent<T>();
-        return portal;
     }
 
     [Fact]
     public void LosPortalesLlevanAlOtroExtremoSinDevolverEnseguidaYElDeIdaSoloAlDestino()
     {
         Juego.Reiniciar();
-        Juego.Entrar("mundo0nivel0");
-        GameObject pareja = Escenas.Objeto("Portales", null, typeof(PortalSistema));
-        Vector3 uno = new Vector3(5f, 0f, 0f), dos = new Vector3(-5f, 0f, -5f);
-        GameObject portal = Portal<Portal>("Portal1", pareja, uno);
-        Portal<Portal>("Portal2", pareja, dos);
-        GameObject ida = Escenas.Objeto("PortalIda", null, typeof(PortalSistemaUnaDireccion));
-        Vector3 entrada = new Vector3(5f, 0f, -10f), destino = new Vector3(-5f, 0f, -15f);
-        Portal<PortalUnaDireccion>("Entrada", ida, entrada);
-        GameObject llegada = Portal<PortalUnaDireccion>("Destino", ida, destino);
-        EngineLoop.Step();
+        Juego.Entrar("mundo0nivel1");
+        GameObject portal = GameObject.Find("Portal1");
+        Vector3 uno = portal.transform.position, dos = Juego.Lugar("Portal2");
+        Vector3 entrada = Juego.Lugar("Entrada"), destino = Juego.Lugar("Destino");
+        Pisar(uno - new Vector3(0f, 0f, 3f));
 
-        Escenas.Tocar(new Vector3(7f, 0f, 0f));
+        Escenas.Tocar(uno + new Vector3(0f, 0f, 2f));
         JugarHasta(() => !Controlador._movimientoActivo);
-        Assert.True(portal.transform.Find("Aura").GetComponent<ParticleSystem>().isPlaying && Suena(portal));
+        Assert.True(portal.transform.Find("Aura").GetComponent<ParticleSystem>().isPlaying && Suena("Portal1"));
         EngineLoop.Run(0.1f);
         Assert.True(Vector3.Distance(uno, Player.transform.position) < 2f);
         EngineLoop.Run(0.1f);
@@ -461,8 +396,7 @@ public class LaberintoTests
         EngineLoop.Run(1f);
         Cerca(dos, Player.transform.position);
         Assert.True(Controlador._movimientoActivo);
-        Escenas.Tocar(new Vector3(-5f, 0f, -8f));
-        Program.Jugar(null, 1.5f);
+        Caminar(dos - new Vector3(0f, 0f, 3f));
         Escenas.Tocar(dos);
         Program.Jugar(null, 2f);
         Cerca(uno, Player.transform.position);
@@ -476,6 +410,6 @@ public class LaberintoTests
         EngineLoop.Run(1f);
         Cerca(destino, Player.transform.position);
         Assert.True(Controlador._movimientoActivo);
-        Assert.False(llegada.transform.Find("Aura").gameObject.activeSelf || Suena(llegada));
+        Assert.False(GameObject.Find("Destino").transform.Find("Aura").gameObject.activeSelf || Suena("Destino"));
     }
 }

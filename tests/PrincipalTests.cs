@@ -46,20 +46,9 @@ public class PrincipalTests
         return GameObject.Find(boton).GetComponent<Button>().interactable;
     }
 
-    static void Principal(Action extras)
+    static bool Disparado(string ruta, string disparador)
     {
-        SceneManager.AddScene("EscenaPrincipal", () => { Escenas.Principal(); extras(); });
-    }
-
-    static GameObject Mano(Vector3 lugar)
-    {
-        GameObject mano = Escenas.Disparador("ManoTutorial", null, lugar, new Vector3(1f, 1f, 1f));
-        mano.AddComponent<SpriteRenderer>();
-        mano.AddComponent<AudioSource>();
-        GameObject particula = Escenas.Objeto("Particula", mano, typeof(ParticleSystem), typeof(AudioSource));
-        particula.GetComponent<AudioSource>().clip = Resources.Load<AudioClip>("Audio/Foto");
-        mano.AddComponent<ManoTutorial>()._particulaDesaparecer = particula.GetComponent<ParticleSystem>();
-        return mano;
+        return Juego.Componente<Animator>(ruta).GetBool(disparador);
     }
 
     [Fact]
@@ -106,6 +95,9 @@ public class PrincipalTests
         Assert.Equal(segundo.transform.position.y, precio.transform.position.y);
         Assert.True(Muestra("PanelBotonesComprarOCoins"));
         Assert.Null(GameObject.Find("BotonGanarCoins"));
+        EventSystem.current.Tap(precio);
+        Assert.True(Sonido("GameNotification81").isPlaying);
+        Assert.Equal(0, Datos.Coins);
         Ventana(segundo, false);
         Assert.Equal(-Screen.height, precio.transform.position.y);
 
@@ -154,11 +146,15 @@ public class PrincipalTests
         Assert.True(Program.Jugar(null, 1.5f) && EventSystem.current.enabled);
         Assert.Equal("EscenaPrincipal", SceneManager.GetActiveScene().name);
 
-        EventSystem.current.Tap(GameObject.Find("mundo0nivel0"));
+        Ventana(GameObject.Find("mundo0nivel0"), false);
+        Ventana(GameObject.Find("mundo0nivel1"), true);
+        EventSystem.current.Tap(GameObject.Find("mundo0nivel1"));
         Assert.True(Sonido("GameNotification81").isPlaying);
         Assert.False(EventSystem.current.enabled);
         Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
-        Assert.True(Program.Jugar("mundo0nivel0", 3f));
+        Assert.True(Program.Jugar("mundo0nivel1", 3f));
+        EngineLoop.Step();
+        Assert.Equal("0/1", Juego.Componente<Text>("UICofre/UICofreNumero").text);
     }
 
     [Fact]
@@ -166,23 +162,17 @@ public class PrincipalTests
     {
         string carpeta = Juego.Reiniciar();
         Juego.Entrar("EscenaPrincipal");
-        GameObject panel = Escenas.UI("PanelOpciones", GameObject.Find("Canvas"), typeof(PanelOpcionesManager));
-        PanelOpcionesManager opciones = panel.GetComponent<PanelOpcionesManager>();
-        opciones._imagenBotonMusica = Escenas.UI("OpcionesMusica", panel, typeof(Image)).GetComponent<Image>();
-        opciones._imagenBotonEFX = Escenas.UI("OpcionesSonido", panel, typeof(Image)).GetComponent<Image>();
-        opciones._botonCompraNoADS = Escenas.UI("OpcionesNOADS", panel, typeof(Button)).GetComponent<Button>();
-        opciones._textoPrecioDeCompraNoADS = Escenas.UI("Precio", panel, typeof(Text)).GetComponent<Text>();
-        EngineLoop.Step();
+        PanelOpcionesManager opciones = Juego.Componente<PanelOpcionesManager>("PanelOpciones");
         Color rojo = new Color(255f, 0f, 0f, 255f), azul = new Color(0f, 255f, 192f, 255f);
         foreach (float volumen in new[] { -80f, -18f, -80f })
         {
-            opciones.MusicOffOn();
+            EventSystem.current.Tap(GameObject.Find("OpcionesMusica"));
             Assert.Equal(volumen, Volumen("VolBackground"));
             Assert.Equal(volumen < -20f ? rojo : azul, opciones._imagenBotonMusica.color);
         }
         foreach (float volumen in new[] { -80f, 0f })
         {
-            opciones.EFXOffOn();
+            EventSystem.current.Tap(GameObject.Find("OpcionesSonido"));
             Assert.Equal(volumen, Volumen("VolEFX"));
             Assert.Equal(volumen < 0f ? rojo : azul, opciones._imagenBotonEFX.color);
         }
@@ -215,30 +205,26 @@ public class PrincipalTests
     public void PisarElInterruptorDeOpcionesMuestraLosPaneles()
     {
         Juego.Reiniciar();
+        DatosGuardados guardados = new DatosGuardados();
+        guardados.PosicionamientoPlataforma = true;
+        SaveLoad.Save(guardados);
         Juego.Entrar("EscenaPrincipal");
-        Vector3 inicio = GameObject.Find("Player").transform.position;
-        GameObject interruptor = Escenas.Disparador("InterruptorOpciones", null, inicio + new Vector3(0f, 0f, 3f), new Vector3(1f, 0.2f, 1f));
-        Animator animator = interruptor.AddComponent<Animator>();
-        AudioSource sonido = interruptor.AddComponent<AudioSource>();
-        sonido.clip = Resources.Load<AudioClip>("Audio/Foto");
-        InterruptorOpciones script = interruptor.AddComponent<InterruptorOpciones>();
-        RectTransform opciones = script._rectPanelOpciones = Escenas.UI("PanelOpciones", GameObject.Find("Canvas")).GetComponent<RectTransform>();
-        script._hudInformadorScrip = Juego.Componente<HUDInformadorManager>("HUDInformador");
-        RectTransform informador = script._hudInformadorScrip.GetComponent<RectTransform>();
-        opciones.anchoredPosition = new Vector2(0f, -2120f);
-        informador.anchoredPosition = new Vector2(0f, 2120f);
+        RectTransform opciones = Juego.Componente<RectTransform>("PanelOpciones");
+        RectTransform informador = Juego.Componente<RectTransform>("HUDInformador");
+        AudioSource sonido = Juego.Componente<AudioSource>("InterruptorOpciones");
 
-        Escenas.Tocar(inicio + new Vector3(0f, 0f, 2.3f));
+        Escenas.Tocar(Escenas.PosicionInterruptorOpciones);
+        Juego.JugarHasta(() => Disparado("InterruptorOpciones", "Abajo"));
+        Assert.True(sonido.isPlaying && Sonido("Negativelowtonex2").isPlaying);
         EngineLoop.Run(1f);
-        Assert.True(animator.GetBool("Abajo") && sonido.isPlaying && Sonido("Negativelowtonex2").isPlaying);
         Assert.Equal(Vector2.zero, opciones.anchoredPosition);
         Assert.Equal(Vector2.zero, informador.anchoredPosition);
         Assert.True(Muestra("TextoDesbloqueado"));
 
-        EngineLoop.Run(1f);
-        Escenas.Tocar(inicio);
+        Escenas.Tocar(Escenas.PosicionPlataforma);
+        Juego.JugarHasta(() => Disparado("InterruptorOpciones", "Arriba"));
+        Assert.True(sonido.isPlaying && Sonido("RunCounterOneShot3").isPlaying);
         EngineLoop.Run(0.5f);
-        Assert.True(animator.GetBool("Arriba") && sonido.isPlaying && Sonido("RunCounterOneShot3").isPlaying);
         Assert.Equal(new Vector2(0f, -2120f), opciones.anchoredPosition);
         Assert.Equal(new Vector2(0f, 2120f), informador.anchoredPosition);
         Assert.False(Muestra("TextoDesbloqueado"));
@@ -249,13 +235,12 @@ public class PrincipalTests
     {
         Juego.Reiniciar();
         Juego.Entrar("EscenaPrincipal");
-        GameObject contenido = Escenas.UI("ContenidoOpciones", GameObject.Find("Canvas"));
+        Ventana(GameObject.Find("mundo0nivel0"), false);
         string[] textos = { "TextoRestaurarCompras", "TextoGuardar", "TextoDesliza", "TextoCreditos", "TextoDesliza" };
         string[] botones = { "OpcionesNOADS", "OpcionesGuardarPartida", "OpcionesMusica", "OpcionesCreditos", "OpcionesSonido" };
         for (int i = 0; i < botones.Length; i++)
         {
-            GameObject boton = Escenas.UI(botones[i], contenido, typeof(BoxCollider2D));
-            boton.GetComponent<BoxCollider2D>().size = new Vector2(300f, 150f);
+            GameObject boton = GameObject.Find(botones[i]);
             Ventana(boton, true);
             foreach (string texto in textos)
                 Assert.Equal(texto == textos[i], Muestra(texto));
@@ -264,19 +249,32 @@ public class PrincipalTests
     }
 
     [Fact]
-    public void LaPausaTurnaSusBotonesYLaInterrupcionParaElTiempoYLaRuta()
+    public void PausarDesdeElHUDParaElTiempoYElRelojYContinuarLosReanuda()
     {
         Juego.Reiniciar();
         Juego.Entrar("mundo0nivel0");
         GameObject pausa = GameObject.Find("Canvas/HUD/UIPausa");
         Animator panel = Juego.Componente<Animator>("PanelPausa");
+        PlayerController player = Juego.Componente<PlayerController>("Player");
+        Escenas.Tocar(new Vector3(3f, 0f, 6f));
         EventSystem.current.Tap(pausa);
         Assert.False(pausa.activeSelf || panel.GetBool("Ocultar"));
         Assert.True(panel.GetBool("Mostrar"));
+        EngineLoop.Run(0.6f);
+        Assert.Equal(0f, Time.timeScale);
+        Assert.False(player._navAgent.hasPath);
+        float parado = Time.timeSinceLevelLoad;
+        string reloj = Juego.Componente<Text>("UIContador").text;
+        EngineLoop.Run(2f);
+        Assert.Equal(parado, Time.timeSinceLevelLoad);
+        Assert.Equal(reloj, Juego.Componente<Text>("UIContador").text);
+
         EventSystem.current.Tap(GameObject.Find("Canvas/PanelPausa/BotonContinuar/Boton"));
         Assert.True(pausa.activeSelf && panel.GetBool("Ocultar"));
+        EngineLoop.Run(2f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.NotEqual(reloj, Juego.Componente<Text>("UIContador").text);
 
-        PlayerController player = Juego.Componente<PlayerController>("Player");
         Escenas.Tocar(new Vector3(0f, 0f, 3f));
         Assert.True(player._navAgent.hasPath);
         EngineLoop.ApplicationPause(true);
@@ -293,20 +291,15 @@ public class PrincipalTests
     public void LaManoDelTutorialAvanzaConCadaToqueYElPestilloLaRetiraParaSiempre()
     {
         string carpeta = Juego.Reiniciar();
-        Vector3 pestillo = new Vector3(19f, 0f, -3f);
-        Action extras = () =>
-        {
-            GameObject mano = Mano(new Vector3(19f, 0f, -6f));
-            Escenas.Disparador("Pestillo", null, pestillo, new Vector3(1f, 1f, 1f)).AddComponent<ManoTutorialPestillo>()._mano = mano;
-        };
-        Principal(extras);
         Juego.Entrar("EscenaPrincipal");
         Assert.True(Vector3.Distance(new Vector3(18.8516f, 16.33707f, -15.99484f), Camera.main.transform.position) < 2f);
         GameObject mano = GameObject.Find("ManoTutorial");
         Vector3[] lugares = { new Vector3(1.153f, 0f, 1.793f), new Vector3(1.575f, 0f, 3.899f), new Vector3(-1.176f, 0.322f, 9.168f) };
         foreach (Vector3 lugar in lugares)
         {
-            Assert.False(mano.GetComponent<SpriteRenderer>().enabled || mano.GetComponent<BoxCollider>().enabled);
+            Escenas.Tocar(mano.transform.position);
+            Juego.JugarHasta(() => !mano.GetComponent<BoxCollider>().enabled);
+            Assert.False(mano.GetComponent<SpriteRenderer>().enabled);
             Assert.True(mano.GetComponentInChildren<ParticleSystem>().isPlaying);
             Assert.True(mano.transform.Find("Particula").GetComponent<AudioSource>().isPlaying);
             EngineLoop.Run(0.9f);
@@ -314,50 +307,51 @@ public class PrincipalTests
             EngineLoop.Run(0.2f);
             Assert.Equal(lugar, mano.transform.position);
             Assert.True(mano.GetComponent<SpriteRenderer>().enabled && mano.GetComponent<BoxCollider>().enabled);
-            GameObject.Find("Player").transform.position = lugar;
-            EngineLoop.Step();
         }
-        Assert.True(mano == null);
+        Escenas.Tocar(mano.transform.position);
+        Juego.JugarHasta(() => mano == null);
         Assert.Equal(new object[] { 1, 2, 3, 4 }, Analytics.SentEvents.Where(e => e.name == "Tutorial").Select(e => e.data["Paso"]));
-        GameObject.Find("Player").transform.position = pestillo;
-        EngineLoop.Step();
+        Assert.True(Disparado("Obs_Cofres/Cofre/Modelo", "Abrir") && Disparado("Obs_Cofres/Cofre/SpriteCoin", "Ejecutar"));
+        Assert.True(Disparado("Obs_Cofres/Cofre/Modelo", "Cerrar"));
+        Escenas.Tocar(Escenas.PosicionPestillo);
+        Juego.JugarHasta(() => Datos.ManoDesaparecida);
         SaveLoad.Load();
         Assert.True(SaveLoad.savedGame.ManoDesaparecida);
 
         Juego.Reiniciar(carpeta);
-        Principal(extras);
         Juego.Entrar("EscenaPrincipal");
         Assert.Null(GameObject.Find("ManoTutorial"));
         Assert.True(Vector3.Distance(new Vector3(29.66364f, 26.49f, 7.6f), Camera.main.transform.position) < 2f);
     }
 
     [Fact]
-    public void LaPlataformaGuardaDondeEmpiezaElJugador()
+    public void LaPlataformaPreguntaUnaVezPorLaNubeYGuardaDondeEmpiezaElJugador()
     {
         string carpeta = Juego.Reiniciar();
-        Vector3 inicio = new Vector3(19f, 0f, -6f), destino = new Vector3(-10f, 0f, 10f);
-        Action extras = () =>
-        {
-            Escenas.Disparador("ColliderPlataforma", null, inicio + new Vector3(0f, 0f, 3f), new Vector3(1f, 0.2f, 1f)).AddComponent<ColliderPlataforma>();
-            GameObject posicion = Escenas.Objeto("PosicionPlataforma", null);
-            posicion.tag = "PosicionPlataforma";
-            posicion.transform.position = destino;
-            Escenas.Objeto("Cofre", Escenas.Objeto("Obs_Cofres", null));
-            GameObject hud = Escenas.UI("HUDGuardarPartida", GameObject.Find("Canvas"), typeof(HUDGuardarPartida));
-            hud.GetComponent<HUDGuardarPartida>()._textoDescripcion = Escenas.UI("Texto", hud, typeof(Text)).GetComponent<Text>();
-        };
-        Principal(extras);
         Juego.Entrar("EscenaPrincipal");
-        Escenas.Tocar(inicio + new Vector3(0f, 0f, 2.3f));
-        EngineLoop.Run(0.7f);
+        PlayerController player = Juego.Componente<PlayerController>("Player");
+        RectTransform pregunta = Juego.Componente<HUDGuardarPartida>("HUDGuardarPartida")._rectPanel;
+        Juego.SubirALaPlataforma();
+        Assert.True(player.transform.position.z < Escenas.PosicionColliderPlataforma.z);
+        Assert.False(player._movimientoActivo);
         SaveLoad.Load();
         Assert.True(SaveLoad.savedGame.PosicionamientoPlataforma);
-        Assert.NotNull(GameObject.Find("HUDGuardarPartida"));
+        EngineLoop.Run(0.3f);
+        Assert.Equal(Vector2.zero, pregunta.anchoredPosition);
+        Escenas.Tocar(Escenas.PosicionPlataforma);
+        Assert.False(player._navAgent.hasPath);
+
+        EventSystem.current.Tap(GameObject.Find("HUDGuardarPartida/Panel/BotonNo"));
+        Assert.True(Sonido("GameNotification81").isPlaying);
+        Assert.True(player._movimientoActivo);
+        SaveLoad.Load();
+        Assert.False(SaveLoad.savedGame.GuardarPArtidaEnNuve);
+        EngineLoop.Run(1f);
+        Assert.Null(GameObject.Find("ColliderPlataforma"));
 
         Juego.Reiniciar(carpeta);
-        Principal(extras);
         Juego.Entrar("EscenaPrincipal");
-        Assert.Equal(destino, GameObject.Find("Player").transform.position);
+        Assert.Equal(Escenas.PosicionPlataforma, GameObject.Find("Player").transform.position);
         Assert.Equal(0, GameObject.Find("Obs_Cofres").transform.childCount);
         Assert.Null(GameObject.Find("HUDGuardarPartida"));
         Assert.NotNull(GameObject.Find("ColliderPlataforma"));

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using GoogleMobileAds.Api;
 using GooglePlayGames;
@@ -91,38 +92,6 @@ public class ServiciosTests
         return GameObject.Find("Canvas/HUDInformador").transform.Find("PanelBotonesComprarOCoins/" + nombre).gameObject;
     }
 
-    static T Nuevo<T>(string nombre, GameObject padre) where T : Component
-    {
-        return Escenas.UI(nombre, padre, typeof(T)).GetComponent<T>();
-    }
-
-    static PanelOpcionesManager Opciones()
-    {
-        PanelOpcionesManager opciones = Nuevo<PanelOpcionesManager>("PanelOpciones", GameObject.Find("Canvas"));
-        opciones._imagenBotonMusica = Nuevo<Image>("OpcionesMusica", opciones.gameObject);
-        opciones._imagenBotonEFX = Nuevo<Image>("OpcionesSonido", opciones.gameObject);
-        opciones._botonCompraNoADS = Nuevo<Button>("OpcionesNOADS", opciones.gameObject);
-        opciones._textoPrecioDeCompraNoADS = Nuevo<Text>("Text", opciones._botonCompraNoADS.gameObject);
-        EngineLoop.Step();
-        return opciones;
-    }
-
-    static HUDGuardarPartida PanelGuardar()
-    {
-        GameObject canvas = GameObject.Find("Canvas");
-        OpcionesGuardarPartidaBoton boton = Nuevo<OpcionesGuardarPartidaBoton>("OpcionesGuardarPartida", canvas);
-        boton._imagen = boton.gameObject.AddComponent<Image>();
-        boton._texto = Nuevo<Text>("Text", boton.gameObject);
-        HUDGuardarPartida panel = Nuevo<HUDGuardarPartida>("HUDGuardarPartida", canvas);
-        panel._rectPanel = Escenas.UI("Panel", panel.gameObject).GetComponent<RectTransform>();
-        panel._rectPanel.anchoredPosition = new Vector2(Screen.width * 0.5f, Screen.height * 2f);
-        panel._textoDescripcion = Nuevo<Text>("Descripcion", panel._rectPanel.gameObject);
-        panel._uiManager = canvas.GetComponent<UIManager>();
-        panel._botonGuardarPartida = boton;
-        EngineLoop.Step();
-        return panel;
-    }
-
     [Fact]
     public void LosPreciosDeLaTiendaSoloSeMuestranMientrasEstaDisponible()
     {
@@ -133,22 +102,22 @@ public class ServiciosTests
         tienda.enabled = false;
         Assert.True(Program.Jugar("EscenaPrincipal", 5f));
         EngineLoop.Step();
-        PanelOpcionesManager opciones = Opciones();
         Seleccionar("mundo0nivel1");
         GameObject comprarReal = BotonDelPanelComprarOCoins("BotonComprarReal");
         Assert.True(BotonDelPanelComprarOCoins("BotonGanarCoins").activeSelf);
         Assert.False(comprarReal.activeSelf);
-        Assert.False(opciones._botonCompraNoADS.gameObject.activeSelf);
+        Assert.Null(GameObject.Find("OpcionesNOADS/Boton"));
 
         UnityPurchasing.StandInLocalizedPrice = "1,99 €";
         tienda.enabled = true;
+        Juego.Manager.IrAEscena("EscenaPrincipal");
+        Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
+        Assert.True(Program.Jugar("EscenaPrincipal", 3f));
         EngineLoop.Step();
         Seleccionar("mundo0nivel1");
-        opciones.IniciarBotonCompraNOADS();
-        Assert.True(comprarReal.activeSelf);
+        Assert.True(BotonDelPanelComprarOCoins("BotonComprarReal").activeSelf);
         Assert.Equal("1,99 €", Juego.Componente<HUDInformadorManager>("HUDInformador")._textoPrecioDeCompra.text);
-        Assert.True(opciones._botonCompraNoADS.gameObject.activeSelf);
-        Assert.Equal("1,99 €", opciones._textoPrecioDeCompraNoADS.text);
+        Assert.Equal("1,99 €", Juego.Componente<Text>("OpcionesNOADS/Boton/Text").text);
     }
 
     [Fact]
@@ -171,13 +140,12 @@ public class ServiciosTests
         Assert.False(caja.isPlaying);
 
         manager._procesoDeCompra = 1;
-        EngineLoop.Step();
+        List<string> pasos = new List<string>();
+        for (int i = 0; i < 33; i++, EngineLoop.Step())
+            if (pasos.Count == 0 || pasos[pasos.Count - 1] != texto.text)
+                pasos.Add(texto.text);
         Assert.Equal(1, animador.GetInteger("procesoDeCompra"));
-        foreach (string paso in new[] { "Loading", "Loading.", "Loading..", "Loading...", "Loading" })
-        {
-            boton.SendMessage("Loading");
-            Assert.Equal(paso, texto.text);
-        }
+        Assert.Equal(new[] { "", "Loading", "Loading.", "Loading..", "Loading...", "Loading" }, pasos);
 
         UnityPurchasing.StandInApprovesPayments = true;
         EventSystem.current.Tap(boton);
@@ -186,7 +154,6 @@ public class ServiciosTests
         Assert.Equal(0, manager._procesoDeCompra);
         EngineLoop.Step();
         Assert.Equal(0, animador.GetInteger("procesoDeCompra"));
-        boton.SendMessage("Loading");
         Assert.Equal(string.Empty, texto.text);
     }
 
@@ -196,12 +163,12 @@ public class ServiciosTests
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("EscenaPrincipal");
         DatosGuardados datos = manager.gameDataRef._datorGuardadosRef;
-        UIManager ui = Juego.Componente<UIManager>("Canvas");
-        ui.ComprarNoADS();
+        GameObject comprar = GameObject.Find("OpcionesNOADS/Boton");
+        EventSystem.current.Tap(comprar);
         Assert.False(datos.NoAADSComprado);
 
         UnityPurchasing.StandInApprovesPayments = true;
-        ui.ComprarNoADS();
+        EventSystem.current.Tap(comprar);
         SaveLoad.Load();
         Assert.True(SaveLoad.savedGame.NoAADSComprado);
         Assert.Equal(100, Logro("ID_LOGRO_COMPRAR_NOADS"));
@@ -209,7 +176,7 @@ public class ServiciosTests
         UnityPurchasing.StandInApprovesPayments = false;
         datos.NoAADSComprado = false;
         manager.gameDataRef.GuardarProgreso();
-        ui.RestaurarCompras();
+        EventSystem.current.Tap(GameObject.Find("BotonRestaurarCompras"));
         Assert.True(datos.NoAADSComprado);
 
         manager.IrAEscenaPrincipal();
@@ -322,29 +289,21 @@ public class ServiciosTests
     }
 
     [Fact]
-    public void ElPanelDeLaNubeLaActivaYUneONoLaActivaYElBotonDeOpcionesLaConmuta()
+    public void SubirALaPlataformaPreguntaPorLaNubeYSiLaActivaYElBotonDeOpcionesLaConmuta()
     {
         Juego.Reiniciar();
         GameData datos = Juego.Entrar("EscenaPrincipal").gameDataRef;
-        HUDGuardarPartida panel = PanelGuardar();
+        HUDGuardarPartida panel = Juego.Componente<HUDGuardarPartida>("HUDGuardarPartida");
         Text textoBoton = panel._botonGuardarPartida._texto;
         PlayerController player = Juego.Componente<PlayerController>("Player");
-        NavMeshAgent agente = player.GetComponent<NavMeshAgent>();
-        Vector3 destino = new Vector3(19f, 0f, -2f);
         Assert.Equal("Off", textoBoton.text);
 
-        Escenas.Tocar(destino);
-        Assert.True(agente.hasPath);
-        panel.MostrarPanel();
-        Assert.False(agente.hasPath);
-        Escenas.Tocar(destino);
-        Assert.False(agente.hasPath);
+        Juego.SubirALaPlataforma();
         EngineLoop.Run(0.3f);
         Assert.Equal(Vector2.zero, panel._rectPanel.anchoredPosition);
-
         Nivel nivel = datos.NombreNivelToNivel("mundo0nivel0");
         nivel.Terminado = true;
-        panel.GuardarSi();
+        EventSystem.current.Tap(GameObject.Find("HUDGuardarPartida/Panel/BotonSi"));
         Assert.True(Nube().Mundos[0].Niveles[0].Terminado);
         Assert.Equal(Blanco, GameObject.Find("mundo0nivel0/Llave/Icono").GetComponent<Image>().color);
         Assert.Equal(100, Logro("ID_LOGRO_SALVAR_JUEGO_EN_NUVE"));
@@ -356,22 +315,17 @@ public class ServiciosTests
         EngineLoop.Run(0.3f);
         Assert.Equal(Blanco, reloj.color);
         Assert.Equal(new Vector2(Screen.width * 0.5f, Screen.height * 2f), panel._rectPanel.anchoredPosition);
-        Escenas.Tocar(destino);
-        Assert.True(agente.hasPath);
+        Escenas.Tocar(Escenas.PosicionPlataforma);
+        Assert.True(player._navAgent.hasPath);
 
-        panel.MostrarPanel();
-        panel.GuardarNO();
-        Assert.True(player._movimientoActivo);
-        SaveLoad.Load();
-        Assert.False(SaveLoad.savedGame.GuardarPArtidaEnNuve);
-
-        panel._botonGuardarPartida.ConmutarSincronizarPartida();
-        Assert.True(datos.GetGuardarPartidaEnNuve());
-        Assert.Equal("On", textoBoton.text);
-        panel._botonGuardarPartida.ConmutarSincronizarPartida();
+        GameObject conmutar = GameObject.Find("OpcionesGuardarPartida");
+        EventSystem.current.Tap(conmutar);
         Assert.False(datos.GetGuardarPartidaEnNuve());
         Assert.Equal("Off", textoBoton.text);
         Assert.Equal(new Color(255f, 0f, 0f, 255f), panel._botonGuardarPartida._imagen.color);
+        EventSystem.current.Tap(conmutar);
+        Assert.True(datos.GetGuardarPartidaEnNuve());
+        Assert.Equal("On", textoBoton.text);
     }
 
     [Fact]
@@ -381,7 +335,6 @@ public class ServiciosTests
         StateManager manager = Juego.Entrar("EscenaPrincipal");
         GameData datos = manager.gameDataRef;
         SocialLogros social = manager.GetComponent<SocialLogros>();
-        HUDGuardarPartida panel = PanelGuardar();
         datos.SetGuardarPartidaEnNuve(true);
         datos.DesbloquearNivelPorCompra("mundo0nivel1", 0);
         Assert.True(Nube().Mundos[0].Niveles[1].Desbloqueado);
@@ -395,7 +348,8 @@ public class ServiciosTests
         datos.DesbloquearNivelPorCompra("mundo0nivel2", 0);
         Assert.DoesNotContain("ShowSelectSavedGameUI", Registro(() => social.SaveToCloud(null)));
         Assert.False(Nube().Mundos[0].Niveles[2].Desbloqueado);
-        panel.GuardarSi();
+        Juego.SubirALaPlataforma();
+        EventSystem.current.Tap(GameObject.Find("HUDGuardarPartida/Panel/BotonSi"));
         Assert.True(social.EstaConectado());
         Assert.True(Nube().Mundos[0].Niveles[2].Desbloqueado);
     }

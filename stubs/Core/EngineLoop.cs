@@ -25,7 +25,9 @@ namespace UnityEngine
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 Animator animator = go.GetComponent<Animator>();
-                if (animator != null && animator.enabled) Lifecycle.SendToEnabled(go, "OnAnimatorMove");
+                if (animator == null || !animator.enabled) continue;
+                animator.Advance();
+                Lifecycle.SendToEnabled(go, "OnAnimatorMove");
             }
             Lifecycle.SendToEnabled("LateUpdate");          // 8
             Lifecycle.SendToEnabled("OnGUI");

@@ -39,6 +39,7 @@ namespace UnityEngine.SceneManagement
                 if (!go.destroyed && go.transform.parent is null && !go.dontDestroyOnLoad) Object.DestroyNow(go);
             activeName = name;
             Time.sinceLevelD = 0;
+            NavMesh.ClearAreas();
             building = true;
             try
             {

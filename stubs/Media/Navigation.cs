@@ -116,6 +116,9 @@ namespace UnityEngine
             return index;
         }
 
+        // Called by a scene load: the marked areas belonged to the scene that is left.
+        internal static void ClearAreas() { areaBoxes.Clear(); }
+
         // The area under a point: the first box whose x and z span hold it.
         internal static int AreaAt(Vector3 p)
         {
