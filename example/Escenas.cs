@@ -553,6 +553,17 @@ public static class Escenas
     }
 
     /// <summary>
+    /// A finger sliding a list up by the given number of places, as the list's ScrollRect moves
+    /// its content.
+    /// </summary>
+    public static void Deslizar(string lista, int lugares)
+    {
+        Transform contenido = GameObject.Find(lista).transform;
+        contenido.position = contenido.position + new Vector3(0f, 300f * lugares, 0f);
+        EngineLoop.Step();
+    }
+
+    /// <summary>
     /// A finger on the screen over the given point of the world, as the main camera sees it.
     /// </summary>
     public static void Tocar(Vector3 puntoDelMundo)

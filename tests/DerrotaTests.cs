@@ -21,10 +21,9 @@ public class DerrotaTests
         return null;
     }
 
-    static GameObject Lava()
+    static void Lava()
     {
         Juego.Pisar(Juego.Lugar("Lava"));
-        return GameObject.Find("Lava");
     }
 
     static int[] TamanoPng(string ruta)

@@ -21,19 +21,9 @@ public class LaberintoTests
         get { return Player.GetComponent<PlayerController>(); }
     }
 
-    static void Pisar(Vector3 punto)
-    {
-        Juego.Pisar(punto);
-    }
-
     static void Cerca(Vector3 esperado, Vector3 real)
     {
         Assert.True(Vector3.Distance(esperado, real) < 0.01f, esperado + " / " + real);
-    }
-
-    static void JugarHasta(Func<bool> condicion)
-    {
-        Juego.JugarHasta(condicion);
     }
 
     static bool Logro(L logro)
@@ -143,7 +133,7 @@ public class LaberintoTests
         datos.Coins = 500 - Pago(cofre);
 
         Escenas.Tocar(Escenas.PosicionCofre + new Vector3(0f, 1f, 0f));
-        JugarHasta(() => Controlador._cofresAbiertos == 1);
+        Juego.JugarHasta(() => Controlador._cofresAbiertos == 1);
         Assert.Equal(0f, Player.transform.position.y);
         Assert.Equal(500, datos.Coins);
         Assert.True(Disparado("CofreAzul/Modelo", "Abrir") && Disparado("CofreAzul/SpriteCoin", "Ejecutar"));
@@ -157,8 +147,8 @@ public class LaberintoTests
         Assert.False(Controlador._navAgent.hasPath);
         Assert.True(Player.transform.position.z < Escenas.PosicionCofre.z);
 
-        Pisar(Vector3.zero);
-        Pisar(Escenas.PosicionCofre);
+        Juego.Pisar(Vector3.zero);
+        Juego.Pisar(Escenas.PosicionCofre);
         Assert.Equal(500, datos.Coins);
         Assert.Equal(1, Controlador._cofresAbiertos);
     }
@@ -190,7 +180,7 @@ public class LaberintoTests
 
         GameObject morado = cofres[600];
         manager.gameDataRef._datorGuardadosRef.Coins = 1000 - Pago(morado);
-        Pisar(morado.transform.position);
+        Juego.Pisar(morado.transform.position);
         Assert.Equal(1000, manager.gameDataRef._datorGuardadosRef.Coins);
         Assert.True(Logro(L.kGanar1000Coins));
     }
@@ -211,7 +201,7 @@ public class LaberintoTests
 
         GameObject llave = GameObject.Find("Deteccion").transform.parent.gameObject;
         Escenas.Tocar(Escenas.PosicionLlave - new Vector3(0f, 0f, 0.6f));
-        JugarHasta(() => manager.gameDataRef._datorGuardadosRef.LlaveConseguida);
+        Juego.JugarHasta(() => manager.gameDataRef._datorGuardadosRef.LlaveConseguida);
         Assert.Equal(1f, Juego.Componente<Image>("HUD/UILlave").color.a);
         Assert.True(Disparado("HUD/UILlave", "Activar"));
         Assert.True(Juego.Componente<ParticleSystem>("FinalDeNivel/ParticulaBasica").isPlaying);
@@ -221,7 +211,7 @@ public class LaberintoTests
         Assert.True(llave == null);
 
         Escenas.Tocar(anteSalida);
-        JugarHasta(() => !contador._partidaActiva);
+        Juego.JugarHasta(() => !contador._partidaActiva);
         float tiempo = Time.timeSinceLevelLoad;
         Assert.False(Controlador._movimientoActivo);
         Assert.True(manager._audioEngine.GetComponents<AudioSource>().Single(s => s.clip.name == "Congrats").isPlaying);
@@ -261,11 +251,11 @@ public class LaberintoTests
         for (int i = 1; i <= 5; i++)
             mundos[0].Niveles[i].Terminado = true;
         mundos[0].Niveles[0].TiempoEnTerminarlo = 5f;
-        Pisar(Escenas.PosicionCofre);
-        Pisar(Escenas.PosicionSegundoCofre);
-        Pisar(Escenas.PosicionLlave);
+        Juego.Pisar(Escenas.PosicionCofre);
+        Juego.Pisar(Escenas.PosicionSegundoCofre);
+        Juego.Pisar(Escenas.PosicionLlave);
         EngineLoop.Run(15f);
-        Pisar(Escenas.PosicionFinal);
+        Juego.Pisar(Escenas.PosicionFinal);
         Assert.True(!(bool)Evento()["Premio_Tiempo"] && (bool)Evento()["Premio_Cofres"]);
         Assert.True(Disparado("PanelFinalNivel/Reloj", "NoPremio") && !Disparado("PanelFinalNivel/Reloj", "Premio"));
         Assert.True(Disparado("PanelFinalNivel/Cofre", "Premio") && Logro(L.kNivel1Cofres) && Logro(L.k5NivelesCompletados));
@@ -276,9 +266,9 @@ public class LaberintoTests
         mundos = Juego.Entrar("mundo0nivel1").gameDataRef._datorGuardadosRef.Mundos;
         for (int i = 0; i < 15; i++)
             mundos[i / 10].Niveles[i % 10].Terminado = true;
-        Pisar(Juego.Lugar("CofreRojo"));
-        Pisar(Juego.Lugar("Deteccion"));
-        Pisar(Juego.Lugar("FinalDeNivel"));
+        Juego.Pisar(Juego.Lugar("CofreRojo"));
+        Juego.Pisar(Juego.Lugar("Deteccion"));
+        Juego.Pisar(Juego.Lugar("FinalDeNivel"));
         Assert.True((bool)Evento()["Premio_Tiempo"] && (bool)Evento()["Premio_Cofres"]);
         Assert.True(Logro(L.kNivel2Cofres) && Logro(L.kNivel2Completado));
         Assert.True(Logro(L.k15NivelesCompletados) && Logro(L.kMundo0Completado));
@@ -328,7 +318,7 @@ public class LaberintoTests
     static void Caminar(Vector3 destino)
     {
         Escenas.Tocar(destino);
-        JugarHasta(() => !Controlador._navAgent.hasPath);
+        Juego.JugarHasta(() => !Controlador._navAgent.hasPath);
     }
 
     [Fact]
@@ -341,13 +331,13 @@ public class LaberintoTests
         Assert.InRange(Player.transform.position.z, 4f, 4.4f);
 
         Escenas.Tocar(Juego.Lugar("InterruptorFijo"));
-        JugarHasta(() => Disparado("InterruptorFijo", "Abajo"));
+        Juego.JugarHasta(() => Disparado("InterruptorFijo", "Abajo"));
         Assert.True(Disparado("InterruptorFijo", "Abajo") && Suena("InterruptorFijo") && Suena("VallaFija", 0));
         EngineLoop.Run(0.5f);
         Assert.True(Juego.Lugar("VallaFija").y < -2f);
         Callar("InterruptorFijo", "VallaFija");
-        Pisar(Vector3.zero);
-        Pisar(Juego.Lugar("InterruptorFijo"));
+        Juego.Pisar(Vector3.zero);
+        Juego.Pisar(Juego.Lugar("InterruptorFijo"));
         Assert.False(Suena("InterruptorFijo") || Suena("VallaFija", 0));
         Caminar(new Vector3(0f, 0f, 8f));
         Cerca(new Vector3(0f, 0f, 8f), Player.transform.position);
@@ -355,24 +345,24 @@ public class LaberintoTests
         Caminar(new Vector3(0f, 0f, 14f));
         Assert.InRange(Player.transform.position.z, 10f, 10.4f);
         Escenas.Tocar(Juego.Lugar("InterruptorTiempo"));
-        JugarHasta(() => Disparado("InterruptorTiempo", "Abajo"));
+        Juego.JugarHasta(() => Disparado("InterruptorTiempo", "Abajo"));
         Assert.True(Disparado("VallaTiempo", "Bajar"));
         Assert.True(timer.isPlaying && timer.loop && Suena("VallaTiempo", 0) && !Suena("VallaTiempo", 1));
         Callar("InterruptorTiempo");
-        Pisar(new Vector3(0f, 0f, 8f));
-        Pisar(Juego.Lugar("InterruptorTiempo"));
+        Juego.Pisar(new Vector3(0f, 0f, 8f));
+        Juego.Pisar(Juego.Lugar("InterruptorTiempo"));
         Assert.False(Suena("InterruptorTiempo"));
         Caminar(new Vector3(0f, 0f, 13f));
         Cerca(new Vector3(0f, 0f, 13f), Player.transform.position);
-        JugarHasta(() => Disparado("InterruptorTiempo", "Arriba"));
+        Juego.JugarHasta(() => Disparado("InterruptorTiempo", "Arriba"));
         Assert.True(Disparado("VallaTiempo", "Subir") && Suena("VallaTiempo", 1) && !timer.isPlaying);
         EngineLoop.Run(0.5f);
         Caminar(new Vector3(0f, 0f, 8f));
         Assert.InRange(Player.transform.position.z, 11.6f, 11.75f);
 
-        Pisar(Juego.Lugar("Interruptor"));
+        Juego.Pisar(Juego.Lugar("Interruptor"));
         Assert.True(Disparado("PanelCoin", "Mostrar") && !Disparado("PanelCoin", "Ocultar"));
-        Pisar(Vector3.zero);
+        Juego.Pisar(Vector3.zero);
         Assert.True(Disparado("PanelCoin", "Ocultar"));
     }
 
@@ -384,10 +374,10 @@ public class LaberintoTests
         GameObject portal = GameObject.Find("Portal1");
         Vector3 uno = portal.transform.position, dos = Juego.Lugar("Portal2");
         Vector3 entrada = Juego.Lugar("Entrada"), destino = Juego.Lugar("Destino");
-        Pisar(uno - new Vector3(0f, 0f, 3f));
+        Juego.Pisar(uno - new Vector3(0f, 0f, 3f));
 
         Escenas.Tocar(uno + new Vector3(0f, 0f, 2f));
-        JugarHasta(() => !Controlador._movimientoActivo);
+        Juego.JugarHasta(() => !Controlador._movimientoActivo);
         Assert.True(portal.transform.Find("Aura").GetComponent<ParticleSystem>().isPlaying && Suena("Portal1"));
         EngineLoop.Run(0.1f);
         Assert.True(Vector3.Distance(uno, Player.transform.position) < 2f);
@@ -401,7 +391,7 @@ public class LaberintoTests
         Program.Jugar(null, 2f);
         Cerca(uno, Player.transform.position);
 
-        Pisar(entrada);
+        Juego.Pisar(entrada);
         Assert.False(Controlador._movimientoActivo);
         EngineLoop.Run(0.1f);
         Cerca(entrada, Player.transform.position);

@@ -35,12 +35,6 @@ public class PrincipalTests
         return mezclador.GetFloat(grupo, out valor) ? valor : float.NaN;
     }
 
-    static void Ventana(GameObject boton, bool dentro)
-    {
-        boton.transform.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f - (dentro ? 0f : 600f), 0f);
-        EngineLoop.Step();
-    }
-
     static bool Tocable(string boton)
     {
         return GameObject.Find(boton).GetComponent<Button>().interactable;
@@ -80,7 +74,7 @@ public class PrincipalTests
         StateManager manager = Juego.Entrar("EscenaPrincipal");
         GameObject segundo = GameObject.Find("mundo0nivel1"), precio = GameObject.Find("BotonPrecio");
         Assert.True(Tocable("mundo0nivel0") && Muestra("TextoDesbloqueado"));
-        Ventana(GameObject.Find("mundo0nivel0"), false);
+        Escenas.Deslizar("ContenidoLaberintos", 2);
         Assert.False(Tocable("mundo0nivel0"));
         GameObject sinVideo = new GameObject("SinVideo");
         sinVideo.SetActive(false);
@@ -88,7 +82,7 @@ public class PrincipalTests
         EngineLoop.Run(0.6f);
         Assert.False(Sonido("JapaneseButton1").isPlaying);
 
-        Ventana(segundo, true);
+        Escenas.Deslizar("ContenidoLaberintos", -1);
         Assert.True(Sonido("JapaneseButton1").isPlaying);
         Assert.Equal(new Color(1f, 0f, 0f), precio.GetComponent<Image>().color);
         Assert.Equal("25", precio.GetComponentInChildren<Text>().text);
@@ -98,10 +92,10 @@ public class PrincipalTests
         EventSystem.current.Tap(precio);
         Assert.True(Sonido("GameNotification81").isPlaying);
         Assert.Equal(0, Datos.Coins);
-        Ventana(segundo, false);
+        Escenas.Deslizar("ContenidoLaberintos", 1);
         Assert.Equal(-Screen.height, precio.transform.position.y);
 
-        Ventana(segundo, true);
+        Escenas.Deslizar("ContenidoLaberintos", -1);
         manager.gameDataRef.SumarCoins(30);
         EngineLoop.Step();
         Assert.Equal(new Color(1f, 0.97f, 0f), precio.GetComponent<Image>().color);
@@ -146,8 +140,7 @@ public class PrincipalTests
         Assert.True(Program.Jugar(null, 1.5f) && EventSystem.current.enabled);
         Assert.Equal("EscenaPrincipal", SceneManager.GetActiveScene().name);
 
-        Ventana(GameObject.Find("mundo0nivel0"), false);
-        Ventana(GameObject.Find("mundo0nivel1"), true);
+        Escenas.Deslizar("ContenidoLaberintos", 1);
         EventSystem.current.Tap(GameObject.Find("mundo0nivel1"));
         Assert.True(Sonido("GameNotification81").isPlaying);
         Assert.False(EventSystem.current.enabled);
@@ -235,16 +228,14 @@ public class PrincipalTests
     {
         Juego.Reiniciar();
         Juego.Entrar("EscenaPrincipal");
-        Ventana(GameObject.Find("mundo0nivel0"), false);
+        Escenas.Deslizar("ContenidoLaberintos", 2);
         string[] textos = { "TextoRestaurarCompras", "TextoGuardar", "TextoDesliza", "TextoCreditos", "TextoDesliza" };
-        string[] botones = { "OpcionesNOADS", "OpcionesGuardarPartida", "OpcionesMusica", "OpcionesCreditos", "OpcionesSonido" };
-        for (int i = 0; i < botones.Length; i++)
+        int[] lugares = { 2, 3, 4, 6, 5 };
+        for (int i = 0, enVentana = 0; i < lugares.Length; enVentana = lugares[i++])
         {
-            GameObject boton = GameObject.Find(botones[i]);
-            Ventana(boton, true);
+            Escenas.Deslizar("PanelOpciones", lugares[i] - enVentana);
             foreach (string texto in textos)
                 Assert.Equal(texto == textos[i], Muestra(texto));
-            Ventana(boton, false);
         }
     }
 

@@ -78,15 +78,6 @@ public class ServiciosTests
         return Juego.Manager.GetComponent<SocialLogros>();
     }
 
-    static void Seleccionar(string laberinto)
-    {
-        foreach (string nombre in new[] { "mundo0nivel0", "mundo0nivel1" })
-            GameObject.Find(nombre).transform.position = new Vector3(Screen.width * 0.5f, -Screen.height, 0f);
-        EngineLoop.Step();
-        GameObject.Find(laberinto).transform.position = new Vector3(Screen.width * 0.5f, Screen.height * 0.5f, 0f);
-        EngineLoop.Step();
-    }
-
     static GameObject BotonDelPanelComprarOCoins(string nombre)
     {
         return GameObject.Find("Canvas/HUDInformador").transform.Find("PanelBotonesComprarOCoins/" + nombre).gameObject;
@@ -102,7 +93,7 @@ public class ServiciosTests
         tienda.enabled = false;
         Assert.True(Program.Jugar("EscenaPrincipal", 5f));
         EngineLoop.Step();
-        Seleccionar("mundo0nivel1");
+        Escenas.Deslizar("ContenidoLaberintos", 1);
         GameObject comprarReal = BotonDelPanelComprarOCoins("BotonComprarReal");
         Assert.True(BotonDelPanelComprarOCoins("BotonGanarCoins").activeSelf);
         Assert.False(comprarReal.activeSelf);
@@ -114,7 +105,7 @@ public class ServiciosTests
         Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
         Assert.True(Program.Jugar("EscenaPrincipal", 3f));
         EngineLoop.Step();
-        Seleccionar("mundo0nivel1");
+        Escenas.Deslizar("ContenidoLaberintos", 1);
         Assert.True(BotonDelPanelComprarOCoins("BotonComprarReal").activeSelf);
         Assert.Equal("1,99 €", Juego.Componente<HUDInformadorManager>("HUDInformador")._textoPrecioDeCompra.text);
         Assert.Equal("1,99 €", Juego.Componente<Text>("OpcionesNOADS/Boton/Text").text);
@@ -125,7 +116,7 @@ public class ServiciosTests
     {
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("EscenaPrincipal");
-        Seleccionar("mundo0nivel1");
+        Escenas.Deslizar("ContenidoLaberintos", 1);
         GameObject boton = BotonDelPanelComprarOCoins("BotonComprarReal");
         Animator animador = boton.GetComponent<Animator>();
         Text texto = boton.GetComponent<BotonComprarCoins>()._texto;
@@ -235,7 +226,7 @@ public class ServiciosTests
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("EscenaPrincipal");
         RewardBasedVideoAd.StandInRewardAmount = 15;
-        Seleccionar("mundo0nivel1");
+        Escenas.Deslizar("ContenidoLaberintos", 1);
         GameObject precio = GameObject.Find("Canvas/BotonPrecio");
         HUDInformadorManager hud = Juego.Componente<HUDInformadorManager>("HUDInformador");
         Assert.Equal(Rojo, precio.GetComponent<Image>().color);

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public enum AnimatorUpdateMode { Normal, AnimatePhysics, UnscaledTime }
+    public enum AnimatorUpdateMode { Normal, UnscaledTime }
 
     // Host: a clip of the given length, once or looping, with events (a message sent to the
     // animator's object at a time in the clip, as Unity's animation events do) and, where the clip
