@@ -113,12 +113,25 @@ public static class Program
     }
 
     /// <summary>
-    /// Watches reward videos through the red price button until the coins reach the price, then
-    /// buys mundo0nivel1 with the yellow one.
+    /// Tries the coins panel's real-money purchase, which the store declines, watches reward videos
+    /// through the red price button until the coins reach the price, then buys mundo0nivel1 with
+    /// the yellow one.
     /// </summary>
     static bool Comprar(GameData datos)
     {
         GameObject precio = GameObject.Find("BotonPrecio");
+        GameObject comprarReal = GameObject.Find("BotonComprarReal");
+        Text cargando = comprarReal.GetComponent<BotonComprarCoins>()._texto;
+        string pasos = string.Empty;
+        EventSystem.current.Tap(comprarReal);
+        for (int paso = 0; paso < 45; paso++)
+        {
+            string antes = cargando.text;
+            Jugar(null, 1f / 30f);
+            if (cargando.text != antes)
+                pasos += " \"" + cargando.text + "\"";
+        }
+        Console.WriteLine("Store: BotonComprarReal read" + pasos + "; coins " + datos._datorGuardadosRef.Coins);
         for (int video = 0; video < 5 && datos._datorGuardadosRef.Coins < Constantes.GetPrecioNivel("mundo0nivel1"); video++)
         {
             EventSystem.current.Tap(precio);

@@ -17,16 +17,10 @@ public class ServiciosTests
 {
     static readonly Color Blanco = new Color(1f, 1f, 1f, 1f), Negro = new Color(0f, 0f, 0f, 1f), Rojo = new Color(1f, 0f, 0f);
 
-    sealed class Consola : StringWriter
-    {
-        public Action<string> AlEscribir;
-        public override void WriteLine(string linea) { AlEscribir(linea); base.WriteLine(linea); }
-    }
-
-    static string Registro(Action accion, Action<string> alEscribir = null)
+    static string Registro(Action accion)
     {
         TextWriter antes = Console.Out;
-        Consola consola = new Consola { AlEscribir = alEscribir ?? (linea => { }) };
+        StringWriter consola = new StringWriter();
         Console.SetOut(consola);
         try { accion(); }
         finally { Console.SetOut(antes); }
@@ -59,8 +53,24 @@ public class ServiciosTests
     static DatosGuardados Nube()
     {
         byte[] datos = null;
-        EnElServicio(s => AbrirNube(s, p => s.SavedGame.ReadBinaryData(p, (estado, leidos) => datos = leidos)));
+        bool leida = false;
+        EnElServicio(s =>
+        {
+            AbrirNube(s, p => s.SavedGame.ReadBinaryData(p, (estado, leidos) => { datos = leidos; leida = true; }));
+            Juego.JugarHasta(() => leida);
+        });
         return datos == null ? null : Constantes.FromBytes<DatosGuardados>(datos);
+    }
+
+    static void SubirALaNube(DatosGuardados partida)
+    {
+        bool subida = false;
+        EnElServicio(s =>
+        {
+            AbrirNube(s, p => s.SavedGame.CommitUpdate(p, new SavedGameMetadataUpdate.Builder().Build(),
+                Constantes.ToBytes(partida), (estado, guardada) => subida = true));
+            Juego.JugarHasta(() => subida);
+        });
     }
 
     static double Logro(string id)
@@ -123,29 +133,24 @@ public class ServiciosTests
         AudioSource caja = Array.Find(manager._audioEngine.GetComponents<AudioSource>(),
             fuente => fuente.clip != null && fuente.clip.name == "CajaRegistradora");
 
-        int duranteLaCompra = -1;
-        Registro(() => EventSystem.current.Tap(boton), linea => duranteLaCompra = manager._procesoDeCompra);
-        Assert.Equal(1, duranteLaCompra);
+        EventSystem.current.Tap(boton);
+        List<string> pasos = new List<string>();
+        for (int i = 0; i < 36; i++, EngineLoop.Step())
+            if (pasos.Count == 0 || pasos[pasos.Count - 1] != texto.text)
+                pasos.Add(texto.text);
+        Assert.Equal(new[] { "", "Loading", "Loading.", "Loading..", "Loading...", "" }, pasos);
         Assert.Equal(0, manager._procesoDeCompra);
+        Assert.Equal(0, animador.GetInteger("procesoDeCompra"));
         Assert.Equal(0, manager.gameDataRef._datorGuardadosRef.Coins);
         Assert.False(caja.isPlaying);
 
-        manager._procesoDeCompra = 1;
-        List<string> pasos = new List<string>();
-        for (int i = 0; i < 33; i++, EngineLoop.Step())
-            if (pasos.Count == 0 || pasos[pasos.Count - 1] != texto.text)
-                pasos.Add(texto.text);
-        Assert.Equal(1, animador.GetInteger("procesoDeCompra"));
-        Assert.Equal(new[] { "", "Loading", "Loading.", "Loading..", "Loading...", "Loading" }, pasos);
-
         UnityPurchasing.StandInApprovesPayments = true;
         EventSystem.current.Tap(boton);
+        Assert.Equal(1, manager._procesoDeCompra);
+        EngineLoop.Run(1f);
         Assert.Equal(500, manager.gameDataRef._datorGuardadosRef.Coins);
         Assert.True(caja.isPlaying);
         Assert.Equal(0, manager._procesoDeCompra);
-        EngineLoop.Step();
-        Assert.Equal(0, animador.GetInteger("procesoDeCompra"));
-        Assert.Equal(string.Empty, texto.text);
     }
 
     [Fact]
@@ -156,10 +161,12 @@ public class ServiciosTests
         DatosGuardados datos = manager.gameDataRef._datorGuardadosRef;
         GameObject comprar = GameObject.Find("OpcionesNOADS/Boton");
         EventSystem.current.Tap(comprar);
+        EngineLoop.Run(1f);
         Assert.False(datos.NoAADSComprado);
 
         UnityPurchasing.StandInApprovesPayments = true;
         EventSystem.current.Tap(comprar);
+        EngineLoop.Run(1f);
         SaveLoad.Load();
         Assert.True(SaveLoad.savedGame.NoAADSComprado);
         Assert.Equal(100, Logro("ID_LOGRO_COMPRAR_NOADS"));
@@ -251,21 +258,19 @@ public class ServiciosTests
         DatosGuardados nube = new DatosGuardados();
         nube.Coins = 40;
         nube.Mundos[0].Niveles[1] = new Nivel("nivel1", true, 12.5f, 1, true);
-        EnElServicio(s => AbrirNube(s, p => s.SavedGame.CommitUpdate(p, new SavedGameMetadataUpdate.Builder().Build(),
-            Constantes.ToBytes(nube), (estado, partida) => { })));
+        SubirALaNube(nube);
         DatosGuardados local = new DatosGuardados();
         local.Coins = 5;
         local.GuardarPArtidaEnNuve = true;
+        EnElServicio(s => local.IDUsuario = ((PlayGamesLocalUser)s.localUser).Email);
         local.Mundos[0].Niveles[2] = new Nivel("nivel2", true, 8f, 0, false);
         SaveLoad.Save(local);
 
         SceneManager.LoadScene("EscenaSplashScreen");
-        EngineLoop.Step();
-        EngineLoop.Step();
+        EngineLoop.Run(0.2f);
         Assert.True(Social.localUser.authenticated);
         SaveLoad.Load();
         DatosGuardados unida = SaveLoad.savedGame;
-        Assert.Equal(((PlayGamesLocalUser)Social.localUser).Email, unida.IDUsuario);
         Assert.Equal(40, unida.Coins);
         Nivel uno = unida.Mundos[0].Niveles[1];
         Assert.True(uno.Desbloqueado && uno.Terminado);
@@ -273,6 +278,7 @@ public class ServiciosTests
         Assert.Equal(12.5f, uno.TiempoEnTerminarlo);
         Assert.True(unida.Mundos[0].Niveles[2].Desbloqueado);
         Assert.Equal(8f, unida.Mundos[0].Niveles[2].TiempoEnTerminarlo);
+        Assert.True(Nube().Mundos[0].Niveles[2].Desbloqueado);
 
         unida.UnirPartidaCon(new DatosGuardados());
         Assert.Equal(40, unida.Coins);
@@ -283,6 +289,9 @@ public class ServiciosTests
     public void SubirALaPlataformaPreguntaPorLaNubeYSiLaActivaYElBotonDeOpcionesLaConmuta()
     {
         Juego.Reiniciar();
+        DatosGuardados nube = new DatosGuardados();
+        nube.Mundos[0].Niveles[0] = new Nivel("nivel0", true, 0f, 0, true);
+        SubirALaNube(nube);
         GameData datos = Juego.Entrar("EscenaPrincipal").gameDataRef;
         HUDGuardarPartida panel = Juego.Componente<HUDGuardarPartida>("HUDGuardarPartida");
         Text textoBoton = panel._botonGuardarPartida._texto;
@@ -293,15 +302,18 @@ public class ServiciosTests
         EngineLoop.Run(0.3f);
         Assert.Equal(Vector2.zero, panel._rectPanel.anchoredPosition);
         Nivel nivel = datos.NombreNivelToNivel("mundo0nivel0");
-        nivel.Terminado = true;
         EventSystem.current.Tap(GameObject.Find("HUDGuardarPartida/Panel/BotonSi"));
-        Assert.True(Nube().Mundos[0].Niveles[0].Terminado);
+        Assert.False(nivel.Terminado);
+        EngineLoop.Run(0.2f);
+        Assert.True(nivel.Terminado);
+        DatosGuardados unida = Nube();
+        Assert.True(unida.Mundos[0].Niveles[0].Terminado && unida.PosicionamientoPlataforma && unida.GuardarPArtidaEnNuve);
         Assert.Equal(Blanco, GameObject.Find("mundo0nivel0/Llave/Icono").GetComponent<Image>().color);
         Assert.Equal(100, Logro("ID_LOGRO_SALVAR_JUEGO_EN_NUVE"));
         Assert.Equal("On", textoBoton.text);
         nivel.TiempoEnTerminarlo = 1f;
         Image reloj = GameObject.Find("mundo0nivel0/Reloj/Icono").GetComponent<Image>();
-        EngineLoop.Run(1.8f);
+        EngineLoop.Run(1.5f);
         Assert.Equal(Negro, reloj.color);
         EngineLoop.Run(0.3f);
         Assert.Equal(Blanco, reloj.color);
@@ -328,6 +340,7 @@ public class ServiciosTests
         SocialLogros social = manager.GetComponent<SocialLogros>();
         datos.SetGuardarPartidaEnNuve(true);
         datos.DesbloquearNivelPorCompra("mundo0nivel1", 0);
+        EngineLoop.Run(0.1f);
         Assert.True(Nube().Mundos[0].Niveles[1].Desbloqueado);
         datos.SumarCoins(7);
         Assert.Equal(0, Nube().Coins);
@@ -342,6 +355,8 @@ public class ServiciosTests
         Juego.SubirALaPlataforma();
         EventSystem.current.Tap(GameObject.Find("HUDGuardarPartida/Panel/BotonSi"));
         Assert.True(social.EstaConectado());
+        Assert.Equal(((PlayGamesLocalUser)Social.localUser).Email, datos.GetIDUsuario());
+        EngineLoop.Run(0.2f);
         Assert.True(Nube().Mundos[0].Niveles[2].Desbloqueado);
     }
 

@@ -1,4 +1,5 @@
 // Stand-in for Unity's coroutines and Invoke, used to run the game's scripts off the engine.
+using System;
 using System.Collections;
 using System.Collections.Generic;
 
@@ -29,8 +30,11 @@ namespace UnityEngine
 
         struct Pending { public MonoBehaviour target; public string method; public double due; public long seq; }
 
+        struct Answer { public Action action; public long frame; public double due; }
+
         static readonly List<Routine> routines = new List<Routine>();
         static readonly List<Pending> invokes = new List<Pending>();
+        static readonly List<Answer> answers = new List<Answer>();
         static long seq;
 
         internal static Coroutine Start(MonoBehaviour owner, IEnumerator it)
@@ -93,10 +97,27 @@ namespace UnityEngine
                 if (!p.target.destroyed) Messages.Call(p.target, p.method);
         }
 
+        // A plugin's answer, handed back to the game on a later frame (and no sooner than the given
+        // unscaled seconds), as the plugin's own Update does, whatever the timeScale.
+        internal static void AddAnswer(Action action, double unscaledSeconds = 0)
+        {
+            answers.Add(new Answer { action = action, frame = Time.frames + 1, due = Time.unscaledTimeD + unscaledSeconds });
+        }
+
+        internal static void RunAnswers()
+        {
+            double now = Time.unscaledTimeD + 1e-6;
+            List<Answer> due = answers.FindAll(a => Time.frames >= a.frame && a.due <= now);
+            answers.RemoveAll(a => Time.frames >= a.frame && a.due <= now);
+            foreach (Answer a in due)
+                a.action();
+        }
+
         internal static void Reset()
         {
             routines.Clear();
             invokes.Clear();
+            answers.Clear();
             seq = 0;
         }
     }

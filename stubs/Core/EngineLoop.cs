@@ -17,7 +17,8 @@ namespace UnityEngine
             Input.BeginFrame();
             Lifecycle.RunStarts();                          // 2
             if (Time.timeScale != 0f) Physics.StepTriggers(); // 3
-            Lifecycle.SendToEnabled("Update");              // 4
+            Scheduler.RunAnswers();                         // 4
+            Lifecycle.SendToEnabled("Update");
             Scheduler.RunInvokes();                         // 5
             Scheduler.RunCoroutines();
             NavMeshAgent.StepAgents();                      // 6

@@ -1,7 +1,8 @@
 // Stand-in for the Google Play Games plugin (GooglePlayGames, .BasicApi, .BasicApi.SavedGame), used to
 // run the game's scripts off the engine. Sign-in succeeds as the machine's user until SignOut;
-// achievements, scores and saved games are kept in memory; every call answers through its callback at
-// once, with a failure while nobody is signed in.
+// achievements, scores and saved games are kept in memory. Sign-in and achievements answer at once;
+// the saved-games calls answer through their callbacks on the next frame, as the plugin hands them
+// back to the game; each fails while nobody is signed in.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -215,8 +216,11 @@ namespace GooglePlayGames
         public void OpenWithAutomaticConflictResolution(string filename, DataSource source,
             SavedGame.ConflictResolutionStrategy resolutionStrategy, Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            if (platform.signedIn) callback(SavedGameRequestStatus.Success, Find(filename));
-            else callback(SavedGameRequestStatus.AuthenticationError, null);
+            Scheduler.AddAnswer(() =>
+            {
+                if (platform.signedIn) callback(SavedGameRequestStatus.Success, Find(filename));
+                else callback(SavedGameRequestStatus.AuthenticationError, null);
+            });
         }
 
         // Stands for the player picking "new save" in the dialog: a save with no name yet.
@@ -224,30 +228,40 @@ namespace GooglePlayGames
             Action<SelectUIStatus, ISavedGameMetadata> callback)
         {
             Debug.Log("PlayGamesPlatform: ShowSelectSavedGameUI \"" + uiTitle + "\"");
-            if (platform.signedIn) callback(SelectUIStatus.SavedGameSelected, new StandInSavedGame(""));
-            else callback(SelectUIStatus.AuthenticationError, null);
+            Scheduler.AddAnswer(() =>
+            {
+                if (platform.signedIn) callback(SelectUIStatus.SavedGameSelected, new StandInSavedGame(""));
+                else callback(SelectUIStatus.AuthenticationError, null);
+            });
         }
 
         public void CommitUpdate(ISavedGameMetadata metadata, SavedGameMetadataUpdate updateForMetadata, byte[] updatedBinaryData,
             Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
         {
-            if (!platform.signedIn)
+            byte[] data = (byte[])updatedBinaryData?.Clone();
+            Scheduler.AddAnswer(() =>
             {
-                callback(SavedGameRequestStatus.AuthenticationError, null);
-                return;
-            }
-            StandInSavedGame save = Find(metadata.Filename);
-            save.data = (byte[])updatedBinaryData?.Clone();
-            if (updateForMetadata.descriptionUpdated) save.description = updateForMetadata.description;
-            if (updateForMetadata.playedTime.HasValue) save.playedTime = updateForMetadata.playedTime.Value;
-            saves[save.Filename] = save;
-            callback(SavedGameRequestStatus.Success, save);
+                if (!platform.signedIn)
+                {
+                    callback(SavedGameRequestStatus.AuthenticationError, null);
+                    return;
+                }
+                StandInSavedGame save = Find(metadata.Filename);
+                save.data = data;
+                if (updateForMetadata.descriptionUpdated) save.description = updateForMetadata.description;
+                if (updateForMetadata.playedTime.HasValue) save.playedTime = updateForMetadata.playedTime.Value;
+                saves[save.Filename] = save;
+                callback(SavedGameRequestStatus.Success, save);
+            });
         }
 
         public void ReadBinaryData(ISavedGameMetadata metadata, Action<SavedGameRequestStatus, byte[]> completedCallback)
         {
-            if (platform.signedIn) completedCallback(SavedGameRequestStatus.Success, (byte[])Find(metadata.Filename).data?.Clone());
-            else completedCallback(SavedGameRequestStatus.AuthenticationError, null);
+            Scheduler.AddAnswer(() =>
+            {
+                if (platform.signedIn) completedCallback(SavedGameRequestStatus.Success, (byte[])Find(metadata.Filename).data?.Clone());
+                else completedCallback(SavedGameRequestStatus.AuthenticationError, null);
+            });
         }
     }
 }

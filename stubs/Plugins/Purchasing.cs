@@ -1,5 +1,6 @@
 // Stand-in for Unity IAP (UnityEngine.Purchasing, the classic API), used to run the game's scripts off
-// the engine. The store answers at once and declines every payment, unless the host approves payments
+// the engine. A purchase is answered one second (unscaled) after it starts, when the store's payment
+// sheet would close, and every payment is declined unless the host approves payments
 // (UnityPurchasing.StandInApprovesPayments); non-consumables bought then stay owned until Reset.
 using System;
 using System.Collections.Generic;
@@ -133,13 +134,16 @@ namespace UnityEngine.Purchasing
 
             public void InitiatePurchase(Product product)
             {
-                if (!StandInApprovesPayments)
+                Scheduler.AddAnswer(() =>
                 {
-                    listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
-                    return;
-                }
-                if (product.definition.type == ProductType.NonConsumable) owned.Add(product.definition.id);
-                listener.ProcessPurchase(new PurchaseEventArgs(product));
+                    if (!StandInApprovesPayments)
+                    {
+                        listener.OnPurchaseFailed(product, PurchaseFailureReason.PaymentDeclined);
+                        return;
+                    }
+                    if (product.definition.type == ProductType.NonConsumable) owned.Add(product.definition.id);
+                    listener.ProcessPurchase(new PurchaseEventArgs(product));
+                }, 1.0);
             }
 
             public T GetExtension<T>() => (T)(object)this;
