@@ -177,6 +177,8 @@ public static class Escenas
         mano.AddComponent<SpriteRenderer>();
         mano.AddComponent<AudioSource>();
         Sonidos(mano);
+        // The hand's tapping loop sounds once each round.
+        mano.AddComponent<Animator>().AddClip(Defecto, 0, new AnimationClip(1.5f, true).Event(0.5f, "ReproducirAudio"));
         GameObject particula = Sonidos(Objeto("Particula", mano, typeof(ParticleSystem), typeof(AudioSource)));
         mano.AddComponent<ManoTutorial>()._particulaDesaparecer = particula.GetComponent<ParticleSystem>();
         Disparador("ManoTutorialPestillo", null, PosicionPestillo, new Vector3(2f, 0.2f, 1f)).AddComponent<ManoTutorialPestillo>()._mano = mano;
@@ -340,7 +342,8 @@ public static class Escenas
     /// mundo0nivel1: a fixed switch lowers the first fence, a timed one the second for a while and
     /// a third shows a coin panel while stood on; a two-way portal pair and a one-way portal; lava,
     /// a rising spike, a sliding spike and a falling-tile area; a ghost, a wolf and a skeleton
-    /// watching to the west; a sign that faces the camera.
+    /// watching to the west; a sign that faces the camera. Walls run across the floor on both
+    /// sides of each fence, so what lies beyond a fence is reached only through it.
     /// </summary>
     public static void SegundoLaberinto()
     {
@@ -351,6 +354,11 @@ public static class Escenas
         InterruptorTiempo tiempo = Interruptor<InterruptorTiempo>(new Vector3(3f, 0f, 8f));
         tiempo._valla = Valla("VallaTiempo", new Vector3(0f, 0f, 11f));
         tiempo._tiempo = 5f;
+        foreach (float z in new[] { 5f, 11f })
+        {
+            Muro(new Vector3(-26f, 0f, z), new Vector3(48f, 2f, 0.5f));
+            Muro(new Vector3(26f, 0f, z), new Vector3(48f, 2f, 0.5f));
+        }
         Interruptor<Interruptor>(new Vector3(-3f, 0f, 8f))._panelCoin = Objeto("PanelCoin", null, typeof(Animator));
 
         GameObject pareja = Objeto("Portales", null, typeof(PortalSistema));
@@ -440,7 +448,7 @@ public static class Escenas
     }
 
     /// <summary>
-    /// A fence across the way, which stops the player until its "Bajar" clip sinks it into the
+    /// A fence across the way, which blocks the player until its "Bajar" clip sinks it into the
     /// ground; "Subir" raises it again.
     /// </summary>
     static GameObject Valla(string nombre, Vector3 posicion)
@@ -450,11 +458,27 @@ public static class Escenas
         valla.AddComponent<AudioSource>();
         valla.AddComponent<AudioSource>();
         Sonidos(valla).AddComponent<Valla>();
+        BoxCollider caja = valla.GetComponent<BoxCollider>();
+        NavMeshObstacle obstaculo = valla.AddComponent<NavMeshObstacle>();
+        obstaculo.center = caja.center;
+        obstaculo.size = caja.size;
         Vector3 bajada = posicion - new Vector3(0f, 2.2f, 0f);
         Animator animator = valla.AddComponent<Animator>();
         animator.AddClip("Bajar", new AnimationClip(0.5f).Position(0f, posicion).Position(0.5f, bajada));
         animator.AddClip("Subir", new AnimationClip(0.5f).Position(0f, bajada).Position(0.5f, posicion));
         return valla;
+    }
+
+    /// <summary>
+    /// A wall standing on the ground at the given point, which no one walks through.
+    /// </summary>
+    static void Muro(Vector3 posicion, Vector3 tamano)
+    {
+        GameObject muro = Objeto("Muro", null, typeof(NavMeshObstacle));
+        muro.transform.position = posicion;
+        NavMeshObstacle obstaculo = muro.GetComponent<NavMeshObstacle>();
+        obstaculo.center = new Vector3(0f, tamano.y * 0.5f, 0f);
+        obstaculo.size = tamano;
     }
 
     static void Portal<T>(string nombre, GameObject sistema, Vector3 posicion) where T : MonoBehaviour
@@ -490,9 +514,12 @@ public static class Escenas
     {
         GameObject pincho = Disparador("PinchoDeslizador", null, desde, new Vector3(1f, 1f, 1f));
         pincho.AddComponent<NavMeshAgent>();
-        pincho.AddComponent<AudioSource>().loop = true;
+        AudioSource sonido = pincho.AddComponent<AudioSource>();
+        sonido.loop = true;
         pincho.AddComponent<Animator>().AddClip("Ejecutar", new AnimationClip(4f, true).Position(0f, desde).Position(2f, hasta).Position(4f, desde));
         Sonidos(pincho).AddComponent<PinchoDeslizador>();
+        // Its sliding sound loops from the start, as the source plays on awake.
+        sonido.Play();
     }
 
     /// <summary>

@@ -55,10 +55,13 @@ public static class Program
         if (!Jugar("mundo0nivel1", 10f))
             return Fallo("the bought maze did not load");
         Jugar(null, 0.5f);
-        foreach (string lugar in new[] { "InterruptorFijo", "VallaFija", "InterruptorTiempo", "CofreRojo", "Portal1", "Deteccion", "Entrada", "FinalDeNivel" })
+        foreach (string lugar in new[] { "InterruptorFijo", "VallaFija", "InterruptorTiempo", "VallaTiempo", "CofreRojo", "Portal1", "Deteccion", "Entrada", "FinalDeNivel" })
         {
-            // The first fence is passed once its switch has lowered it.
-            Caminar(lugar == "VallaFija" ? new Vector3(0f, 0f, 7f) : GameObject.Find(lugar).transform.position);
+            Vector3 punto = GameObject.Find(lugar).transform.position;
+            // Each fence is passed, to a point on the ground beyond it, once its switch has lowered it.
+            if (lugar.StartsWith("Valla"))
+                punto = new Vector3(punto.x, 0f, punto.z + 2f);
+            Caminar(punto);
             if (lugar == "Portal1" || lugar == "Entrada")
                 Jugar(null, 1.5f);
         }

@@ -91,9 +91,12 @@ public class DerrotaTests
         EngineLoop.Run(2f);
         Assert.True(Vector3.Distance(camino, pincho.transform.position) < 2f);
         Assert.False(manager._gameOver);
+        AudioSource sonido = pincho.GetComponent<AudioSource>();
+        Assert.True(sonido.isPlaying);
 
         Juego.Pisar(camino);
         Juego.JugarHasta(() => manager._gameOver);
+        Assert.False(sonido.isPlaying);
         Assert.Equal(StateManager.EstadoDeJuego.Morir, manager._estado);
         Assert.Equal(PlayerController.MoveState.Die, Jugador._moveState);
         Assert.False(agente.hasPath);
@@ -178,25 +181,23 @@ public class DerrotaTests
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("mundo0nivel1");
         GameObject[] enemigos = { GameObject.Find("iaFantasma"), GameObject.Find("iaEsqueleto"), GameObject.Find("iaLobo") };
+        Func<GameObject, double> rumbo = enemigo => Math.Atan2(enemigo.transform.forward.z, -enemigo.transform.forward.x) * 180.0 / Math.PI;
         foreach (GameObject enemigo in enemigos)
-            enemigo.GetComponent<NavMeshAgent>().destination = enemigo.transform.position + new Vector3(0f, 0f, 30f);
+            enemigo.GetComponent<NavMeshAgent>().destination = enemigo.transform.position + new Vector3(-30f, 0f, -30f);
         EngineLoop.Step();
         EngineLoop.Step();
         foreach (GameObject enemigo in enemigos)
-        {
-            Vector3 frente = enemigo.transform.forward;
-            Assert.InRange(Math.Atan2(frente.z, -frente.x) * 180.0 / Math.PI, 7.0, 9.0);
-        }
+            Assert.InRange(rumbo(enemigo), -9.0, -7.0);
         EngineLoop.Run(1f);
         foreach (GameObject enemigo in enemigos)
-            Assert.True(enemigo.transform.forward.z > 0.99f);
+            Assert.InRange(rumbo(enemigo), -45.1, -44.9);
 
         Lava();
         foreach (GameObject enemigo in enemigos)
             enemigo.GetComponent<NavMeshAgent>().destination = enemigo.transform.position + new Vector3(5f, 0f, 0f);
         EngineLoop.Run(0.5f);
         foreach (GameObject enemigo in enemigos)
-            Assert.True(enemigo.transform.forward.z > 0.99f);
+            Assert.InRange(rumbo(enemigo), -45.1, -44.9);
     }
 
     [Fact]

@@ -329,6 +329,11 @@ public class LaberintoTests
         AudioSource timer = manager._audioEngine.GetComponents<AudioSource>().Single(s => s.clip.name == "TimerLoop2");
         Caminar(new Vector3(0f, 0f, 8f));
         Assert.InRange(Player.transform.position.z, 4f, 4.4f);
+        Caminar(new Vector3(0f, 0f, 8f));
+        Assert.InRange(Player.transform.position.z, 4.7f, 4.75f);
+        Caminar(new Vector3(6f, 0f, 4f));
+        Caminar(new Vector3(6f, 0f, 8f));
+        Cerca(new Vector3(6f, 0f, 4.74f), Player.transform.position);
 
         Escenas.Tocar(Juego.Lugar("InterruptorFijo"));
         Juego.JugarHasta(() => Disparado("InterruptorFijo", "Abajo"));
@@ -344,6 +349,8 @@ public class LaberintoTests
 
         Caminar(new Vector3(0f, 0f, 14f));
         Assert.InRange(Player.transform.position.z, 10f, 10.4f);
+        Caminar(new Vector3(0f, 0f, 14f));
+        Assert.InRange(Player.transform.position.z, 10.7f, 10.75f);
         Escenas.Tocar(Juego.Lugar("InterruptorTiempo"));
         Juego.JugarHasta(() => Disparado("InterruptorTiempo", "Abajo"));
         Assert.True(Disparado("VallaTiempo", "Bajar"));
@@ -359,6 +366,8 @@ public class LaberintoTests
         EngineLoop.Run(0.5f);
         Caminar(new Vector3(0f, 0f, 8f));
         Assert.InRange(Player.transform.position.z, 11.6f, 11.75f);
+        Caminar(new Vector3(0f, 0f, 8f));
+        Assert.InRange(Player.transform.position.z, 11.25f, 11.3f);
 
         Juego.Pisar(Juego.Lugar("Interruptor"));
         Assert.True(Disparado("PanelCoin", "Mostrar") && !Disparado("PanelCoin", "Ocultar"));

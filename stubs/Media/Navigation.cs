@@ -1,5 +1,6 @@
 // Stand-in for Unity's navigation (NavMeshAgent, NavMesh), used to run the game's scripts off the
-// engine: all ground is walkable and paths are straight lines; the host marks named areas as boxes.
+// engine: all ground is walkable but obstacles, and paths are straight lines; the host marks named
+// areas as boxes.
 using System;
 using System.Collections.Generic;
 
@@ -49,7 +50,8 @@ namespace UnityEngine
         }
 
         // Called by the frame: each enabled agent on an active object with a path, not stopped,
-        // moves toward the path's end by speed x deltaTime and drops the path on arrival.
+        // moves toward the path's end by speed x deltaTime and drops the path on arrival, or where
+        // an obstacle stands in its way.
         internal static void StepAgents()
         {
             foreach (GameObject go in GameObject.all.ToArray())
@@ -58,16 +60,63 @@ namespace UnityEngine
                 foreach (NavMeshAgent agent in go.GetComponents<NavMeshAgent>())
                 {
                     if (!agent.enabled || !agent.hasPath || agent.stopped) continue;
-                    Vector3 to = agent.destinationPoint - agent.transform.position;
+                    Vector3 from = agent.transform.position;
+                    Vector3 to = agent.destinationPoint - from;
                     float step = agent.speed * Time.deltaTime;
-                    if (to.magnitude <= step)
-                    {
-                        agent.transform.position = agent.destinationPoint;
-                        agent.hasPath = false;
-                    }
-                    else agent.transform.position = agent.transform.position + to.normalized * step;
+                    Vector3 next = to.magnitude <= step ? agent.destinationPoint : from + to.normalized * step;
+                    agent.transform.position = NavMeshObstacle.Edge(from, next, out bool blocked);
+                    if (blocked || agent.transform.position == agent.destinationPoint) agent.hasPath = false;
                 }
             }
+        }
+    }
+
+    // A carving obstacle: a box in its object's space (rotation ignored) that no agent walks into
+    // while its top stands above the agent's feet.
+    public class NavMeshObstacle : Behaviour
+    {
+        public Vector3 center { get; set; }
+        public Vector3 size { get; set; } = new Vector3(1f, 1f, 1f);
+
+        // How far short of an obstacle's side an agent stops, so that it stands outside the box.
+        const float Margin = 0.01f;
+
+        // Where a move from one point toward the next ends: at the next point, or short of the
+        // first obstacle it would walk into. An agent already inside a box walks out freely.
+        internal static Vector3 Edge(Vector3 from, Vector3 next, out bool blocked)
+        {
+            Vector3 move = next - from;
+            float first = float.MaxValue;
+            foreach (GameObject go in GameObject.all.ToArray())
+            {
+                if (!go.activeInHierarchy) continue;
+                foreach (NavMeshObstacle o in go.GetComponents<NavMeshObstacle>())
+                {
+                    if (!o.enabled) continue;
+                    Vector3 c = o.transform.position + o.center, h = o.size * 0.5f;
+                    if (c.y + h.y <= from.y) continue;
+                    if (Math.Abs(from.x - c.x) < h.x && Math.Abs(from.z - c.z) < h.z) continue;
+                    float enter = 0f, exit = 1f;
+                    if (!Slab(from.x, move.x, c.x - h.x, c.x + h.x, ref enter, ref exit)) continue;
+                    if (!Slab(from.z, move.z, c.z - h.z, c.z + h.z, ref enter, ref exit)) continue;
+                    if (enter < exit) first = Math.Min(first, enter);
+                }
+            }
+            blocked = first != float.MaxValue;
+            if (!blocked) return next;
+            float length = move.magnitude;
+            return from + move * Math.Max(0f, first - Margin / length);
+        }
+
+        // Narrows the part [enter, exit] of the move that lies between min and max on one axis;
+        // false when no part does.
+        static bool Slab(float start, float delta, float min, float max, ref float enter, ref float exit)
+        {
+            if (delta == 0f) return start > min && start < max;
+            float a = (min - start) / delta, b = (max - start) / delta;
+            enter = Math.Max(enter, Math.Min(a, b));
+            exit = Math.Min(exit, Math.Max(a, b));
+            return enter < exit;
         }
     }
 
