@@ -63,9 +63,9 @@ namespace UnityEngine
                     Vector3 from = agent.transform.position;
                     Vector3 to = agent.destinationPoint - from;
                     float step = agent.speed * Time.deltaTime;
-                    Vector3 next = to.magnitude <= step ? agent.destinationPoint : from + to.normalized * step;
-                    agent.transform.position = NavMeshObstacle.Edge(from, next, out bool blocked);
-                    if (blocked || agent.transform.position == agent.destinationPoint) agent.hasPath = false;
+                    bool arrives = to.magnitude <= step;
+                    agent.transform.position = NavMeshObstacle.Edge(from, arrives ? agent.destinationPoint : from + to.normalized * step, out bool blocked);
+                    if (arrives || blocked) agent.hasPath = false;
                 }
             }
         }
