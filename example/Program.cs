@@ -1,6 +1,7 @@
 // The start: loads the first scene as Unity would and plays frames, touching the screen the way a
 // player does: through the hub's tutorial onto its platform, into the first maze (pausing once) to
-// both chests, the key and the exit, home again to buy the second maze and through it to its exit.
+// both chests, the key and the exit, home again to buy the second maze and through it to its exit;
+// then as the same account on another phone, whose yes to cloud saving brings that progress in.
 // Usage: dotnet run --project example [save folder]
 using System;
 using System.IO;
@@ -72,7 +73,31 @@ public static class Program
         EventSystem.current.Tap(GameObject.Find("Canvas/PanelFinalNivel/BotonHome/Boton"));
         if (!Jugar("EscenaPrincipal", 10f))
             return Fallo("the hub did not load again");
+        if (!OtroTelefono(Path.Combine(Application.persistentDataPath, "OtroTelefono")))
+            return Fallo("the cloud record did not reach another phone");
         return 0;
+    }
+
+    /// <summary>
+    /// The same account on another phone: the game starts again on an empty save folder, follows
+    /// the tutorial and says yes to cloud saving, which brings in the account's progress.
+    /// </summary>
+    static bool OtroTelefono(string carpeta)
+    {
+        Jugar(null, 1f);
+        if (Directory.Exists(carpeta))
+            Directory.Delete(carpeta, true);
+        GameObject.Destroy(GameObject.Find("GameManager"));
+        Application.persistentDataPath = carpeta;
+        SceneManager.LoadScene("Vacia");
+        if (!Jugar("EscenaPrincipal", 20f))
+            return false;
+        GameData datos = GameObject.Find("GameManager").GetComponent<GameData>();
+        Jugar(null, 1f);
+        Tutorial(datos);
+        bool terminado = datos.NombreNivelToNivel("mundo0nivel0").Terminado;
+        Console.WriteLine("Another phone, same account: mundo0nivel0 finished " + terminado);
+        return terminado;
     }
 
     /// <summary>
