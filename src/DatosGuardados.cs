@@ -7,8 +7,7 @@ using System;
 public class DatosGuardados
 {
 	/// <summary>
-	/// Adds the time since mLoadedTime to the stored span. mLoadedTime is never assigned in this
-	/// class, so it stays at DateTime.MinValue unless set elsewhere.
+	/// Adds the time since mLoadedTime, set when the record is made, to the stored span.
 	/// </summary>
 	public TimeSpan TotalPlayingTime
 	{
@@ -49,6 +48,7 @@ public class DatosGuardados
 	// Constructor donde asignamos los valores por defecto...
 	public DatosGuardados()
 	{
+		mLoadedTime = DateTime.Now;
 		_mPlayingTime = TotalPlayingTime;
 
 		// Iniciales...

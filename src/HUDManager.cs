@@ -80,9 +80,8 @@ public class HUDManager : MonoBehaviour {
 	public void ActualizarCofresNumero(int cofresAbiertos){
 		string nombreNivel = _manager.NombreDeNivel ();
 		int numeroTotalDeCofres = Constantes.GetCofresDeNivel (nombreNivel);
-		// Only the main scene is excluded here; a scene without UICofre leaves _uiCofreNumero
-		// null.
-		if (nombreNivel != "EscenaPrincipal") {
+		// The main scene and a HUD without UICofre have no counter to update.
+		if (nombreNivel != "EscenaPrincipal" && _uiCofreNumero != null) {
 			_uiCofreNumero.text = cofresAbiertos + "/" + numeroTotalDeCofres;
 		}
 	}

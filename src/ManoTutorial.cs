@@ -53,12 +53,15 @@ public class ManoTutorial : MonoBehaviour
 	void OnTriggerEnter(Collider other)
 	{
 
-		// Only players and ColliderRaycast count as touches; any other collider still runs the
-		// checks below with the unchanged count.
+		// Only players and ColliderRaycast count as touches; any other collider is ignored.
 		if (other.gameObject.tag == "Player" || other.gameObject.tag == "ColliderRaycast") 
 		{
 			//contador de toques
 			_contadorDeToques++;
+		}
+		else
+		{
+			return;
 		}
 
 		//Desaparece el sprite

@@ -15,7 +15,7 @@ public class OpcionesGuardarPartidaBoton : MonoBehaviour
 	/// <summary>
 	/// Color takes 0 to 1 per channel, so values of 255 act as 1.
 	/// </summary>
-	Color azul = new Color(0f, 255f, 192f, 255f);
+	Color azul = new Color(0f, 1f, 192f / 255f, 1f);
 	Color rojo = new Color(255f, 0, 0, 255f);
 
 	// Use this for initialization

@@ -14,7 +14,7 @@ public class PanelOpcionesManager : MonoBehaviour
 	public Image _imagenBotonMusica;
 	public Image _imagenBotonEFX;
 
-	Color azul = new Color(0f, 255f, 192f, 255f);
+	Color azul = new Color(0f, 1f, 192f / 255f, 1f);
 	Color rojo = new Color(255f, 0, 0, 255f);
 
 	public Button _botonCompraNoADS;

@@ -173,7 +173,8 @@ private void Awake()
             if (_navAgent.hasPath)
             {
                 _navAgent.velocity = _animController.deltaPosition / Time.deltaTime;
-                Quaternion lookRotation = Quaternion.LookRotation(_navAgent.desiredVelocity);
+                // With no desired velocity the player keeps its heading.
+                Quaternion lookRotation = _navAgent.desiredVelocity == Vector3.zero ? transform.rotation : Quaternion.LookRotation(_navAgent.desiredVelocity);
                 // Turn rate is the agent's angularSpeed times 7 degrees per second.
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, lookRotation, _navAgent.angularSpeed * 7 * Time.deltaTime);
             }

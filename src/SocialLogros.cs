@@ -63,7 +63,7 @@ public class SocialLogros : MonoBehaviour {
         mAutoSaveName, // Name of the save game file
         DataSource.ReadCacheOrNetwork, // Where to look first
         SavedGame.ConflictResolutionStrategy.UseLongestPlaytime,
-        SavedGameOpened); // Usar el que más tiempo de juego
+        (status, game) => { mSaving = false; SavedGameOpened(status, game); }); // Usar el que más tiempo de juego
     }
 
     public void SaveToCloud (string filename = "Autosaved") {

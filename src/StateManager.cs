@@ -35,6 +35,7 @@ public class StateManager : MonoBehaviour {
     [HideInInspector]
     public Purchaser _purchaser;
     public int _procesoDeCompra;
+    private bool _pausadoAntesDeInterrupcion;
     #endregion
 
 
@@ -188,9 +189,11 @@ public class StateManager : MonoBehaviour {
     void OnApplicationPause (bool pauseStatus) {
         // El pauseStatus viene a true cuando ocurre la interrupción
         // El pauseStatus viene a false cuando se sale de la función
+        // Si el juego ya estaba en pausa antes de la interrupción, sigue en pausa al volver
         if (pauseStatus) {
+            _pausadoAntesDeInterrupcion = Time.timeScale == 0f;
             PausarJuego();
-        } else {
+        } else if (!_pausadoAntesDeInterrupcion) {
             ReanudarJuego();
         }
     }

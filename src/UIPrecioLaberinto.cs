@@ -43,8 +43,8 @@ public class UIPrecioLaberinto : MonoBehaviour
 
             int nivelDinero = int.Parse(cadena);
 
-            // A price equal to the current coins is also shown in red.
-            if (_manager.gameDataRef._datorGuardadosRef.Coins <= nivelDinero)
+            // Only a price above the current coins is shown in red.
+            if (_manager.gameDataRef._datorGuardadosRef.Coins < nivelDinero)
             {
                 _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().color = Color.red;
             }

@@ -115,6 +115,10 @@ public class ArranqueTests
         manager._estado = StateManager.EstadoDeJuego.Morir;
         new EstadoJugar(manager);
         Assert.Equal(StateManager.EstadoDeJuego.Jugar, manager._estado);
+
+        Juego.JugarHasta(() => SceneManager.GetActiveScene().name == "EscenaPrincipal");
+        manager.SwitchState(new EstadoSplashScreen(manager));
+        Juego.JugarHasta(() => manager._estado == StateManager.EstadoDeJuego.Jugar);
     }
 
     [Fact]

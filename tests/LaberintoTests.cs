@@ -151,6 +151,11 @@ public class LaberintoTests
         Juego.Pisar(Escenas.PosicionCofre);
         Assert.Equal(500, datos.Coins);
         Assert.Equal(1, Controlador._cofresAbiertos);
+
+        SceneManager.AddScene("mundo0nivel0", () => { Escenas.Laberinto(); UnityEngine.Object.DestroyImmediate(GameObject.Find("Canvas/HUD/UICofre")); });
+        Juego.Entrar("mundo0nivel0");
+        Juego.Pisar(Escenas.PosicionCofre);
+        Assert.Equal(1, Controlador._cofresAbiertos);
     }
 
     [Fact]

@@ -156,7 +156,7 @@ public class PrincipalTests
         string carpeta = Juego.Reiniciar();
         Juego.Entrar("EscenaPrincipal");
         PanelOpcionesManager opciones = Juego.Componente<PanelOpcionesManager>("PanelOpciones");
-        Color rojo = new Color(255f, 0f, 0f, 255f), azul = new Color(0f, 255f, 192f, 255f);
+        Color rojo = new Color(255f, 0f, 0f, 255f), azul = new Color(0f, 1f, 192f / 255f, 1f);
         foreach (float volumen in new[] { -80f, -18f, -80f })
         {
             EventSystem.current.Tap(GameObject.Find("OpcionesMusica"));
@@ -252,6 +252,8 @@ public class PrincipalTests
         Assert.False(pausa.activeSelf || panel.GetBool("Ocultar"));
         Assert.True(panel.GetBool("Mostrar"));
         EngineLoop.Run(0.6f);
+        EngineLoop.ApplicationPause(true);
+        EngineLoop.ApplicationPause(false);
         Assert.Equal(0f, Time.timeScale);
         Assert.False(player._navAgent.hasPath);
         float parado = Time.timeSinceLevelLoad;

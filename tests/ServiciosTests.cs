@@ -262,7 +262,6 @@ public class ServiciosTests
         DatosGuardados local = new DatosGuardados();
         local.Coins = 5;
         local.GuardarPArtidaEnNuve = true;
-        EnElServicio(s => local.IDUsuario = ((PlayGamesLocalUser)s.localUser).Email);
         local.Mundos[0].Niveles[2] = new Nivel("nivel2", true, 8f, 0, false);
         SaveLoad.Save(local);
 
@@ -342,6 +341,7 @@ public class ServiciosTests
         datos.DesbloquearNivelPorCompra("mundo0nivel1", 0);
         EngineLoop.Run(0.1f);
         Assert.True(Nube().Mundos[0].Niveles[1].Desbloqueado);
+        Assert.True(datos._datorGuardadosRef.TotalPlayingTime < TimeSpan.FromHours(1));
         datos.SumarCoins(7);
         Assert.Equal(0, Nube().Coins);
         SaveLoad.Load();

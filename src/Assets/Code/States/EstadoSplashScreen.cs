@@ -29,10 +29,12 @@ namespace Assets.Code.States
 			// The constructor sets the manager's state itself.
 			_manager._estado = StateManager.EstadoDeJuego.SplashScreem;
 			
-			// Needs an object named GameController with a SplashScreen component, or the next line
-			// fails.
+			// While the splash scene is still loading, its GameController is looked up in StateUpdate.
 			_gameController = GameObject.Find("GameController");
-			_scriptSplashScreen = _gameController.GetComponent<SplashScreen>();
+			if (_gameController)
+			{
+				_scriptSplashScreen = _gameController.GetComponent<SplashScreen>();
+			}
 			
 	
 		}
@@ -40,8 +42,14 @@ namespace Assets.Code.States
         public void StateUpdate()
         {
 			
+			if (!_scriptSplashScreen && GameObject.Find("GameController"))
+			{
+				_gameController = GameObject.Find("GameController");
+				_scriptSplashScreen = _gameController.GetComponent<SplashScreen>();
+			}
+			
 			// Polled every update; once _cambio is true the play state is entered.
-			if (_scriptSplashScreen._cambio)
+			if (_scriptSplashScreen && _scriptSplashScreen._cambio)
 			{
 				nextScene();
 			}
