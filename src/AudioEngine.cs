@@ -23,10 +23,10 @@ public class AudioEngine : MonoBehaviour
     AudioSource _audioSourceMenuAbriendo;
     AudioSource _audioSourceMenuCerrando;
     AudioSource _audioRelogTimer;
-    AudioSource _cajaReGistradora;
+    AudioSource _cajaRegistradora;
 
     AudioClip[] _audioClipBackMusics;
-    int _indiceDeBackgruound;
+    int _indiceDeBackground;
 
     public int _musicaOffOn;
     public int _efxOffOn;
@@ -41,7 +41,7 @@ public class AudioEngine : MonoBehaviour
 	}
 	void Start()
     {
-        _indiceDeBackgruound = 0;
+        _indiceDeBackground = 0;
 
 
         // Component order matters. Index 0 must be the music source and index 1 the button source.
@@ -71,9 +71,9 @@ public class AudioEngine : MonoBehaviour
         _audioSourceMenuCerrando = gameObject.AddComponent<AudioSource>();
         _audioSourceMenuCerrando.playOnAwake = false;
         _audioSourceMenuCerrando.outputAudioMixerGroup = _grupoEFX;
-        _cajaReGistradora = gameObject.AddComponent<AudioSource>();
-        _cajaReGistradora.playOnAwake = false;
-        _cajaReGistradora.outputAudioMixerGroup = _grupoEFX;
+        _cajaRegistradora = gameObject.AddComponent<AudioSource>();
+        _cajaRegistradora.playOnAwake = false;
+        _cajaRegistradora.outputAudioMixerGroup = _grupoEFX;
         _audioRelogTimer = gameObject.AddComponent<AudioSource>();
         _audioRelogTimer.playOnAwake = false;
         _audioRelogTimer.outputAudioMixerGroup = _grupoEFX;
@@ -82,7 +82,7 @@ public class AudioEngine : MonoBehaviour
         _audioRelogTimer.volume = 0.6f;
 
         // Clips must be loaded before ReproducirBackground indexes the music array below.
-        AsignarClipsAAudioSOurce();
+        AsignarClipsAAudioSource();
         RellenarAudioClipsBackgrounds();
 
         // COn MusicaOffOn y efxOffOn controlo los intentos de tener el sonido puesto o quitado
@@ -132,11 +132,11 @@ public class AudioEngine : MonoBehaviour
         {
             _audioSourceBackgroundMusic.Stop();
         }
-        _audioSourceBackgroundMusic.clip = _audioClipBackMusics[_indiceDeBackgruound];
-        _indiceDeBackgruound++;
-        if (_indiceDeBackgruound >= 3)
+        _audioSourceBackgroundMusic.clip = _audioClipBackMusics[_indiceDeBackground];
+        _indiceDeBackground++;
+        if (_indiceDeBackground >= 3)
         {
-            _indiceDeBackgruound = 0;
+            _indiceDeBackground = 0;
         }
         _audioSourceBackgroundMusic.Play();
         Invoke("ReproducirBackground", _audioSourceBackgroundMusic.clip.length + 1f);
@@ -152,7 +152,7 @@ public class AudioEngine : MonoBehaviour
         };
     }
 
-    private void AsignarClipsAAudioSOurce()
+    private void AsignarClipsAAudioSource()
     {
         AudioClip _clip = Resources.Load("Audio/GameNotification81") as AudioClip;
         _audioSourceBotonMenu.clip = _clip;
@@ -173,7 +173,7 @@ public class AudioEngine : MonoBehaviour
         AudioClip _clip8 = Resources.Load("Audio/TimerLoop2") as AudioClip;
         _audioRelogTimer.clip = _clip8;
         AudioClip _clip9 = Resources.Load("Audio/CajaRegistradora") as AudioClip;
-        _cajaReGistradora.clip = _clip9;
+        _cajaRegistradora.clip = _clip9;
     }
 
     public void BackgroundPausar()
@@ -252,6 +252,6 @@ public class AudioEngine : MonoBehaviour
 
     public void ReproducirCajaRegistradora()
     {
-        _cajaReGistradora.Play();
+        _cajaRegistradora.Play();
     }
 }

@@ -77,7 +77,7 @@ public class DatosGuardados
 		}
 	}
 
-	public bool NoAADSComprado
+	public bool NoADSComprado
 	{
 		get
 		{
@@ -90,7 +90,7 @@ public class DatosGuardados
 		}
 	}
 
-	public bool GuardarPArtidaEnNuve
+	public bool GuardarPartidaEnNuve
 	{
 		get
 		{

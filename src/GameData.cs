@@ -24,7 +24,7 @@ public class GameData : MonoBehaviour {
 		SaveLoad.Save(_datorGuardadosRef);
 		// Coin changes raise _sonCoins around the save, so they are stored locally but never
 		// trigger a cloud autosave.
-		if(_datorGuardadosRef.GuardarPArtidaEnNuve && !_sonCoins)
+		if(_datorGuardadosRef.GuardarPartidaEnNuve && !_sonCoins)
 			gameObject.GetComponent<SocialLogros>().SaveToCloud("Autosaved");
 	}
 
@@ -39,13 +39,13 @@ public class GameData : MonoBehaviour {
 			_datorGuardadosRef.Coins = dg.Coins;
 			_datorGuardadosRef.ManoDesaparecida = dg.ManoDesaparecida;
 			_datorGuardadosRef.PosicionamientoPlataforma = dg.PosicionamientoPlataforma;
-			_datorGuardadosRef.GuardarPArtidaEnNuve = dg.GuardarPArtidaEnNuve;
-			_datorGuardadosRef.NoAADSComprado = dg.NoAADSComprado;
+			_datorGuardadosRef.GuardarPartidaEnNuve = dg.GuardarPartidaEnNuve;
+			_datorGuardadosRef.NoADSComprado = dg.NoADSComprado;
 		}
 	}
 
-	public void NoADSCOmpradosATRUE(){
-		_datorGuardadosRef.NoAADSComprado = true;
+	public void NoADSCompradosATrue(){
+		_datorGuardadosRef.NoADSComprado = true;
 		GuardarProgreso ();
 		string idLogroGP = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kComprarNOADS);
 		// 100 is passed as full completion of the achievement.
@@ -65,12 +65,12 @@ public class GameData : MonoBehaviour {
 	}
 
 	public void SetGuardarPartidaEnNuve(bool guardar){
-		_datorGuardadosRef.GuardarPArtidaEnNuve = guardar;
+		_datorGuardadosRef.GuardarPartidaEnNuve = guardar;
 		GuardarProgreso ();
 	}
 
 	public bool GetGuardarPartidaEnNuve(){
-		return _datorGuardadosRef.GuardarPArtidaEnNuve;
+		return _datorGuardadosRef.GuardarPartidaEnNuve;
 	}
 
 	public void ComprobarIDParaSincronizacion(string idUsuario, UnityEngine.SocialPlatforms.IAchievement[] achievements){

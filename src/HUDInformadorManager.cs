@@ -76,7 +76,7 @@ public class HUDInformadorManager : MonoBehaviour {
 			string idCompraCoins = Constantes.GetIDsDeCompras (Constantes.IdsDeCompras.CompraCoins);
 			if (_manager._purchaser.EstaDisponible (idCompraCoins)) {
 				transform.Find ("PanelBotonesComprarOCoins/BotonComprarReal").gameObject.SetActive (true);
-				_textoPrecioDeCompra.text = _manager._purchaser.RecuperarPrecionDeCompra (idCompraCoins);
+				_textoPrecioDeCompra.text = _manager._purchaser.RecuperarPrecioDeCompra (idCompraCoins);
 			} else {
 				transform.Find ("PanelBotonesComprarOCoins/BotonComprarReal").gameObject.SetActive (false);
 			}

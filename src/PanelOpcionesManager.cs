@@ -43,7 +43,7 @@ public class PanelOpcionesManager : MonoBehaviour
 			if(_stateManager._purchaser.EstaDisponible(idsDeComprasNoADS))
 			{
 				_botonCompraNoADS.gameObject.SetActive(true);
-				_textoPrecioDeCompraNoADS.text = _stateManager._purchaser.RecuperarPrecionDeCompra(idsDeComprasNoADS);
+				_textoPrecioDeCompraNoADS.text = _stateManager._purchaser.RecuperarPrecioDeCompra(idsDeComprasNoADS);
 			}
 			else
 			{

@@ -64,7 +64,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
         return producto != null && producto.availableToPurchase;
     }
 
-    public string RecuperarPrecionDeCompra (string id) {
+    public string RecuperarPrecioDeCompra (string id) {
         if (!EstaDisponible(id)) {
             return string.Empty;
         }
@@ -86,7 +86,7 @@ public class Purchaser : MonoBehaviour, IStoreListener {
             _stateManager.gameDataRef.SumarCoins(500);
             _stateManager._audioEngine.ReproducirCajaRegistradora();
         } else if (id == _idCompraNoADS) {
-            _stateManager.gameDataRef.NoADSCOmpradosATRUE();
+            _stateManager.gameDataRef.NoADSCompradosATrue();
         }
         _stateManager._procesoDeCompra = 0;
         return PurchaseProcessingResult.Complete;

@@ -85,10 +85,10 @@ public class iaEsqueleto : MonoBehaviour {
 		_navAgen.Stop ();
 		_anim.CrossFade ("skeleton_panic");
 
-		ReproducirsonidoGameOver();
+		ReproducirSonidoGameOver();
 	}
 
-	public void ReproducirsonidoGameOver()
+	public void ReproducirSonidoGameOver()
 	{
 		// Checked so repeated triggers do not restart the sound.
 		if (!_sonidoGameOver.isPlaying)

@@ -89,11 +89,11 @@ public class iaFantasma : MonoBehaviour {
 		_navAgen.Stop ();
 		_anim.CrossFade ("ghost_wake_up_startled");
 		
-		ReproducirsonidoGameOver();
+		ReproducirSonidoGameOver();
 	}
 	
 	
-	public void ReproducirsonidoGameOver()
+	public void ReproducirSonidoGameOver()
 	{
 		// Checked so repeated triggers do not restart the sound.
 		if (!_sonidoGameOver.isPlaying)

@@ -83,10 +83,10 @@ public class iaLobo : MonoBehaviour {
 		_navAgen.speed = 0f;
 		_navAgen.Stop ();
 		_anim.CrossFade ("wolf_panic");
-		ReproducirsonidoGameOver();
+		ReproducirSonidoGameOver();
 	}
 
-	public void ReproducirsonidoGameOver()
+	public void ReproducirSonidoGameOver()
 	{
 		// Checked so repeated triggers do not restart the sound.
 		if (!_sonidoGameOver.isPlaying)

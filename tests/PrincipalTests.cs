@@ -56,14 +56,14 @@ public class PrincipalTests
         datos.ManoDesaparecidaATrue();
         datos.PosicionamientoPlataformaATrue();
         datos.SetGuardarPartidaEnNuve(true);
-        datos.NoADSCOmpradosATRUE();
+        datos.NoADSCompradosATrue();
 
         Juego.Reiniciar(carpeta);
         SceneManager.LoadScene("EscenaSplashScreen");
         EngineLoop.Step();
         Assert.Equal(5, Datos.Coins);
         Assert.True(Datos.Mundos[0].Niveles[0].Desbloqueado && Datos.Mundos[0].Niveles[1].Desbloqueado);
-        Assert.True(Datos.ManoDesaparecida && Datos.PosicionamientoPlataforma && Datos.GuardarPArtidaEnNuve && Datos.NoAADSComprado);
+        Assert.True(Datos.ManoDesaparecida && Datos.PosicionamientoPlataforma && Datos.GuardarPartidaEnNuve && Datos.NoADSComprado);
         Assert.False(Datos.LlaveConseguida);
     }
 
@@ -338,7 +338,7 @@ public class PrincipalTests
         Assert.True(Sonido("GameNotification81").isPlaying);
         Assert.True(player._movimientoActivo);
         SaveLoad.Load();
-        Assert.False(SaveLoad.savedGame.GuardarPArtidaEnNuve);
+        Assert.False(SaveLoad.savedGame.GuardarPartidaEnNuve);
         EngineLoop.Run(1f);
         Assert.Null(GameObject.Find("ColliderPlataforma"));
 

@@ -162,20 +162,20 @@ public class ServiciosTests
         GameObject comprar = GameObject.Find("OpcionesNOADS/Boton");
         EventSystem.current.Tap(comprar);
         EngineLoop.Run(1f);
-        Assert.False(datos.NoAADSComprado);
+        Assert.False(datos.NoADSComprado);
 
         UnityPurchasing.StandInApprovesPayments = true;
         EventSystem.current.Tap(comprar);
         EngineLoop.Run(1f);
         SaveLoad.Load();
-        Assert.True(SaveLoad.savedGame.NoAADSComprado);
+        Assert.True(SaveLoad.savedGame.NoADSComprado);
         Assert.Equal(100, Logro("ID_LOGRO_COMPRAR_NOADS"));
 
         UnityPurchasing.StandInApprovesPayments = false;
-        datos.NoAADSComprado = false;
+        datos.NoADSComprado = false;
         manager.gameDataRef.GuardarProgreso();
         EventSystem.current.Tap(GameObject.Find("BotonRestaurarCompras"));
-        Assert.True(datos.NoAADSComprado);
+        Assert.True(datos.NoADSComprado);
 
         manager.IrAEscenaPrincipal();
         Assert.True(Program.Jugar("EscenaSplashScreen", 3f));
@@ -261,7 +261,7 @@ public class ServiciosTests
         SubirALaNube(nube);
         DatosGuardados local = new DatosGuardados();
         local.Coins = 5;
-        local.GuardarPArtidaEnNuve = true;
+        local.GuardarPartidaEnNuve = true;
         local.Mundos[0].Niveles[2] = new Nivel("nivel2", true, 8f, 0, false);
         SaveLoad.Save(local);
 
@@ -306,7 +306,7 @@ public class ServiciosTests
         EngineLoop.Run(0.2f);
         Assert.True(nivel.Terminado);
         DatosGuardados unida = Nube();
-        Assert.True(unida.Mundos[0].Niveles[0].Terminado && unida.PosicionamientoPlataforma && unida.GuardarPArtidaEnNuve);
+        Assert.True(unida.Mundos[0].Niveles[0].Terminado && unida.PosicionamientoPlataforma && unida.GuardarPartidaEnNuve);
         Assert.Equal(Blanco, GameObject.Find("mundo0nivel0/Llave/Icono").GetComponent<Image>().color);
         Assert.Equal(100, Logro("ID_LOGRO_SALVAR_JUEGO_EN_NUVE"));
         Assert.Equal("On", textoBoton.text);
