@@ -23,11 +23,11 @@ public static class Program
         if (!Jugar("EscenaPrincipal", 20f))
             return Fallo("the hub did not load");
         GameData datos = GameObject.Find("GameManager").GetComponent<GameData>();
-        Console.WriteLine("Coins at start: " + datos._datorGuardadosRef.Coins);
+        Console.WriteLine("Coins at start: " + datos._datosGuardadosRef.Coins);
         Jugar(null, 1f);
         if (GameObject.Find("ManoTutorial") != null && !Tutorial(datos))
             return Fallo("the platform did not ask about cloud saving");
-        int coinsAlEntrar = datos._datorGuardadosRef.Coins;
+        int coinsAlEntrar = datos._datosGuardadosRef.Coins;
 
         EventSystem.current.Tap(GameObject.Find("mundo0nivel0"));
         if (!Jugar("mundo0nivel0", 10f))
@@ -50,7 +50,7 @@ public static class Program
         Escenas.Deslizar("ContenidoLaberintos", 1);
         if (!datos.NombreNivelToNivel("mundo0nivel1").Desbloqueado && !Comprar(datos))
             return Fallo("mundo0nivel1 could not be bought");
-        coinsAlEntrar = datos._datorGuardadosRef.Coins;
+        coinsAlEntrar = datos._datosGuardadosRef.Coins;
 
         EventSystem.current.Tap(GameObject.Find("mundo0nivel1"));
         if (!Jugar("mundo0nivel1", 10f))
@@ -113,7 +113,7 @@ public static class Program
             Jugar(null, 1.2f);
         }
         Caminar(Escenas.PosicionPestillo);
-        Console.WriteLine("Tutorial: the hand led 4 steps, dismissed for good " + datos._datorGuardadosRef.ManoDesaparecida);
+        Console.WriteLine("Tutorial: the hand led 4 steps, dismissed for good " + datos._datosGuardadosRef.ManoDesaparecida);
         Caminar(Escenas.PosicionPlataforma);
         Jugar(null, 0.5f);
         bool preguntada = GameObject.Find("HUDGuardarPartida").GetComponent<HUDGuardarPartida>()._rectPanel.anchoredPosition == Vector2.zero;
@@ -159,17 +159,17 @@ public static class Program
             if (cargando.text != antes)
                 pasos += " \"" + cargando.text + "\"";
         }
-        Console.WriteLine("Store: BotonComprarReal read" + pasos + "; coins " + datos._datorGuardadosRef.Coins);
-        for (int video = 0; video < 5 && datos._datorGuardadosRef.Coins < Constantes.GetPrecioNivel("mundo0nivel1"); video++)
+        Console.WriteLine("Store: BotonComprarReal read" + pasos + "; coins " + datos._datosGuardadosRef.Coins);
+        for (int video = 0; video < 5 && datos._datosGuardadosRef.Coins < Constantes.GetPrecioNivel("mundo0nivel1"); video++)
         {
             EventSystem.current.Tap(precio);
             Jugar(null, 0.2f);
         }
-        Console.WriteLine("Coins after reward videos: " + datos._datorGuardadosRef.Coins);
+        Console.WriteLine("Coins after reward videos: " + datos._datosGuardadosRef.Coins);
         EventSystem.current.Tap(precio);
         Jugar(null, 0.2f);
         bool comprado = datos.NombreNivelToNivel("mundo0nivel1").Desbloqueado;
-        Console.WriteLine("Bought mundo0nivel1 " + comprado + ", coins left " + datos._datorGuardadosRef.Coins);
+        Console.WriteLine("Bought mundo0nivel1 " + comprado + ", coins left " + datos._datosGuardadosRef.Coins);
         return comprado;
     }
 
@@ -181,7 +181,7 @@ public static class Program
         string laberinto = "mundo0nivel" + indice;
         PlayerController player = GameObject.Find("Player").GetComponent<PlayerController>();
         Nivel nivel = datos.NombreNivelToNivel(laberinto);
-        Console.WriteLine("Maze " + laberinto + " finished: coins gained " + (datos._datorGuardadosRef.Coins - coinsAlEntrar)
+        Console.WriteLine("Maze " + laberinto + " finished: coins gained " + (datos._datosGuardadosRef.Coins - coinsAlEntrar)
             + ", chests " + player._cofresAbiertos + "/" + Constantes.GetCofresDeNivel(laberinto)
             + ", time " + nivel.TiempoEnTerminarlo.ToString("0.0") + " s");
         SaveLoad.Load();

@@ -22,7 +22,7 @@ public class AudioEngine : MonoBehaviour
     AudioSource _audioSourceFoto;
     AudioSource _audioSourceMenuAbriendo;
     AudioSource _audioSourceMenuCerrando;
-    AudioSource _audioRelogTimer;
+    AudioSource _audioRelojTimer;
     AudioSource _cajaRegistradora;
 
     AudioClip[] _audioClipBackMusics;
@@ -74,12 +74,12 @@ public class AudioEngine : MonoBehaviour
         _cajaRegistradora = gameObject.AddComponent<AudioSource>();
         _cajaRegistradora.playOnAwake = false;
         _cajaRegistradora.outputAudioMixerGroup = _grupoEFX;
-        _audioRelogTimer = gameObject.AddComponent<AudioSource>();
-        _audioRelogTimer.playOnAwake = false;
-        _audioRelogTimer.outputAudioMixerGroup = _grupoEFX;
+        _audioRelojTimer = gameObject.AddComponent<AudioSource>();
+        _audioRelojTimer.playOnAwake = false;
+        _audioRelojTimer.outputAudioMixerGroup = _grupoEFX;
         // Loops until DetenerTimer stops it.
-        _audioRelogTimer.loop = true;
-        _audioRelogTimer.volume = 0.6f;
+        _audioRelojTimer.loop = true;
+        _audioRelojTimer.volume = 0.6f;
 
         // Clips must be loaded before ReproducirBackground indexes the music array below.
         AsignarClipsAAudioSource();
@@ -171,7 +171,7 @@ public class AudioEngine : MonoBehaviour
         AudioClip _clip7 = Resources.Load("Audio/RunCounterOneShot3") as AudioClip;
         _audioSourceMenuCerrando.clip = _clip7;
         AudioClip _clip8 = Resources.Load("Audio/TimerLoop2") as AudioClip;
-        _audioRelogTimer.clip = _clip8;
+        _audioRelojTimer.clip = _clip8;
         AudioClip _clip9 = Resources.Load("Audio/CajaRegistradora") as AudioClip;
         _cajaRegistradora.clip = _clip9;
     }
@@ -200,18 +200,18 @@ public class AudioEngine : MonoBehaviour
     /// </summary>
     public void ReproducirTimer()
     {
-        if (_audioRelogTimer.isPlaying)
+        if (_audioRelojTimer.isPlaying)
         {
-            _audioRelogTimer.Stop();
+            _audioRelojTimer.Stop();
         }
-        _audioRelogTimer.Play();
+        _audioRelojTimer.Play();
     }
 
     public void DetenerTimer()
     {
-        if (_audioRelogTimer.isPlaying)
+        if (_audioRelojTimer.isPlaying)
         {
-            _audioRelogTimer.Stop();
+            _audioRelojTimer.Stop();
         }
     }
 

@@ -44,8 +44,8 @@ public class CamaraController : MonoBehaviour
         return _bloquearPosicion;
     }
 
-    public void SetBloquearPosicion(bool bollean)
+    public void SetBloquearPosicion(bool bloquear)
     {
-        _bloquearPosicion = bollean;
+        _bloquearPosicion = bloquear;
     }
 }

@@ -11,7 +11,7 @@ public class ColliderPlataforma : MonoBehaviour
         objeto =GameObject.Find("GameManager");
         _manager = objeto.GetComponent<StateManager>();
         // Once the saved flag is set, the collider removes itself one second after load.
-        if (_manager.gameDataRef._datorGuardadosRef.PosicionamientoPlataforma)
+        if (_manager.gameDataRef._datosGuardadosRef.PosicionamientoPlataforma)
         {
             Destroy(this.gameObject, 1f);
         }
@@ -23,7 +23,7 @@ public class ColliderPlataforma : MonoBehaviour
 		if(other.gameObject.tag == "Player")
 		{
             // The first time on the platform, the cloud-save question is asked.
-            if (!_manager.gameDataRef._datorGuardadosRef.PosicionamientoPlataforma)
+            if (!_manager.gameDataRef._datosGuardadosRef.PosicionamientoPlataforma)
                 FindObjectOfType<HUDGuardarPartida>().MostrarPanel();
             _manager.gameDataRef.PosicionamientoPlataformaATrue();
             Destroy(this.gameObject,1f);

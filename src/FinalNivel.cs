@@ -25,7 +25,7 @@ public class FinalNivel : MonoBehaviour {
 	{
 		// The exit only reacts once the key has been picked up, so touching it earlier does
 		// nothing.
-		if( _manager.gameDataRef._datorGuardadosRef.LlaveConseguida )
+		if( _manager.gameDataRef._datosGuardadosRef.LlaveConseguida )
 		{
 			if( other.gameObject.tag == "Player" )
 			{

@@ -8,12 +8,12 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class GameData : MonoBehaviour {
 
-	public DatosGuardados _datorGuardadosRef;
+	public DatosGuardados _datosGuardadosRef;
 	private bool _sonCoins;
 
 	void Awake () {
 		_sonCoins = false;
-		_datorGuardadosRef = new DatosGuardados ();
+		_datosGuardadosRef = new DatosGuardados ();
 		// Awake creates an empty record first, so if no save exists the defaults of DatosGuardados
 		// remain.
 		CargarProgreso ();
@@ -21,10 +21,10 @@ public class GameData : MonoBehaviour {
 
 
 	public void GuardarProgreso(){	
-		SaveLoad.Save(_datorGuardadosRef);
+		SaveLoad.Save(_datosGuardadosRef);
 		// Coin changes raise _sonCoins around the save, so they are stored locally but never
 		// trigger a cloud autosave.
-		if(_datorGuardadosRef.GuardarPartidaEnNuve && !_sonCoins)
+		if(_datosGuardadosRef.GuardarPartidaEnNuve && !_sonCoins)
 			gameObject.GetComponent<SocialLogros>().SaveToCloud("Autosaved");
 	}
 
@@ -34,18 +34,18 @@ public class GameData : MonoBehaviour {
 		SaveLoad.Load ();
 		DatosGuardados dg = SaveLoad.savedGame;
 		if (dg != null) {
-			_datorGuardadosRef.IDUsuario = dg.IDUsuario;
-			_datorGuardadosRef.Mundos = dg.Mundos;
-			_datorGuardadosRef.Coins = dg.Coins;
-			_datorGuardadosRef.ManoDesaparecida = dg.ManoDesaparecida;
-			_datorGuardadosRef.PosicionamientoPlataforma = dg.PosicionamientoPlataforma;
-			_datorGuardadosRef.GuardarPartidaEnNuve = dg.GuardarPartidaEnNuve;
-			_datorGuardadosRef.NoADSComprado = dg.NoADSComprado;
+			_datosGuardadosRef.IDUsuario = dg.IDUsuario;
+			_datosGuardadosRef.Mundos = dg.Mundos;
+			_datosGuardadosRef.Coins = dg.Coins;
+			_datosGuardadosRef.ManoDesaparecida = dg.ManoDesaparecida;
+			_datosGuardadosRef.PosicionamientoPlataforma = dg.PosicionamientoPlataforma;
+			_datosGuardadosRef.GuardarPartidaEnNuve = dg.GuardarPartidaEnNuve;
+			_datosGuardadosRef.NoADSComprado = dg.NoADSComprado;
 		}
 	}
 
 	public void NoADSCompradosATrue(){
-		_datorGuardadosRef.NoADSComprado = true;
+		_datosGuardadosRef.NoADSComprado = true;
 		GuardarProgreso ();
 		string idLogroGP = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kComprarNOADS);
 		// 100 is passed as full completion of the achievement.
@@ -56,27 +56,27 @@ public class GameData : MonoBehaviour {
 
 	//USUARIO QUE GUARDA PARTIDA EN CLOUD
 	public void SetIDUsuario(string idUsuario){
-		_datorGuardadosRef.IDUsuario = idUsuario;
+		_datosGuardadosRef.IDUsuario = idUsuario;
 		GuardarProgreso ();
 	}
 
 	public string GetIDUsuario(){
-		return _datorGuardadosRef.IDUsuario;
+		return _datosGuardadosRef.IDUsuario;
 	}
 
 	public void SetGuardarPartidaEnNuve(bool guardar){
-		_datorGuardadosRef.GuardarPartidaEnNuve = guardar;
+		_datosGuardadosRef.GuardarPartidaEnNuve = guardar;
 		GuardarProgreso ();
 	}
 
 	public bool GetGuardarPartidaEnNuve(){
-		return _datorGuardadosRef.GuardarPartidaEnNuve;
+		return _datosGuardadosRef.GuardarPartidaEnNuve;
 	}
 
 	public void ComprobarIDParaSincronizacion(string idUsuario, UnityEngine.SocialPlatforms.IAchievement[] achievements){
 		// "nada" marks a record never tied to an account; the first signed-in id is adopted
 		// without syncing.
-		if (_datorGuardadosRef.IDUsuario == "nada") {
+		if (_datosGuardadosRef.IDUsuario == "nada") {
 			SetIDUsuario (idUsuario);
 		}else if(GetIDUsuario () == idUsuario && GetGuardarPartidaEnNuve()){
 			SincronizarPartida (achievements);
@@ -99,16 +99,16 @@ public class GameData : MonoBehaviour {
 				string[] valorLaberinto = valorMLN[1].Split(new string[]{"l"}, System.StringSplitOptions.None);
 				int valorLaberintoInt = Constantes.StringAInt(valorLaberinto[1]);
 				if(valorMLN[2] == "comprado"){
-					_datorGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].Desbloqueado = true;
+					_datosGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].Desbloqueado = true;
 				}else if(valorMLN[2] == "completado"){
-					_datorGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].Terminado = true;
-					_datorGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].Desbloqueado = true;
+					_datosGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].Terminado = true;
+					_datosGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].Desbloqueado = true;
 				}else if(valorMLN[2] == "cofre"){
-					_datorGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].CofresAbiertos = Constantes.GetCofresDeNivel("mundo"+valorMundoInt+"nivel"+valorLaberintoInt);
+					_datosGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].CofresAbiertos = Constantes.GetCofresDeNivel("mundo"+valorMundoInt+"nivel"+valorLaberintoInt);
 				}else if(valorMLN[2] == "tiempo"){
 					// One second under the level's target time is stored so the time prize test
 					// (<= target) passes after sync.
-					_datorGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].TiempoEnTerminarlo = Constantes.GetTiempoDeNivel("mundo"+valorMundoInt+"nivel"+valorLaberintoInt) - 1;
+					_datosGuardadosRef.Mundos[valorMundoInt].Niveles[valorLaberintoInt].TiempoEnTerminarlo = Constantes.GetTiempoDeNivel("mundo"+valorMundoInt+"nivel"+valorLaberintoInt) - 1;
 				}
 			}
 		}
@@ -118,9 +118,9 @@ public class GameData : MonoBehaviour {
 	}
 
 	public void SumarCoins(int coins){
-		int c = _datorGuardadosRef.Coins;
+		int c = _datosGuardadosRef.Coins;
 		c = coins + c;
-		_datorGuardadosRef.Coins = c;
+		_datosGuardadosRef.Coins = c;
 		// The flag must be reset after the save; leaving it set would block every later cloud
 		// autosave.
 		_sonCoins = true;// para que no se guarde en la nuve
@@ -144,10 +144,10 @@ public class GameData : MonoBehaviour {
 	
 	public void RestarCoins(int coins){
 		// When the balance is short nothing changes and nothing is saved.
-		if (_datorGuardadosRef.Coins >= coins) {
-			int c = _datorGuardadosRef.Coins;
+		if (_datosGuardadosRef.Coins >= coins) {
+			int c = _datosGuardadosRef.Coins;
 			c = c - coins;
-			_datorGuardadosRef.Coins = c;
+			_datosGuardadosRef.Coins = c;
 			GuardarProgreso ();
 		}
 	}
@@ -157,20 +157,20 @@ public class GameData : MonoBehaviour {
 	/// The key flag changes only in memory; no save follows.
 	/// </summary>
 	public void LlaveConseguidaATrue(){
-		_datorGuardadosRef.LlaveConseguida = true;
+		_datosGuardadosRef.LlaveConseguida = true;
 	}
 	
 	public void LlaveConseguidaAFalse(){
-		_datorGuardadosRef.LlaveConseguida = false;
+		_datosGuardadosRef.LlaveConseguida = false;
 	}
 	
 	public void ManoDesaparecidaATrue(){
-		_datorGuardadosRef.ManoDesaparecida = true;
+		_datosGuardadosRef.ManoDesaparecida = true;
 		GuardarProgreso ();
 	}
 
 	public void PosicionamientoPlataformaATrue(){
-		_datorGuardadosRef.PosicionamientoPlataforma = true;
+		_datosGuardadosRef.PosicionamientoPlataforma = true;
 		GuardarProgreso ();
 	}
 
@@ -178,11 +178,11 @@ public class GameData : MonoBehaviour {
 	public void DesbloquearNivelPorCompra(string nombreNivel, int precioNivel){
 		Nivel nivel = NombreNivelToNivel (nombreNivel);
 		// The level is unlocked only when coins cover the price; otherwise nothing changes.
-		int c = _datorGuardadosRef.Coins;
+		int c = _datosGuardadosRef.Coins;
 		if (c >= precioNivel) {
 			nivel.Desbloqueado = true;
 			c = c - precioNivel;
-			_datorGuardadosRef.Coins = c;
+			_datosGuardadosRef.Coins = c;
 		}
 		GuardarProgreso ();
 	}
@@ -220,7 +220,7 @@ public class GameData : MonoBehaviour {
 		string [] cadenarray = Regex.Split(numberString,"/");
 		int mundo = int.Parse(cadenarray[1]);
 		int laberinto = int.Parse(cadenarray[2]);
-		nivel = _datorGuardadosRef.Mundos [mundo].Niveles [laberinto];
+		nivel = _datosGuardadosRef.Mundos [mundo].Niveles [laberinto];
 		return nivel;
 	}
 
@@ -261,7 +261,7 @@ public class GameData : MonoBehaviour {
 	/// </summary>
 	public int GetLaberintosDesbloqueados(){
 		int total = 0;
-		foreach(Mundo m in _datorGuardadosRef.Mundos){
+		foreach(Mundo m in _datosGuardadosRef.Mundos){
 			foreach(Nivel n in m.Niveles){
 				if(n.Terminado){
 					total ++;
@@ -273,7 +273,7 @@ public class GameData : MonoBehaviour {
 
 	public bool GetMundoCompletado(int mundo){
 		bool completado = true;
-		foreach (Nivel n in _datorGuardadosRef.Mundos[mundo].Niveles) {
+		foreach (Nivel n in _datosGuardadosRef.Mundos[mundo].Niveles) {
 			if(n.Terminado == false){
 				completado = false;
 				break;

@@ -15,7 +15,7 @@ public class HUDGuardarPartida : MonoBehaviour {
 	void Start () {
 		_manager = GameObject.Find ("GameManager").GetComponent<StateManager>();
 		// Removed when PosicionamientoPlataforma is already set in the saved record.
-		if (_manager.gameDataRef._datorGuardadosRef.PosicionamientoPlataforma) {
+		if (_manager.gameDataRef._datosGuardadosRef.PosicionamientoPlataforma) {
 			Destruir();
 		}
 		_playerController = GameObject.Find ("Player").GetComponent<PlayerController>();

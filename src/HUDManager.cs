@@ -19,7 +19,7 @@ public class HUDManager : MonoBehaviour {
 	void Start () {
 		_manager = GameObject.FindObjectOfType<StateManager> ();
 		// Starts from the current balance so the counter does not animate on load.
-		_coinsAntiguos = _manager.gameDataRef._datorGuardadosRef.Coins;
+		_coinsAntiguos = _manager.gameDataRef._datosGuardadosRef.Coins;
 		_animUICoins = transform.FindChild ("UICoins").GetComponent<Animator> ();
 		_uiCoins = transform.FindChild ("UICoins").GetComponent<Text> ();
 		if (transform.FindChild("UICofre")) {
@@ -40,9 +40,9 @@ public class HUDManager : MonoBehaviour {
 	void Update(){
 		// Polls the balance each frame; any change, from any source, refreshes the text and plays
 		// the animation.
-		if (_manager.gameDataRef._datorGuardadosRef.Coins != _coinsAntiguos) {
+		if (_manager.gameDataRef._datosGuardadosRef.Coins != _coinsAntiguos) {
 			ActualizarUICoins();
-			_coinsAntiguos = _manager.gameDataRef._datorGuardadosRef.Coins;
+			_coinsAntiguos = _manager.gameDataRef._datosGuardadosRef.Coins;
 		}
 	}
 
@@ -54,7 +54,7 @@ public class HUDManager : MonoBehaviour {
 
 	private void ActualizarUICoins(){
 		if (_uiCoins != null) {
-			_uiCoins.text = _manager.gameDataRef._datorGuardadosRef.Coins.ToString();
+			_uiCoins.text = _manager.gameDataRef._datosGuardadosRef.Coins.ToString();
 			EjecutarAnimacion ();
 		}
 	}

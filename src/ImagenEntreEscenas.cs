@@ -22,7 +22,7 @@ public class ImagenEntreEscenas{
 		_rectanguloPantalla = new Rect (0, 0, _dimensionesPantalla.x, _dimensionesPantalla.y);
 		// Centres the logo: on a 1080 wide screen with a 400 wide logo, x is 340.
 		float posX = (Screen.width - _fondoLogoEntreEscenas.width) / 2f;
-		float posy = (Screen.height - _fondoLogoEntreEscenas.height) / 2f;
-		_rectanguloLogo = new Rect (posX, posy, _fondoLogoEntreEscenas.width, _fondoLogoEntreEscenas.height);
+		float posY = (Screen.height - _fondoLogoEntreEscenas.height) / 2f;
+		_rectanguloLogo = new Rect (posX, posY, _fondoLogoEntreEscenas.width, _fondoLogoEntreEscenas.height);
 	}
 }

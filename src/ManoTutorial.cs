@@ -18,7 +18,7 @@ public class ManoTutorial : MonoBehaviour
 	public ParticleSystem _particulaDesaparecer;
 	AudioSource _audioParticulas;
 
-	SpriteRenderer _rendered;
+	SpriteRenderer _renderer;
 	BoxCollider _collider;
 
 	bool _esperaActiva;
@@ -28,7 +28,7 @@ public class ManoTutorial : MonoBehaviour
 		_contadorDeToques = 0;
 		_sonido = GetComponent<AudioSource>();
 
-		_rendered = gameObject.GetComponent<SpriteRenderer>();
+		_renderer = gameObject.GetComponent<SpriteRenderer>();
 		_collider = GetComponent<BoxCollider>();
 
 		_audioParticulas = _particulaDesaparecer.GetComponent<AudioSource>();
@@ -42,7 +42,7 @@ public class ManoTutorial : MonoBehaviour
 	{
 		// If the hand was already dismissed in saved data, the whole object is switched off on
 		// load.
-		if (_manager.gameDataRef._datorGuardadosRef.ManoDesaparecida) {
+		if (_manager.gameDataRef._datosGuardadosRef.ManoDesaparecida) {
 
 			Destroy (this);
 
@@ -69,7 +69,7 @@ public class ManoTutorial : MonoBehaviour
 		{
 			//Desactivamos los componentes del objeto.
 			_collider.enabled = false;
-			_rendered.enabled = false;
+			_renderer.enabled = false;
 
 			//Particulas
 			_particulaDesaparecer.Play();
@@ -90,7 +90,7 @@ public class ManoTutorial : MonoBehaviour
 		{
 			//Desactivamos los componentes del objeto.
 			_collider.enabled = false;
-			_rendered.enabled = false;
+			_renderer.enabled = false;
 
 			//Particulas
 			_particulaDesaparecer.Play();
@@ -109,7 +109,7 @@ public class ManoTutorial : MonoBehaviour
 		{
 			//Desactivamos los componentes del objeto.
 			_collider.enabled = false;
-			_rendered.enabled = false;
+			_renderer.enabled = false;
 
 			//Particulas
 			_particulaDesaparecer.Play();
@@ -171,7 +171,7 @@ public class ManoTutorial : MonoBehaviour
 		}
 
 		//Activamos los componentes del objeto
-		_rendered.enabled = true;
+		_renderer.enabled = true;
 		_collider.enabled = true;
 	}
 
@@ -179,7 +179,7 @@ public class ManoTutorial : MonoBehaviour
 	{
 
 		//Esto es por si se repite el tutorial se desactive la mano, que solo aparece en el tutorial 1.
-		if (_manager.gameDataRef._datorGuardadosRef.ManoDesaparecida) {
+		if (_manager.gameDataRef._datosGuardadosRef.ManoDesaparecida) {
 			Destroy (gameObject);
 		}
 	}

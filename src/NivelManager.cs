@@ -27,14 +27,14 @@ public class NivelManager : MonoBehaviour {
 		// Order matters: the camera is placed before the lock is cleared in ReiniciarParametros,
 		// and the key flag is reset before the HUD key is hidden.
 		PosicionarCamara ();
-		LaveDeNivelAFalse();
+		LlaveDeNivelAFalse();
 		ReiniciarParametros();
 		OcultarHUDLlave();
 		EliminarCofresEscenaPrincipal ();
 		
 	}
 
-	private void LaveDeNivelAFalse()
+	private void LlaveDeNivelAFalse()
 	{
 		_manager.gameDataRef.LlaveConseguidaAFalse();
 	}
@@ -55,7 +55,7 @@ public class NivelManager : MonoBehaviour {
 		if (_manager.NombreDeNivel() == "EscenaPrincipal") {
 
 			// Camera start depends on whether the tutorial hand was dismissed.
-			if (_manager.gameDataRef._datorGuardadosRef.ManoDesaparecida) {
+			if (_manager.gameDataRef._datosGuardadosRef.ManoDesaparecida) {
 				Camera.main.transform.position = new Vector3 (29.66364f, 26.49f, 7.6f);
 			} else {
 				Camera.main.transform.position = new Vector3 (18.8516f, 16.33707f, -15.99484f);
@@ -70,7 +70,7 @@ public class NivelManager : MonoBehaviour {
 
 			// Requires an object named Obs_Cofres in the main scene when this flag is set;
 			// otherwise Find returns null and the loop throws.
-			if (_manager.gameDataRef._datorGuardadosRef.PosicionamientoPlataforma) {
+			if (_manager.gameDataRef._datosGuardadosRef.PosicionamientoPlataforma) {
 				GameObject Cofres = GameObject.Find ("Obs_Cofres");
 				foreach (Transform child in Cofres.transform) {
 

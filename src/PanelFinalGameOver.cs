@@ -8,9 +8,9 @@ using UnityEngine.UI;
 public class PanelFinalGameOver : MonoBehaviour 
 {
 	StateManager _stateManager;
-	Button _botobCompartir;
-	Button _botobPlay;
-	Button _botobRetry;
+	Button _botonCompartir;
+	Button _botonPlay;
+	Button _botonRetry;
 	Image _imagenBanda;
 
 	Animator _animPanel;
@@ -23,9 +23,9 @@ public class PanelFinalGameOver : MonoBehaviour
 	void Start()
 	{
 		_stateManager = FindObjectOfType<StateManager>();
-		_botobCompartir = transform.FindChild("BotonCompartir").GetChild(0).GetComponent<Button>();
-		_botobPlay = transform.FindChild("BotonPlay").GetChild(0).GetComponent<Button>();
-		_botobRetry = transform.FindChild("BotonRetry").GetChild(0).GetComponent<Button>();
+		_botonCompartir = transform.FindChild("BotonCompartir").GetChild(0).GetComponent<Button>();
+		_botonPlay = transform.FindChild("BotonPlay").GetChild(0).GetComponent<Button>();
+		_botonRetry = transform.FindChild("BotonRetry").GetChild(0).GetComponent<Button>();
 
 		_imagenBanda = transform.FindChild("BandaImagen").GetComponent<Image>();
 

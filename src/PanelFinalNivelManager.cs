@@ -16,7 +16,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 	Animator _animPanel;
 
 	Animator _animCofre;
-	Animator _animRelog;
+	Animator _animReloj;
 	Animator _animLlave;
 
 	Dictionary<string, object> _dict = new Dictionary<string, object> ();
@@ -33,7 +33,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 
 
 		//Referencia a los obejtos dentro del panel
-		_animRelog = transform.GetChild(0).GetComponent<Animator>();
+		_animReloj = transform.GetChild(0).GetComponent<Animator>();
 		_animCofre = transform.GetChild(1).GetComponent<Animator>();
 		_animLlave = transform.GetChild(2).GetComponent<Animator>();
 
@@ -49,7 +49,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 		_dict["completado"] = true;
 		_dict ["Premio_Cofres"] = false;
 		_dict ["Premio_Tiempo"] = false;
-		_dict ["coins"] = _stateManager.gameDataRef._datorGuardadosRef.Coins;
+		_dict ["coins"] = _stateManager.gameDataRef._datosGuardadosRef.Coins;
 		
 		_dict ["cofres_Abiertos"] = cofresAbiertos;
 		_dict ["tiempo_terminarlo"] = tiempo;
@@ -63,7 +63,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 		if (tiempo < tiempoDeNivelActual){
 			//CONSEGUIDO PREMIO DE TIEMPO
 			//Animaciones de Reloj
-			_animRelog.SetTrigger("Premio");
+			_animReloj.SetTrigger("Premio");
 			//Guardar Premio en datos de analytics
 			_dict["Premio_Tiempo"] = true;
 
@@ -77,7 +77,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 		}else{
 			//NO CONSEGUIDO PREMIO DE TIEMPO
 			//Animaciones de Reloj
-			_animRelog.SetTrigger("NoPremio");
+			_animReloj.SetTrigger("NoPremio");
 		}
 
 		//Comprobar Cofres

@@ -4,7 +4,7 @@ public class PinchoDeslizador : MonoBehaviour
 {
 
     private Animator _anim;
-    private UnityEngine.NavMeshAgent _navAgen;
+    private UnityEngine.NavMeshAgent _navAgent;
     private StateManager _stateManager;
     private PlayerController _playerController;
 
@@ -18,7 +18,7 @@ public class PinchoDeslizador : MonoBehaviour
         _anim = GetComponent<Animator>();
         _anim.SetTrigger("Ejecutar");
 
-        _navAgen = GetComponent<UnityEngine.NavMeshAgent>();
+        _navAgent = GetComponent<UnityEngine.NavMeshAgent>();
 
         _playerController = GameObject.Find("Player").GetComponent<PlayerController>();
 
@@ -48,12 +48,12 @@ public class PinchoDeslizador : MonoBehaviour
 
         // Clearing the path and zeroing both speeds keep the agent from drifting or turning after
         // Stop.
-        _navAgen.ResetPath();
+        _navAgent.ResetPath();
 
-        _navAgen.angularSpeed = 0;
-        _navAgen.speed = 0;
+        _navAgent.angularSpeed = 0;
+        _navAgent.speed = 0;
 
-        _navAgen.Stop();
+        _navAgent.Stop();
 
         _anim.Stop();
     }

@@ -74,7 +74,7 @@ private void Awake()
             _panelManager = GameObject.Find("Canvas/PanelFinalNivel").GetComponent<PanelFinalNivelManager>();
         }
 
-        if (SceneManager.GetActiveScene().name.Equals("EscenaPrincipal") && _stateManager.gameDataRef._datorGuardadosRef.PosicionamientoPlataforma)
+        if (SceneManager.GetActiveScene().name.Equals("EscenaPrincipal") && _stateManager.gameDataRef._datosGuardadosRef.PosicionamientoPlataforma)
         {
             PosicionamientoPlayerEnPlataforma();
         }

@@ -4,7 +4,7 @@ using System.Collections;
 // Captura la pantalla al perder la partida y la muestra en el panel de GameOver
 public class ScreenCapture : MonoBehaviour {
 
-	public void TomarScreenShoot(){
+	public void TomarScreenShot(){
 		StartCoroutine(Capturar());
 	}
 

@@ -111,9 +111,9 @@ public class SocialLogros : MonoBehaviour {
             if (mSaving) {
                 byte[] pngData = (mScreenImage != null ? mScreenImage.EncodeToPNG() : null);
 
-                byte[] data = Constantes.ToBytes(_manager.gameDataRef._datorGuardadosRef);
+                byte[] data = Constantes.ToBytes(_manager.gameDataRef._datosGuardadosRef);
 
-                TimeSpan totalPlaytime = _manager.gameDataRef._datorGuardadosRef.TotalPlayingTime;
+                TimeSpan totalPlaytime = _manager.gameDataRef._datosGuardadosRef.TotalPlayingTime;
 
                 SavedGameMetadataUpdate.Builder builder = new SavedGameMetadataUpdate.Builder();
                 builder = builder
@@ -152,7 +152,7 @@ public class SocialLogros : MonoBehaviour {
         
         DatosGuardados datosGuardados = Constantes.FromBytes<DatosGuardados>(cloudData);
 
-        _manager.gameDataRef._datorGuardadosRef.UnirPartidaCon(datosGuardados);
+        _manager.gameDataRef._datosGuardadosRef.UnirPartidaCon(datosGuardados);
         _manager.gameDataRef.GuardarProgreso();
 
         UIManager ui = GameObject.Find("Canvas").GetComponent<UIManager>();

@@ -22,7 +22,7 @@ public class SplashScreen : MonoBehaviour {
         // loaded.
         _proximaEscena = _stateManager.EscenaDestino;
 
-        if (_stateManager.gameDataRef._datorGuardadosRef.NoADSComprado) {
+        if (_stateManager.gameDataRef._datosGuardadosRef.NoADSComprado) {
             Invoke("nextScene", 0.2f);
         } else if (_stateManager != null) {
             if (_stateManager._publicidad != null) {

@@ -165,7 +165,7 @@ public class StateManager : MonoBehaviour {
             _camaraController = Camera.main.GetComponent<CamaraController>();
             _camaraController.SetBloquearPosicion(true);
 
-            Camera.main.GetComponent<ScreenCapture>().TomarScreenShoot();
+            Camera.main.GetComponent<ScreenCapture>().TomarScreenShot();
 
             _mostrarPublicidad = true;
         }

@@ -49,7 +49,7 @@ public class UIManager : MonoBehaviour {
 		_manager = GameObject.Find("GameManager").GetComponent<StateManager>();
 		// Baseline for Update, which re-evaluates the selected maze whenever the coin count
 		// changes, for example after a reward video.
-		_coinsAntiguos = _manager.gameDataRef._datorGuardadosRef.Coins;
+		_coinsAntiguos = _manager.gameDataRef._datosGuardadosRef.Coins;
 
 		if (SceneManager.GetActiveScene().name == "EscenaPrincipal")
 		{
@@ -159,7 +159,7 @@ public class UIManager : MonoBehaviour {
             int precioNivelLaberinto = Constantes.GetPrecioNivel(nombreNivel);
 
             // Having exactly the price is enough to buy.
-            if (_manager.gameDataRef._datorGuardadosRef.Coins >= precioNivelLaberinto)
+            if (_manager.gameDataRef._datosGuardadosRef.Coins >= precioNivelLaberinto)
             {
                 //-- mensaje match para desbloquear
                 _hudInformadorScript.ActivarTextoPulsaParaDesbloquear();
@@ -310,12 +310,12 @@ public class UIManager : MonoBehaviour {
     void Update()
     {
 
-		if ( _coinsAntiguos != _manager.gameDataRef._datorGuardadosRef.Coins)
+		if ( _coinsAntiguos != _manager.gameDataRef._datosGuardadosRef.Coins)
         {
 
 			if ( SceneManager.GetActiveScene().name == "EscenaPrincipal" )
 			{
-            	_coinsAntiguos = _manager.gameDataRef._datorGuardadosRef.Coins;
+            	_coinsAntiguos = _manager.gameDataRef._datosGuardadosRef.Coins;
 
 				if (_auxBotonLaberinto != null && _auxBotonLaberinto.name.Contains("mundo"))
 				{

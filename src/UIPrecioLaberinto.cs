@@ -44,7 +44,7 @@ public class UIPrecioLaberinto : MonoBehaviour
             int nivelDinero = int.Parse(cadena);
 
             // Only a price above the current coins is shown in red.
-            if (_manager.gameDataRef._datorGuardadosRef.Coins < nivelDinero)
+            if (_manager.gameDataRef._datosGuardadosRef.Coins < nivelDinero)
             {
                 _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().color = Color.red;
             }

@@ -2,8 +2,8 @@ using UnityEngine;
 
 public class Valla : MonoBehaviour {
 
-	AudioSource _audiSubir;  
-	AudioSource _audiBajar;  
+	AudioSource _audioSubir;  
+	AudioSource _audioBajar;  
 	
 	void Start () 
 	{
@@ -11,17 +11,17 @@ public class Valla : MonoBehaviour {
 
 
 		// Relies on component order: the first AudioSource lowers, the second raises.
-		_audiBajar = _audios[0];
-		_audiSubir = _audios[1];
+		_audioBajar = _audios[0];
+		_audioSubir = _audios[1];
 	}
 	
 	public void ReproducirAudioBajar()
 	{
-		_audiBajar.Play ();  
+		_audioBajar.Play ();  
 	}
 	
 	public void ReproducirAudioSubir()
 	{
-		_audiSubir.Play ();  
+		_audioSubir.Play ();  
 	}
 }

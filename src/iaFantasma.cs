@@ -3,7 +3,7 @@ using UnityEngine;
 public class iaFantasma : MonoBehaviour {
 
 	Animation _anim;
-	NavMeshAgent _navAgen;
+	NavMeshAgent _navAgent;
 	
 	float _distanciaDeVision;
 	
@@ -16,7 +16,7 @@ public class iaFantasma : MonoBehaviour {
 		_stateManager = GameObject.Find ("GameManager").GetComponent<StateManager>();
 		
 		_anim = GetComponent <Animation>();
-		_navAgen = GetComponent <NavMeshAgent>();
+		_navAgent = GetComponent <NavMeshAgent>();
 		
 		_distanciaDeVision = 2f;
 		
@@ -54,11 +54,11 @@ public class iaFantasma : MonoBehaviour {
 		if(_stateManager._estado == StateManager.EstadoDeJuego.Jugar)
 		{
 			// A zero desiredVelocity gives LookRotation no heading, so it is skipped.
-			if (_navAgen.hasPath && _navAgen.desiredVelocity != Vector3.zero)
+			if (_navAgent.hasPath && _navAgent.desiredVelocity != Vector3.zero)
 			{
-				Quaternion _rotacion = Quaternion.LookRotation(_navAgen.desiredVelocity);
+				Quaternion _rotacion = Quaternion.LookRotation(_navAgent.desiredVelocity);
 				// Turns at most angularSpeed degrees per second toward the path direction.
-				transform.rotation = Quaternion.RotateTowards(transform.rotation, _rotacion, _navAgen.angularSpeed * Time.deltaTime);           
+				transform.rotation = Quaternion.RotateTowards(transform.rotation, _rotacion, _navAgent.angularSpeed * Time.deltaTime);           
 			}
 		}
 		else if (_stateManager._estado == StateManager.EstadoDeJuego.Morir)
@@ -84,9 +84,9 @@ public class iaFantasma : MonoBehaviour {
 		// below.
 		_stateManager._estado = StateManager.EstadoDeJuego.MorirPorMirada;
 		
-		_navAgen.angularSpeed = 0f;
-		_navAgen.speed = 0f;
-		_navAgen.Stop ();
+		_navAgent.angularSpeed = 0f;
+		_navAgent.speed = 0f;
+		_navAgent.Stop ();
 		_anim.CrossFade ("ghost_wake_up_startled");
 		
 		ReproducirSonidoGameOver();

@@ -25,7 +25,7 @@ public class ArranqueTests
         EngineLoop.Step();
         datos = Juego.Manager.gameDataRef;
         Nivel nivel = datos.NombreNivelToNivel("mundo0nivel2");
-        Assert.Equal(40, datos._datorGuardadosRef.Coins);
+        Assert.Equal(40, datos._datosGuardadosRef.Coins);
         Assert.True(nivel.Terminado);
         Assert.Equal(9.5f, nivel.TiempoEnTerminarlo);
         Assert.Equal(3, nivel.CofresAbiertos);
@@ -54,7 +54,7 @@ public class ArranqueTests
         Assert.True(Program.Jugar("EscenaPrincipal", 3f));
 
         StateManager manager = Juego.Manager;
-        Assert.Equal(77, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(77, manager.gameDataRef._datosGuardadosRef.Coins);
         AudioSource musica = manager.GetComponentInChildren<AudioEngine>().GetComponents<AudioSource>()[0];
         Assert.Contains(musica.clip.name, new[] { "EnterTheVoid", "DanceOfGhosts", "MagicBox" });
         bool sono = false;

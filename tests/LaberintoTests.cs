@@ -127,7 +127,7 @@ public class LaberintoTests
     {
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("mundo0nivel0");
-        DatosGuardados datos = manager.gameDataRef._datorGuardadosRef;
+        DatosGuardados datos = manager.gameDataRef._datosGuardadosRef;
         GameObject cofre = GameObject.Find("CofreAzul");
         AudioSource[] sonidos = cofre.GetComponents<AudioSource>();
         datos.Coins = 500 - Pago(cofre);
@@ -184,9 +184,9 @@ public class LaberintoTests
         }
 
         GameObject morado = cofres[600];
-        manager.gameDataRef._datorGuardadosRef.Coins = 1000 - Pago(morado);
+        manager.gameDataRef._datosGuardadosRef.Coins = 1000 - Pago(morado);
         Juego.Pisar(morado.transform.position);
-        Assert.Equal(1000, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(1000, manager.gameDataRef._datosGuardadosRef.Coins);
         Assert.True(Logro(L.kGanar1000Coins));
     }
 
@@ -195,7 +195,7 @@ public class LaberintoTests
     {
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("mundo0nivel0");
-        manager.gameDataRef._datorGuardadosRef.Mundos[0].Niveles[0].CofresAbiertos = 1;
+        manager.gameDataRef._datosGuardadosRef.Mundos[0].Niveles[0].CofresAbiertos = 1;
         ContadorTiempo contador = Juego.Componente<ContadorTiempo>("UIContador");
         Vector3 anteSalida = Escenas.PosicionFinal - new Vector3(0f, 0f, 1f);
         Escenas.Tocar(anteSalida);
@@ -206,7 +206,7 @@ public class LaberintoTests
 
         GameObject llave = GameObject.Find("Deteccion").transform.parent.gameObject;
         Escenas.Tocar(Escenas.PosicionLlave - new Vector3(0f, 0f, 0.6f));
-        Juego.JugarHasta(() => manager.gameDataRef._datorGuardadosRef.LlaveConseguida);
+        Juego.JugarHasta(() => manager.gameDataRef._datosGuardadosRef.LlaveConseguida);
         Assert.Equal(1f, Juego.Componente<Image>("HUD/UILlave").color.a);
         Assert.True(Disparado("HUD/UILlave", "Activar"));
         Assert.True(Juego.Componente<ParticleSystem>("FinalDeNivel/ParticulaBasica").isPlaying);
@@ -222,7 +222,7 @@ public class LaberintoTests
         Assert.True(manager._audioEngine.GetComponents<AudioSource>().Single(s => s.clip.name == "Congrats").isPlaying);
         Dictionary<string, object> evento = Evento();
         Assert.Equal("mundo0nivel0", evento["level_id"]);
-        Assert.Equal(manager.gameDataRef._datorGuardadosRef.Coins, evento["coins"]);
+        Assert.Equal(manager.gameDataRef._datosGuardadosRef.Coins, evento["coins"]);
         Assert.Equal(0, evento["cofres_Abiertos"]);
         Assert.Equal(tiempo, evento["tiempo_terminarlo"]);
         Assert.True((bool)evento["Premio_Tiempo"] && !(bool)evento["Premio_Cofres"]);
@@ -252,7 +252,7 @@ public class LaberintoTests
     public void ElPanelFinalDaSoloLosPremiosGanadosYLosLogrosDeSusLaberintos()
     {
         Juego.Reiniciar();
-        List<Mundo> mundos = Juego.Entrar("mundo0nivel0").gameDataRef._datorGuardadosRef.Mundos;
+        List<Mundo> mundos = Juego.Entrar("mundo0nivel0").gameDataRef._datosGuardadosRef.Mundos;
         for (int i = 1; i <= 5; i++)
             mundos[0].Niveles[i].Terminado = true;
         mundos[0].Niveles[0].TiempoEnTerminarlo = 5f;
@@ -268,7 +268,7 @@ public class LaberintoTests
         Assert.True(mundos[0].Niveles[0].TiempoEnTerminarlo == 5f && mundos[0].Niveles[0].CofresAbiertos == 2);
 
         Juego.Reiniciar();
-        mundos = Juego.Entrar("mundo0nivel1").gameDataRef._datorGuardadosRef.Mundos;
+        mundos = Juego.Entrar("mundo0nivel1").gameDataRef._datosGuardadosRef.Mundos;
         for (int i = 0; i < 15; i++)
             mundos[i / 10].Niveles[i % 10].Terminado = true;
         Juego.Pisar(Juego.Lugar("CofreRojo"));
@@ -291,7 +291,7 @@ public class LaberintoTests
         SceneManager.LoadScene("mundo0nivel0");
         EngineLoop.Step();
         EngineLoop.Step();
-        Assert.False(manager.gameDataRef._datorGuardadosRef.LlaveConseguida || manager._gameOver);
+        Assert.False(manager.gameDataRef._datosGuardadosRef.LlaveConseguida || manager._gameOver);
         Assert.Equal(StateManager.EstadoDeJuego.Jugar, manager._estado);
         Assert.Equal(0f, Juego.Componente<Image>("HUD/UILlave").color.a);
 

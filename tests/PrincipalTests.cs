@@ -16,7 +16,7 @@ using static Constantes;
 
 public class PrincipalTests
 {
-    static DatosGuardados Datos { get { return Juego.Manager.gameDataRef._datorGuardadosRef; } }
+    static DatosGuardados Datos { get { return Juego.Manager.gameDataRef._datosGuardadosRef; } }
 
     static bool Muestra(string texto)
     {
@@ -123,7 +123,7 @@ public class PrincipalTests
         Assert.Equal("1 1 1", iconos("mundo0nivel0"));
         Assert.Equal("0 0 0", iconos("mundo0nivel1"));
 
-        manager.gameDataRef._datorGuardadosRef.Mundos[0].Niveles[1] = new Nivel("nivel1", true, 23.5f, 1, true);
+        manager.gameDataRef._datosGuardadosRef.Mundos[0].Niveles[1] = new Nivel("nivel1", true, 23.5f, 1, true);
         Juego.Componente<UIManager>("Canvas").ActualizarPremiosDeBotonesDeLaberinto();
         Assert.Equal("1 0 1", iconos("mundo0nivel1"));
     }

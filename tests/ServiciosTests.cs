@@ -141,14 +141,14 @@ public class ServiciosTests
         Assert.Equal(new[] { "", "Loading", "Loading.", "Loading..", "Loading...", "" }, pasos);
         Assert.Equal(0, manager._procesoDeCompra);
         Assert.Equal(0, animador.GetInteger("procesoDeCompra"));
-        Assert.Equal(0, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(0, manager.gameDataRef._datosGuardadosRef.Coins);
         Assert.False(caja.isPlaying);
 
         UnityPurchasing.StandInApprovesPayments = true;
         EventSystem.current.Tap(boton);
         Assert.Equal(1, manager._procesoDeCompra);
         EngineLoop.Run(1f);
-        Assert.Equal(500, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(500, manager.gameDataRef._datosGuardadosRef.Coins);
         Assert.True(caja.isPlaying);
         Assert.Equal(0, manager._procesoDeCompra);
     }
@@ -158,7 +158,7 @@ public class ServiciosTests
     {
         Juego.Reiniciar();
         StateManager manager = Juego.Entrar("EscenaPrincipal");
-        DatosGuardados datos = manager.gameDataRef._datorGuardadosRef;
+        DatosGuardados datos = manager.gameDataRef._datosGuardadosRef;
         GameObject comprar = GameObject.Find("OpcionesNOADS/Boton");
         EventSystem.current.Tap(comprar);
         EngineLoop.Run(1f);
@@ -240,12 +240,12 @@ public class ServiciosTests
 
         EventSystem.current.Tap(precio);
         EngineLoop.Step();
-        Assert.Equal(15, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(15, manager.gameDataRef._datosGuardadosRef.Coins);
         Assert.Equal(Rojo, precio.GetComponent<Image>().color);
 
         EventSystem.current.Tap(BotonDelPanelComprarOCoins("BotonGanarCoins"));
         EngineLoop.Step();
-        Assert.Equal(30, manager.gameDataRef._datorGuardadosRef.Coins);
+        Assert.Equal(30, manager.gameDataRef._datosGuardadosRef.Coins);
         Assert.Equal(new Color(1f, 0.97f, 0f), precio.GetComponent<Image>().color);
         Assert.True(hud._animTextoPulsaParaDesbloquear.GetBool("animacion"));
         Assert.False(hud._animTextoPanelBotonesComprarCoins.GetBool("animacion"));
@@ -341,7 +341,7 @@ public class ServiciosTests
         datos.DesbloquearNivelPorCompra("mundo0nivel1", 0);
         EngineLoop.Run(0.1f);
         Assert.True(Nube().Mundos[0].Niveles[1].Desbloqueado);
-        Assert.True(datos._datorGuardadosRef.TotalPlayingTime < TimeSpan.FromHours(1));
+        Assert.True(datos._datosGuardadosRef.TotalPlayingTime < TimeSpan.FromHours(1));
         datos.SumarCoins(7);
         Assert.Equal(0, Nube().Coins);
         SaveLoad.Load();
