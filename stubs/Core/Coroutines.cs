@@ -61,7 +61,7 @@ namespace UnityEngine
             r.wakeAt = r.it.Current is WaitForSeconds w ? Time.timeD + w.seconds : 0;
         }
 
-        // Step 5: yield null resumes the next frame, WaitForSeconds after its scaled time; both
+        // Yield null resumes the next frame, WaitForSeconds after its scaled time; both
         // stall while timeScale is 0. A coroutine ends with its object destroyed or deactivated.
         internal static void RunCoroutines()
         {

@@ -13,16 +13,16 @@ namespace UnityEngine
 
         public static void Step()
         {
-            Time.BeginFrame();                              // 1
+            Time.BeginFrame();
             Input.BeginFrame();
-            Lifecycle.RunStarts();                          // 2
-            if (Time.timeScale != 0f) Physics.StepTriggers(); // 3
-            Scheduler.RunAnswers();                         // 4
+            Lifecycle.RunStarts();
+            if (Time.timeScale != 0f) Physics.StepTriggers();
+            Scheduler.RunAnswers();
             Lifecycle.SendToEnabled("Update");
-            Scheduler.RunInvokes();                         // 5
+            Scheduler.RunInvokes();
             Scheduler.RunCoroutines();
-            NavMeshAgent.StepAgents();                      // 6
-            foreach (GameObject go in GameObject.all.ToArray())  // 7
+            NavMeshAgent.StepAgents();
+            foreach (GameObject go in GameObject.all.ToArray())
             {
                 if (go.destroyed || !go.activeInHierarchy) continue;
                 Animator animator = go.GetComponent<Animator>();
@@ -30,11 +30,11 @@ namespace UnityEngine
                 animator.Advance();
                 Lifecycle.SendToEnabled(go, "OnAnimatorMove");
             }
-            Lifecycle.SendToEnabled("LateUpdate");          // 8
+            Lifecycle.SendToEnabled("LateUpdate");
             Lifecycle.SendToEnabled("OnGUI");
-            Object.RunPendingDestroys();                    // 9
+            Object.RunPendingDestroys();
             SceneManager.LoadPending();
-            Input.EndFrame();                               // 10
+            Input.EndFrame();
         }
 
         public static void Run(float seconds)

@@ -57,7 +57,7 @@ namespace UnityEngine
             return null;
         }
 
-        // Destroy(obj[, t]) waits here until step 9 of the frame in which its time has come.
+        // Destroy(obj[, t]) waits here until the end of the frame in which its time has come.
         internal static readonly List<(Object obj, double due, long seq)> pendingDestroys = new List<(Object, double, long)>();
         static long nextSeq;
 

@@ -61,10 +61,10 @@ namespace UnityEngine
                 {
                     if (!agent.enabled || !agent.hasPath || agent.stopped) continue;
                     Vector3 from = agent.transform.position;
-                    Vector3 to = agent.destinationPoint - from;
+                    Vector3 toDestination = agent.destinationPoint - from;
                     float step = agent.speed * Time.deltaTime;
-                    bool arrives = to.magnitude <= step;
-                    agent.transform.position = NavMeshObstacle.Edge(from, arrives ? agent.destinationPoint : from + to.normalized * step, out bool blocked);
+                    bool arrives = toDestination.magnitude <= step;
+                    agent.transform.position = NavMeshObstacle.Edge(from, arrives ? agent.destinationPoint : from + toDestination.normalized * step, out bool blocked);
                     if (arrives || blocked) agent.hasPath = false;
                 }
             }
@@ -104,8 +104,7 @@ namespace UnityEngine
             }
             blocked = first != float.MaxValue;
             if (!blocked) return next;
-            float length = move.magnitude;
-            return from + move * Math.Max(0f, first - Margin / length);
+            return from + move * Math.Max(0f, first - Margin / move.magnitude);
         }
 
         // Narrows the part [enter, exit] of the move that lies between min and max on one axis;
