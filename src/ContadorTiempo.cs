@@ -39,12 +39,12 @@ public class ContadorTiempo : MonoBehaviour {
 	{
 		if( _partidaActiva )
 		{
-			int tiempoMaximaDetencion = (int)Time.timeSinceLevelLoad;
+			int segundosTranscurridos = (int)Time.timeSinceLevelLoad;
 
 			string tiempoTextoFormateado = SegundosToTiempoFormateado( Time.timeSinceLevelLoad );
 
 			// Past one hour the clock shows "--:--" instead of growing minutes.
-			if( tiempoMaximaDetencion > 3600 )
+			if( segundosTranscurridos > 3600 )
 				tiempoTextoFormateado = "--:--";
 
 			_texto.text = tiempoTextoFormateado;

@@ -27,11 +27,11 @@ public class Fading : MonoBehaviour
         GUI.DrawTexture(new Rect(0f, 0f, Screen.width, Screen.height), fadeOutTexture);
 
         // Centres the logo. Example: a 1080 wide screen and a 512 wide logo give x = 284.
-        float logoWidth = (float)(Screen.width - _logo.width) * 0.5f;
-        float logoHeight = (float)(Screen.height - _logo.height) * 0.5f;
+        float logoX = (Screen.width - _logo.width) * 0.5f;
+        float logoY = (Screen.height - _logo.height) * 0.5f;
 
         // Pintamos el logo de la compañía...
-        GUI.DrawTexture( new Rect( logoWidth, logoHeight, _logo.width, _logo.height ), _logo, ScaleMode.ScaleToFit, true );
+        GUI.DrawTexture( new Rect( logoX, logoY, _logo.width, _logo.height ), _logo, ScaleMode.ScaleToFit, true );
     }
 
     /// <summary>
@@ -41,7 +41,7 @@ public class Fading : MonoBehaviour
     public float BeginFade(int direction)
     {
         fadeDir = direction;
-        return (fadeSpeed);
+        return fadeSpeed;
     }
 
     void OnLevelWasLoaded()

@@ -27,7 +27,7 @@ public class UIManager : MonoBehaviour {
 	/// </summary>
 	private Vector3 _puntoDeEscondidoBotonPrecio = new Vector3 ( Screen.width * 0.5f , -1 * Screen.height , 0f );
 
-	private Collider2D _auxBotonLaberinto;
+	private Collider2D _botonLaberintoSeleccionado;
 
 	private SocialLogros _socialLogros;
 
@@ -74,7 +74,7 @@ public class UIManager : MonoBehaviour {
 		if ( other.name.Contains("mundo") )
 		{
 			// Kept so that Update can track this button and re-check it.
-			_auxBotonLaberinto = other;
+			_botonLaberintoSeleccionado = other;
 
 			DecisionDeBotonPrecio(other);
 
@@ -136,7 +136,7 @@ public class UIManager : MonoBehaviour {
 			other.gameObject.GetComponent<Button>().interactable = false;
 			EsconderBotonPrecio ();
 			// Clearing this stops Update from repositioning the price button.
-			_auxBotonLaberinto = null;
+			_botonLaberintoSeleccionado = null;
         }
 	}
 
@@ -317,9 +317,9 @@ public class UIManager : MonoBehaviour {
 			{
             	_coinsAntiguos = _manager.gameDataRef._datosGuardadosRef.Coins;
 
-				if (_auxBotonLaberinto != null && _auxBotonLaberinto.name.Contains("mundo"))
+				if (_botonLaberintoSeleccionado != null && _botonLaberintoSeleccionado.name.Contains("mundo"))
 				{
-					DecisionDeBotonPrecio(_auxBotonLaberinto);
+					DecisionDeBotonPrecio(_botonLaberintoSeleccionado);
 				}
 			}
 
@@ -327,16 +327,16 @@ public class UIManager : MonoBehaviour {
 
 
 		// Each frame, the price button follows the selected maze's height as the list scrolls.
-		if ( _auxBotonLaberinto != null && _auxBotonLaberinto.name.Contains("mundo") )
+		if ( _botonLaberintoSeleccionado != null && _botonLaberintoSeleccionado.name.Contains("mundo") )
         {
             // esta desbloqueado
-			if (_auxBotonLaberinto.gameObject.GetComponent<BotonLaberintoManager>().Desbloqueado == true || Constantes.GetPrecioNivel(_auxBotonLaberinto.gameObject.name) == 0)
+			if (_botonLaberintoSeleccionado.gameObject.GetComponent<BotonLaberintoManager>().Desbloqueado == true || Constantes.GetPrecioNivel(_botonLaberintoSeleccionado.gameObject.name) == 0)
             {
                 EsconderBotonPrecio();
             }
             else
             {
-                    Vector3 posicionBoton = _auxBotonLaberinto.gameObject.transform.position;
+                    Vector3 posicionBoton = _botonLaberintoSeleccionado.gameObject.transform.position;
 
 					_botonPrecio.transform.position = new Vector3(Screen.width * 0.5f, posicionBoton.y , posicionBoton.z);
             }
