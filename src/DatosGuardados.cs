@@ -67,7 +67,7 @@ public class DatosGuardados
 		_mundos = new List<Mundo>();
 
 		// Always creates four worlds; UnirPartidaCon relies on that count.
-		for( int i = 0; i < 4; i++ )
+		for( int i = 0; i < StateManager.NumMundos; i++ )
 		{
 			Mundo mundo = new Mundo();
 
@@ -195,9 +195,9 @@ public class DatosGuardados
 			if( partida.Coins != 0 )
 				this.Coins = partida.Coins;
 
-			for( int i = 0; i < 4; i++ )
+			for( int i = 0; i < StateManager.NumMundos; i++ )
 			{
-				for( int j = 0; j < 10; j++ )
+				for( int j = 0; j < StateManager.NumNiveles; j++ )
 				{
 					// Assumes both saves have four worlds with ten levels each; fewer entries
 					// throw ArgumentOutOfRangeException.

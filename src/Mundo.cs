@@ -54,7 +54,7 @@ public class Mundo
 
 	public int TotalNiveles
 	{
-		get { return 10; }
+		get { return StateManager.NumNiveles; }
 	}
 
 }
