@@ -195,7 +195,7 @@ public static class Escenas
         abrible._spriteCoin = Objeto("SpriteCoin", cofre, typeof(Animator));
 
         GameObject canvas = Canvas();
-        UIManager ui = canvas.AddComponent<UIManager>();
+        canvas.AddComponent<UIManager>();
         BoxCollider2D ventana = canvas.AddComponent<BoxCollider2D>();
         ventana.size = new Vector2(Screen.width, 200f);
         ventana.isTrigger = true;

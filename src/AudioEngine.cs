@@ -154,26 +154,17 @@ public class AudioEngine : MonoBehaviour
 
     private void AsignarClipsAAudioSource()
     {
-        AudioClip _clip = Resources.Load("Audio/GameNotification81") as AudioClip;
-        _audioSourceBotonMenu.clip = _clip;
-        AudioClip _clip2 = Resources.Load("Audio/Gameover2") as AudioClip;
-        _audioSourceGameOver.clip = _clip2;
-        AudioClip _clip3 = Resources.Load("Audio/Congrats") as AudioClip;
-        _audioSourceVictoria.clip = _clip3;
-        AudioClip _clip4 = Resources.Load("Audio/JapaneseButton1") as AudioClip;
-        _audioSourceMenuRoll.clip = _clip4;
+        _audioSourceBotonMenu.clip = Resources.Load<AudioClip>("Audio/GameNotification81");
+        _audioSourceGameOver.clip = Resources.Load<AudioClip>("Audio/Gameover2");
+        _audioSourceVictoria.clip = Resources.Load<AudioClip>("Audio/Congrats");
+        _audioSourceMenuRoll.clip = Resources.Load<AudioClip>("Audio/JapaneseButton1");
         // Pitch 2 plays the clip at double speed.
         _audioSourceMenuRoll.pitch = 2f;
-        AudioClip _clip5 = Resources.Load("Audio/Foto") as AudioClip;
-        _audioSourceFoto.clip = _clip5;
-        AudioClip _clip6 = Resources.Load("Audio/Negativelowtonex2") as AudioClip;
-        _audioSourceMenuAbriendo.clip = _clip6;
-        AudioClip _clip7 = Resources.Load("Audio/RunCounterOneShot3") as AudioClip;
-        _audioSourceMenuCerrando.clip = _clip7;
-        AudioClip _clip8 = Resources.Load("Audio/TimerLoop2") as AudioClip;
-        _audioRelojTimer.clip = _clip8;
-        AudioClip _clip9 = Resources.Load("Audio/CajaRegistradora") as AudioClip;
-        _cajaRegistradora.clip = _clip9;
+        _audioSourceFoto.clip = Resources.Load<AudioClip>("Audio/Foto");
+        _audioSourceMenuAbriendo.clip = Resources.Load<AudioClip>("Audio/Negativelowtonex2");
+        _audioSourceMenuCerrando.clip = Resources.Load<AudioClip>("Audio/RunCounterOneShot3");
+        _audioRelojTimer.clip = Resources.Load<AudioClip>("Audio/TimerLoop2");
+        _cajaRegistradora.clip = Resources.Load<AudioClip>("Audio/CajaRegistradora");
     }
 
     public void BackgroundPausar()

@@ -21,10 +21,7 @@ public class BotonLaberintoManager : MonoBehaviour, IPointerDownHandler
     {
         get
         {
-            bool estadoDelNivel = false;
-            Nivel nivel = _manager.gameDataRef.NombreNivelToNivel(gameObject.name);
-            estadoDelNivel = nivel.Desbloqueado;
-            return estadoDelNivel;
+            return _manager.gameDataRef.NombreNivelToNivel(gameObject.name).Desbloqueado;
         }
     }
 
@@ -124,7 +121,7 @@ public class BotonLaberintoManager : MonoBehaviour, IPointerDownHandler
             _manager._audioEngine.ReproducirSonidoBotonMenu();
             // The destination is stored before loading the splash scene, which then moves on to
             // it.
-            _manager.EscenaDestino = gameObject.name.ToString();
+            _manager.EscenaDestino = gameObject.name;
             
             _manager.CambioDeEscena("EscenaSplashScreen");
         }

@@ -37,8 +37,7 @@ public class CofreCoins : MonoBehaviour
         _animator = _nodoAnimator.GetComponent<Animator>();
 		_animSpriteCoin = _spriteCoin.GetComponent<Animator>();
 
-        AudioSource[] _audios;
-        _audios = GetComponents<AudioSource>();
+        AudioSource[] _audios = GetComponents<AudioSource>();
 
         // The AudioSource order on the object matters: the open sound first, the coin sound
         // second.

@@ -7,9 +7,7 @@ public class ColliderPlataforma : MonoBehaviour
 	// Start is called before the first frame update
 	void Start()
     {
-        GameObject objeto;
-        objeto =GameObject.Find("GameManager");
-        _manager = objeto.GetComponent<StateManager>();
+        _manager = GameObject.Find("GameManager").GetComponent<StateManager>();
         // Once the saved flag is set, the collider removes itself one second after load.
         if (_manager.gameDataRef._datosGuardadosRef.PosicionamientoPlataforma)
         {

@@ -3,7 +3,6 @@ using System;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Runtime.Serialization;
-using System.Security.Cryptography;
 
 
 
@@ -495,25 +494,23 @@ public static class Constantes
    	public static string GetTexto( Constantes.LugaresLocalizacion lugar )
    	{
    		string textoARetornar = string.Empty;
-   		string diccionario = string.Empty;
-
-    	diccionario = "Google Play";
+   		string plataforma = "Google Play";
 
    		if( lugar == Constantes.LugaresLocalizacion.DescripcionGuardarPartida )
    		{
    			// Any system language other than Spanish gets the English text.
    			if( Application.systemLanguage == SystemLanguage.Spanish )
-    			textoARetornar = "¿Quieres sincronizar tus laberintos en " + diccionario + "?";
+    			textoARetornar = "¿Quieres sincronizar tus laberintos en " + plataforma + "?";
     		else
-    			textoARetornar = "Do you want to sync your labyrinths in " + diccionario + "?";
+    			textoARetornar = "Do you want to sync your labyrinths in " + plataforma + "?";
    		}
 
    		else if( lugar == Constantes.LugaresLocalizacion.DescripcionGuardarPartidaOpciones )
    		{
    			if( Application.systemLanguage == SystemLanguage.Spanish )
-    			textoARetornar = "¿Sincronizar tus laberintos con " + diccionario + "?";
+    			textoARetornar = "¿Sincronizar tus laberintos con " + plataforma + "?";
     		else
-    			textoARetornar = "Your labyrinths are synchronized with " + diccionario;
+    			textoARetornar = "Your labyrinths are synchronized with " + plataforma;
    		}
 
    		return textoARetornar;
@@ -541,13 +538,9 @@ public static class Constantes
 	// Casteos facilitos...
 	public static int StringAInt( string cadena )
 	{
-		int numeroParseado = 0;
-
 		// Throws FormatException on non-numeric text, OverflowException outside the int range and
 		// ArgumentNullException on null; there is no fallback to 0.
-		numeroParseado = int.Parse( cadena );
-
-		return numeroParseado;
+		return int.Parse( cadena );
 	}
 
 

@@ -49,9 +49,7 @@ public class GameData : MonoBehaviour {
 		GuardarProgreso ();
 		string idLogroGP = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kComprarNOADS);
 		// 100 is passed as full completion of the achievement.
-		long q = 100;
-		SocialLogros l = gameObject.GetComponent<SocialLogros> ();
-		l.unlockAchievement (q, idLogroGP);
+		gameObject.GetComponent<SocialLogros> ().unlockAchievement (100, idLogroGP);
 	}
 
 	//USUARIO QUE GUARDA PARTIDA EN CLOUD
@@ -130,15 +128,11 @@ public class GameData : MonoBehaviour {
 		// stays above the threshold.
 		if (c >= 500) {
 			string idLogroGP = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kGanar500Coins);
-			long q = 100;
-			SocialLogros l = gameObject.GetComponent<SocialLogros> ();
-			l.unlockAchievement (q, idLogroGP);
+			gameObject.GetComponent<SocialLogros> ().unlockAchievement (100, idLogroGP);
 		}
 		if (c >= 1000) {
 			string idLogroGP = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kGanar1000Coins);
-			long q = 100;
-			SocialLogros l = gameObject.GetComponent<SocialLogros> ();
-			l.unlockAchievement (q, idLogroGP);
+			gameObject.GetComponent<SocialLogros> ().unlockAchievement (100, idLogroGP);
 		}
 	}
 	
@@ -215,21 +209,16 @@ public class GameData : MonoBehaviour {
 	/// 1 is world, index 2 is level. A name that does not start with a letter shifts the indices.
 	/// </summary>
 	public Nivel NombreNivelToNivel(string nombreNivel){
-		Nivel nivel;
 		string numberString = Regex.Replace(nombreNivel, @"\D+", "/");
 		string [] cadenarray = Regex.Split(numberString,"/");
 		int mundo = int.Parse(cadenarray[1]);
 		int laberinto = int.Parse(cadenarray[2]);
-		nivel = _datosGuardadosRef.Mundos [mundo].Niveles [laberinto];
-		return nivel;
+		return _datosGuardadosRef.Mundos [mundo].Niveles [laberinto];
 	}
 
 	//retorna true si el nivel se ha ganado por completar
 	public bool NombreNivelToPremioTerminado(string nombreNivel){
-		bool ganado = false;
-		Nivel nivel = NombreNivelToNivel (nombreNivel);
-		ganado = nivel.Terminado;
-		return ganado;
+		return NombreNivelToNivel (nombreNivel).Terminado;
 	}
 
 	//retorna true si se ha ganado por tiempo

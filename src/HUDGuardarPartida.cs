@@ -36,8 +36,7 @@ public class HUDGuardarPartida : MonoBehaviour {
 				sl.Conectar();
 			}
 			string idLogroGP = Constantes.GetIdLogroGooglePlay(Constantes.IdsLogrosGooglePlay.kSalvarJuegoEnNuve);
-			long q = 100;
-			sl.unlockAchievement(q, idLogroGP);
+			sl.unlockAchievement(100, idLogroGP);
 			_botonGuardarPartida.CambiarTexto();
 		}else{
 			_manager.gameObject.GetComponent<SocialLogros>().Conectar();

@@ -13,8 +13,8 @@ public class ImagenEntreEscenas{
 
 	public ImagenEntreEscenas(){
 		// A missing logo texture makes the centring math below throw.
-		_fondoEntreEscenas = Resources.Load ("Images/fondo") as Texture2D;
-		_fondoLogoEntreEscenas = Resources.Load ("Images/logo") as Texture2D;
+		_fondoEntreEscenas = Resources.Load<Texture2D> ("Images/fondo");
+		_fondoLogoEntreEscenas = Resources.Load<Texture2D> ("Images/logo");
 		_dimensionesPantalla.x = Screen.width;
 		_dimensionesPantalla.y = Screen.height;
 		_centroPantalla.x = Screen.width * 0.5f;

@@ -27,8 +27,7 @@ public class ItemsDetection : MonoBehaviour
 	void Start()
 	{
 		//Referencia
-		GameObject gm = GameObject.Find("GameManager");
-		_manager = gm.GetComponent<StateManager>();
+		_manager = GameObject.Find("GameManager").GetComponent<StateManager>();
 
 		//Componente particula cogerLlave
 		_particula = _particulaCogerLlave.GetComponent<ParticleSystem>();
@@ -38,8 +37,7 @@ public class ItemsDetection : MonoBehaviour
 		_light = _lightGameObject.GetComponent<Light>();
 
 		//Referencia HUDManager
-		GameObject hud = GameObject.Find("HUD");
-		_hudManager = hud.GetComponent<HUDManager>();
+		_hudManager = GameObject.Find("HUD").GetComponent<HUDManager>();
 
 		_finalNivel = GameObject.Find ("FinalDeNivel").GetComponent<FinalNivel> ();
 	}

@@ -34,8 +34,7 @@ public class ManoTutorial : MonoBehaviour
 		_audioParticulas = _particulaDesaparecer.GetComponent<AudioSource>();
 
 		//Referencia
-		GameObject manager = GameObject.Find("GameManager");
-		_manager = manager.GetComponent<StateManager>();
+		_manager = GameObject.Find("GameManager").GetComponent<StateManager>();
 	}
 
 	void Start()

@@ -12,8 +12,7 @@ public class ManoTutorialPestillo : MonoBehaviour {
 
 	void Start()
 	{
-		GameObject manager = GameObject.Find("GameManager");
-		_manager = manager.GetComponent<StateManager>();
+		_manager = GameObject.Find("GameManager").GetComponent<StateManager>();
 	}
 
 	void OnTriggerEnter(Collider other)

@@ -70,8 +70,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 			//SUBIR LOGRO TIEMPO
 			if (_stateManager.NombreDeNivel () == "mundo0nivel0") {
 				string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kNivel1Tiempo);
-				long achievementIncrement = 100;
-				_socialLogros.unlockAchievement (achievementIncrement, logroId);
+				_socialLogros.unlockAchievement (100, logroId);
 			}
 
 		}else{
@@ -92,12 +91,10 @@ public class PanelFinalNivelManager : MonoBehaviour
 
 			if (_stateManager.NombreDeNivel () == "mundo0nivel0") {
 				string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kNivel1Cofres);
-				long achievementIncrement = 100;
-				_socialLogros.unlockAchievement (achievementIncrement, logroId);
+				_socialLogros.unlockAchievement (100, logroId);
 			} else if (_stateManager.NombreDeNivel () == "mundo0nivel1") {
 				string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kNivel2Cofres);
-				long achievementIncrement = 100;
-				_socialLogros.unlockAchievement (achievementIncrement, logroId);
+				_socialLogros.unlockAchievement (100, logroId);
 
 			}
 
@@ -107,15 +104,13 @@ public class PanelFinalNivelManager : MonoBehaviour
 			if(numeroNivelesCompletados >= 5 && numeroNivelesCompletados <= 9)
 			{
 				string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.k5NivelesCompletados);
-				long achievementIncrement = 100;
-				_socialLogros.unlockAchievement (achievementIncrement, logroId);
+				_socialLogros.unlockAchievement (100, logroId);
 
 			}else if(numeroNivelesCompletados >= 15){
 				
 				//LOGRO COMPLETAR 15 NIVELES COMPLETADOS
 				string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.k15NivelesCompletados);
-				long achievementIncrement = 100;
-				_socialLogros.unlockAchievement (achievementIncrement, logroId);
+				_socialLogros.unlockAchievement (100, logroId);
 				
 			}
 
@@ -125,8 +120,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 			if (mision0Completada){
 
 				string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kMundo0Completado);
-				long achievementIncrement = 100;
-				_socialLogros.unlockAchievement (achievementIncrement, logroId);
+				_socialLogros.unlockAchievement (100, logroId);
 
 			}
 
@@ -134,8 +128,7 @@ public class PanelFinalNivelManager : MonoBehaviour
 			if (mision1Completada) {
 
 				string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kMundo1Completado);
-				long achievementIncrement = 100;
-				_socialLogros.unlockAchievement (achievementIncrement, logroId);
+				_socialLogros.unlockAchievement (100, logroId);
 
 			}
 
@@ -165,14 +158,12 @@ public class PanelFinalNivelManager : MonoBehaviour
 		//Logro nivel 1 completado
 		if (_stateManager.NombreDeNivel () == "mundo0nivel0") {
 			string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kNivel1Completado);
-			long achievementIncrement = 100;
-			_socialLogros.unlockAchievement (achievementIncrement, logroId);
+			_socialLogros.unlockAchievement (100, logroId);
 		}
 		else if (_stateManager.NombreDeNivel () == "mundo0nivel1") {
 			//Logro nivel 2 completado
 			string logroId = Constantes.GetIdLogroGooglePlay (Constantes.IdsLogrosGooglePlay.kNivel2Completado);
-			long achievementIncrement = 100;
-			_socialLogros.unlockAchievement (achievementIncrement, logroId);
+			_socialLogros.unlockAchievement (100, logroId);
 		}
 
 	}

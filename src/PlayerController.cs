@@ -96,7 +96,7 @@ private void Awake()
 
         // Animation playback speed follows the agent speed, so an agent speed of 0 freezes the
         // animation.
-        _animController.speed = _navAgent.speed / 1;
+        _animController.speed = _navAgent.speed;
 
         if (_stateManager._estado == StateManager.EstadoDeJuego.Jugar)
         {
@@ -302,7 +302,7 @@ private void Awake()
     {
         _cofresAbiertos++;
 
-        HUDManager hudManager = GameObject.FindObjectOfType(typeof(HUDManager)) as HUDManager;
+        HUDManager hudManager = GameObject.FindObjectOfType<HUDManager>();
         hudManager.ActualizarCofresNumero(_cofresAbiertos);
     }
 

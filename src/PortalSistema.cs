@@ -62,7 +62,7 @@ public class PortalSistema : MonoBehaviour
             {
                 controlerPlayer._navAgent.enabled = false;
                 player.transform.position = _posicionPortal1;
-                player.GetComponent<PlayerController>()._movimientoActivo = true;
+                controlerPlayer._movimientoActivo = true;
                 controlerPlayer._navAgent.enabled = true;
             }
         }

@@ -149,7 +149,7 @@ public class StateManager : MonoBehaviour {
     }
 
     public void CopiarImagenCompartirPorDefecto () {
-        Texture2D imagenPorDefecto = Resources.Load("Images/CompartirDefecto") as Texture2D;
+        Texture2D imagenPorDefecto = Resources.Load<Texture2D>("Images/CompartirDefecto");
         byte[] bytePorDefecto = imagenPorDefecto.EncodeToPNG();
         System.IO.File.WriteAllBytes(Application.persistentDataPath + "/SavedScreen.png", bytePorDefecto);
     }

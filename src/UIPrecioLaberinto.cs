@@ -11,9 +11,7 @@ public class UIPrecioLaberinto : MonoBehaviour
     {
         _scripContenedorDebotones = gameObject.GetComponent<ScrollRectSnap_CS>();
 
-		GameObject auxAux = GameObject.Find("GameManager");
-
-		_manager = auxAux.GetComponent<StateManager>();
+		_manager = GameObject.Find("GameManager").GetComponent<StateManager>();
 
 
     }
@@ -37,14 +35,10 @@ public class UIPrecioLaberinto : MonoBehaviour
         {
             int nivelPrecio = precio * i;
             
-           _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().text = (nivelPrecio).ToString();
-
-            string cadena = _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().text.ToString();
-
-            int nivelDinero = int.Parse(cadena);
+           _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().text = nivelPrecio.ToString();
 
             // Only a price above the current coins is shown in red.
-            if (_manager.gameDataRef._datosGuardadosRef.Coins < nivelDinero)
+            if (_manager.gameDataRef._datosGuardadosRef.Coins < nivelPrecio)
             {
                 _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().color = Color.red;
             }

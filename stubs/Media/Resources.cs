@@ -7,8 +7,6 @@ namespace UnityEngine
 {
     public static class Resources
     {
-        public static Object Load(string path) => Load<Object>(path);
-
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(AppContext.BaseDirectory, "Resources", path);
