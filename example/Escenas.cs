@@ -311,7 +311,7 @@ public static class Escenas
         InterruptorOpciones script = interruptor.AddComponent<InterruptorOpciones>();
         script._panelOpciones = panel;
         script._rectPanelOpciones = rect;
-        script._hudInformadorScrip = informador;
+        script._hudInformadorScript = informador;
         return botonGuardar;
     }
 

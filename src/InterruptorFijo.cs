@@ -8,7 +8,7 @@ public class InterruptorFijo : MonoBehaviour {
 	private Animator _animator;
 	private AudioSource _sonido;
 	public GameObject _valla;
-	private Valla _vallaScrip;
+	private Valla _vallaScript;
 	private StateManager _manager;
 	private bool _estaBajadoBool;
 	
@@ -17,7 +17,7 @@ public class InterruptorFijo : MonoBehaviour {
 		_animator = gameObject.GetComponent<Animator>();
 		_sonido = GetComponent<AudioSource> ();
 		_manager = GameObject.Find ("GameManager").GetComponent<StateManager>();
-		_vallaScrip = _valla.GetComponent<Valla>();
+		_vallaScript = _valla.GetComponent<Valla>();
 	}
 
 	void OnTriggerEnter(Collider other){
@@ -33,7 +33,7 @@ public class InterruptorFijo : MonoBehaviour {
 	/// Needs the fence to carry both Valla and an Animator with a "Bajar" trigger.
 	/// </summary>
 	public void BajarValla(){
-		_vallaScrip.ReproducirAudioBajar ();
+		_vallaScript.ReproducirAudioBajar ();
 		_valla.GetComponent<Animator> ().SetTrigger ("Bajar");
 	}
 

@@ -12,7 +12,7 @@ public class InterruptorOpciones : MonoBehaviour {
 	private StateManager _manager;
 	public GameObject _panelOpciones;
 	public RectTransform _rectPanelOpciones;
-	public HUDInformadorManager _hudInformadorScrip;
+	public HUDInformadorManager _hudInformadorScript;
 	private Vector2 _puntoPanelEsconder;
 	private Vector2 _puntoPanelMostrar;
 	private Canvas _canvas;
@@ -36,7 +36,7 @@ public class InterruptorOpciones : MonoBehaviour {
 			MostrarPanelOpciones();
 			// The top panel opens with the bottom one and closes with it on exit, keeping both in
 			// step.
-			_hudInformadorScrip.ActivarGeneral();
+			_hudInformadorScript.ActivarGeneral();
 		}
 	}
 
@@ -44,7 +44,7 @@ public class InterruptorOpciones : MonoBehaviour {
 		if(other.tag == "Player"){
 			SubirInterruptor();
 			EsconderPanelOpciones();
-			_hudInformadorScrip.DesactivarGeneral();
+			_hudInformadorScript.DesactivarGeneral();
 		}
 	}
 

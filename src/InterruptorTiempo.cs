@@ -13,7 +13,7 @@ public class InterruptorTiempo : MonoBehaviour
 
 	//Valla que bajará y subirá. 
 	public GameObject _valla;
-	Valla _vallaScrip;
+	Valla _vallaScript;
 
 	//Referencia al gameManager.
 	StateManager _manager;
@@ -33,7 +33,7 @@ public class InterruptorTiempo : MonoBehaviour
 		_manager = GameObject.Find("GameManager").GetComponent<StateManager>();
 
 		//Inicializamos el GameObject
-		_vallaScrip = _valla.GetComponent<Valla>();
+		_vallaScript = _valla.GetComponent<Valla>();
 	}
 
 	void OnTriggerEnter(Collider other)
@@ -52,13 +52,13 @@ public class InterruptorTiempo : MonoBehaviour
 	}
 	public void BajarValla()
 	{
-		_vallaScrip.ReproducirAudioBajar();
+		_vallaScript.ReproducirAudioBajar();
 		_valla.GetComponent<Animator>().SetTrigger("Bajar");
 	}
 
 	public void SubirValla()
 	{
-		_vallaScrip.ReproducirAudioSubir();
+		_vallaScript.ReproducirAudioSubir();
 		_valla.GetComponent<Animator>().SetTrigger("Subir");
 	}
 

@@ -7,13 +7,13 @@ using UnityEngine;
 /// </summary>
 public class Portal : MonoBehaviour {
 
-    PortalSistema _scripSistema;
+    PortalSistema _scriptSistema;
     ParticleSystem _particulasAction;
     AudioSource _sonidoEntrada;
     // Use this for initialization
     void Start()
     {
-        this._scripSistema = this.gameObject.transform.parent.gameObject.GetComponent<PortalSistema>();
+        this._scriptSistema = this.gameObject.transform.parent.gameObject.GetComponent<PortalSistema>();
         this._particulasAction = this.gameObject.transform.Find("Aura").gameObject.GetComponent<ParticleSystem>();
 
         this._particulasAction.gameObject.SetActive(false);
@@ -58,9 +58,9 @@ public class Portal : MonoBehaviour {
     {
         yield return new WaitForSeconds(delayTime);
 
-        this._scripSistema.Transportar(this.gameObject.name, objeto);
+        this._scriptSistema.Transportar(this.gameObject.name, objeto);
 
-        this._scripSistema._sePuedeTransportar = false;
+        this._scriptSistema._sePuedeTransportar = false;
 
         objeto.GetComponent<PlayerController>()._movimientoActivo = true;
 
@@ -69,6 +69,6 @@ public class Portal : MonoBehaviour {
 
     void SePuedeTransportarATrue()
     {
-        this._scripSistema._sePuedeTransportar = true;
+        this._scriptSistema._sePuedeTransportar = true;
     }
 }

@@ -9,13 +9,13 @@ using UnityEngine;
 public class PortalUnaDireccion : MonoBehaviour
 {
 
-    PortalSistemaUnaDireccion _scripSistema;
+    PortalSistemaUnaDireccion _scriptSistema;
     ParticleSystem _particulasAction;
     AudioSource _sonidoEntrada;
     // Use this for initialization
     void Start()
     {
-        this._scripSistema = this.gameObject.transform.parent.gameObject.GetComponent<PortalSistemaUnaDireccion>();
+        this._scriptSistema = this.gameObject.transform.parent.gameObject.GetComponent<PortalSistemaUnaDireccion>();
         this._particulasAction = this.gameObject.transform.Find("Aura").gameObject.GetComponent<ParticleSystem>();
         this._particulasAction.gameObject.SetActive(false);
 
@@ -57,7 +57,7 @@ public class PortalUnaDireccion : MonoBehaviour
     {
         yield return new WaitForSeconds(delayTime);
 
-        this._scripSistema.Transportar(objeto);
+        this._scriptSistema.Transportar(objeto);
 
         objeto.GetComponent<PlayerController>()._movimientoActivo = true;
     }

@@ -3,13 +3,13 @@ using UnityEngine.UI;
 
 public class UIPrecioLaberinto : MonoBehaviour
 {
-    private ScrollRectSnap_CS _scripContenedorDebotones;
+    private ScrollRectSnap_CS _scriptContenedorDeBotones;
     private StateManager _manager;
     
     // Use this for initialization
     void Awake()
     {
-        _scripContenedorDebotones = gameObject.GetComponent<ScrollRectSnap_CS>();
+        _scriptContenedorDeBotones = gameObject.GetComponent<ScrollRectSnap_CS>();
 
 		_manager = GameObject.Find("GameManager").GetComponent<StateManager>();
 
@@ -31,16 +31,16 @@ public class UIPrecioLaberinto : MonoBehaviour
     {
         int precio = 100;
 
-        for (int i = 0; i < _scripContenedorDebotones.bttn.Length; i++)
+        for (int i = 0; i < _scriptContenedorDeBotones.bttn.Length; i++)
         {
             int nivelPrecio = precio * i;
             
-           _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().text = nivelPrecio.ToString();
+           _scriptContenedorDeBotones.bttn[i].GetComponentInChildren<Text>().text = nivelPrecio.ToString();
 
             // Only a price above the current coins is shown in red.
             if (_manager.gameDataRef._datosGuardadosRef.Coins < nivelPrecio)
             {
-                _scripContenedorDebotones.bttn[i].GetComponentInChildren<Text>().color = Color.red;
+                _scriptContenedorDeBotones.bttn[i].GetComponentInChildren<Text>().color = Color.red;
             }
         }
     }
